@@ -1,0 +1,212 @@
+using System;
+using Android.App;
+using Android.Content;
+using Android.Content.PM;
+using Android.OS;
+using Android.Webkit;
+using Android.Net;
+using Android.Widget;
+using Android.Views;
+using Android.Views.Animations;
+using Android.Graphics;
+using static AndroidX.ViewPager.Widget.ViewPager;
+using Android.Runtime;
+using AndroidX.ViewPager.Widget;
+using com.refractored;
+using AndroidX.Fragment.App;
+using Lanraria.Fragments;
+using Android.Content.Res;
+using Android.Animation;
+using Android.Graphics.Drawables;
+using Xamarin.Essentials;
+using static Android.Provider.Settings;
+using System.Text;
+using LanrariaShare;
+using AndroidX.AppCompat.App;
+using Lanraria.CommonCodes;
+using Fragment = AndroidX.Fragment.App.Fragment;
+
+namespace Lanraria.Activitys
+{
+    [Activity(Label = "Demo App", Theme = "@style/MyTheme.Base", Icon = "@drawable/icon", ConfigurationChanges = ConfigChanges.Orientation | ConfigChanges.ScreenSize, ScreenOrientation = ScreenOrientation.Portrait)]
+    public class TotalSermonSearchActivity : BaseActivity
+    {
+        public void actionBarShow()
+        {
+            SupportActionBar.Show();
+        }
+        protected override void OnCreate(Bundle savedInstanceState)
+        {
+            base.OnCreate(savedInstanceState);
+            SetContentView(Resource.Layout.TotalSermonSearch);
+
+            ProgressBar mc_progresbar = FindViewById<ProgressBar>(Resource.Id.SermonprogressBar);
+            mc_progresbar.Activated = true;
+            mc_progresbar.Clickable = true;
+            mc_progresbar.Visibility = ViewStates.Visible;
+
+
+            var webview1 = CommonWebView = this.FindViewById<WebView>(Resource.Id.totalsermonsearchwebview);
+            webview1.Visibility = ViewStates.Invisible;
+            webview1.Settings.JavaScriptEnabled = true;
+            webview1.Settings.DomStorageEnabled = true;
+            webview1.Settings.CacheMode = Android.Webkit.CacheModes.NoCache;
+            webview1.Settings.SetRenderPriority(Android.Webkit.WebSettings.RenderPriority.High);
+            if ((int)Build.VERSION.SdkInt >= 19)
+                webview1.SetLayerType(Android.Views.LayerType.Hardware, null);
+            else
+                webview1.SetLayerType(Android.Views.LayerType.Software, null);
+            webview1.Settings.SetSupportZoom(false);//확대X
+            webview1.Settings.UseWideViewPort = false;
+            webview1.Settings.SetSupportMultipleWindows(false);
+            webview1.Settings.LoadWithOverviewMode = true;
+            webview1.Settings.SetAppCacheEnabled(true);
+            webview1.Settings.SetPluginState(Android.Webkit.WebSettings.PluginState.On);
+            webview1.Settings.SetLayoutAlgorithm(Android.Webkit.WebSettings.LayoutAlgorithm.SingleColumn);
+            webview1.SetWebViewClient(new TotalSermonSearchWebViewClient(this));
+            WebChromeClient webchromeClient1 = new WebChromeClient();
+            webview1.SetWebChromeClient(webchromeClient1);
+            webview1.LoadUrl(this.Resources.GetString(Resource.String.dns) + "/Sermon/SermonTotal.aspx");
+
+            SetBottomMenuBar();
+            BackPressClose();
+        }
+        public override void OnBackPressed()
+        {
+            Fragment opacity = SupportFragmentManager.FindFragmentByTag("OPACITY");
+            if (opacity != null)
+            {
+                LayoutNavigation.BaseRemoveFragment(this, opacity);
+                Fragment menu = SupportFragmentManager.FindFragmentByTag("MENUFRAG");
+                LayoutNavigation.BaseRemoveFragment(this, menu);
+                SupportFragmentManager.PopBackStackImmediate("OPACITY", 1);
+                SupportFragmentManager.PopBackStackImmediate("MENUFRAG", 1);
+            }
+            else
+            {
+                SupportFragmentManager.PopBackStackImmediate();
+                Intent newIntent = new Intent(this, typeof(MainTitleActivity));
+                newIntent.SetFlags(ActivityFlags.NoAnimation);
+                newIntent.SetFlags(ActivityFlags.NewTask);
+                this.StartActivity(newIntent);
+                OverridePendingTransition(Resource.Animation.hold, Resource.Animation.anim_in);
+                Finish();
+            }
+        }
+        public override void SetActionBar()
+        {
+            SupportActionBar.SetDisplayShowCustomEnabled(true);
+            SupportActionBar.SetCustomView(Resource.Layout.MainActionBarTextView);
+            SupportActionBar.Elevation = 0;
+
+            var menubutton = FindViewById<ImageButton>(Resource.Id.Menubutton);
+            var optionbutton = FindViewById<ImageButton>(Resource.Id.Searchbutton);
+            menubutton.Click += delegate
+            {
+                RunOnUiThread(() =>
+                {
+                    Fragment menu = SupportFragmentManager.FindFragmentByTag("MENUFRAG");
+                    if (menu == null)
+                    {
+                        var bundleopa = new Bundle();
+                        bundleopa.PutString("PAGETYPE", "MAIN");
+                        LayoutNavigation.BaseFragmentMove<OpacityFragment>(this, bundleopa, "OPACITY");
+                        var bundle = new Bundle();
+                        bundle.PutString("PAGETYPE", "MAIN");
+                        LayoutNavigation.BaseFragmentMove<MenuFragment>(this, bundle, "MENUFRAG");
+                    }
+                });
+            };
+            optionbutton.Click += delegate
+            {
+                RunOnUiThread(() =>
+                {
+                    var newIntent = new Intent(this, typeof(TotalSermonSearchActivity));
+                    StartActivity(newIntent);
+                    OverridePendingTransition(Resource.Animation.hold, Resource.Animation.anim_in);
+                    Finish();
+                });
+            };
+        }
+        public override void SetBottomMenuBar()
+        {
+            var homebutton = FindViewById<ImageButton>(Resource.Id.Bottombutton);
+            var notibutton = FindViewById<ImageButton>(Resource.Id.Bottombutton1);
+            var menubutton = FindViewById<ImageButton>(Resource.Id.Bottombutton2);
+            var topbutton = FindViewById<ImageButton>(Resource.Id.Bottombutton3);
+
+            homebutton.Click += delegate
+            {
+                var newIntent = new Intent(this, typeof(MainTitleActivity));
+                StartActivity(newIntent);
+                OverridePendingTransition(Resource.Animation.hold, Resource.Animation.anim_in);
+                Finish();
+            };
+
+            notibutton.Click += delegate
+            {
+                var newIntent = new Intent(this, typeof(MainTitleActivity));
+                StartActivity(newIntent);
+                OverridePendingTransition(Resource.Animation.hold, Resource.Animation.anim_in);
+                Finish();
+            };
+
+            menubutton.Click += delegate
+            {
+                Fragment menu = SupportFragmentManager.FindFragmentByTag("MENUFRAG");
+                if (menu == null)
+                {
+                    LayoutNavigation.BaseFragmentMove<OpacityFragment>(this, "OPACITY");
+                    var bundle = new Bundle();
+                    bundle.PutString("PAGETYPE", "SEARCH");
+                    LayoutNavigation.BaseFragmentMove<MenuFragment>(this, bundle, "MENUFRAG");
+                }
+            };
+
+            topbutton.Click += delegate
+            {
+                var anim = ObjectAnimator.OfInt(CommonWebView, "scrollY", CommonWebView.ScrollY, 0);
+                anim.SetDuration(500);
+                anim.Start();
+            };
+        }
+    }
+    public class TotalSermonSearchWebViewClient : WebViewClient
+    {
+        private AppCompatActivity wAppCompatActivity;
+        public TotalSermonSearchWebViewClient(AppCompatActivity appcompatActivity)
+        {
+            wAppCompatActivity = appcompatActivity;
+        }
+        [Obsolete("ShouldOverrideUrlLoading(WebView view, string urlEncode)은 API 23 이상부터는 사용되지 않음으로 표시되지만 작동한다. 모든 안드로이드 버전에서 지원함. 참고 https://stackoverflow.com/questions/36484074/is-shouldoverrideurlloading-really-deprecated-what-can-i-use-instead")]
+        public override bool ShouldOverrideUrlLoading(WebView view, string url)
+        {
+            var encodeUrl = System.Web.HttpUtility.UrlDecode(url);
+            if (encodeUrl.Contains("SermonTotalResult.aspx"))
+            {
+                wAppCompatActivity.RunOnUiThread(() => 
+                {
+                    var intent = new Intent(wAppCompatActivity, typeof(TotalSearchResultActivity));
+                    intent.PutExtra("URL", encodeUrl);
+                    wAppCompatActivity.StartActivity(intent);
+                    wAppCompatActivity.Finish();
+                }); 
+                return true;
+            }
+            else
+            {
+                return true;
+            }
+        }
+        public override void OnPageFinished(WebView view, string url)
+        {
+            base.OnPageFinished(view, url);
+            ProgressBar mc_progresbar = wAppCompatActivity.FindViewById<ProgressBar>(Resource.Id.SermonprogressBar);
+            mc_progresbar.Activated = false;
+            mc_progresbar.Clickable = true;
+            mc_progresbar.Visibility = ViewStates.Gone;
+            var webview = wAppCompatActivity.FindViewById<WebView>(Resource.Id.totalsermonsearchwebview);
+            webview.Visibility = ViewStates.Visible;
+        }
+    }
+}

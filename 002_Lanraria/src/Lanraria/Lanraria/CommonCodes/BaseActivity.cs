@@ -1,0 +1,212 @@
+using Android.App;
+using Android.Content;
+using Android.OS;
+using Android.Webkit;
+using AndroidX.AppCompat.App;
+using AndroidX.Fragment.App;
+using Lanraria.Activitys;
+using Lanraria.Fragments;
+using System;
+using Android.Content.PM;
+using Android.Views;
+using Android.Graphics;
+using System.Runtime;
+using Android.Animation;
+using Android.Widget;
+using Fragment = AndroidX.Fragment.App.Fragment;
+
+namespace Lanraria.CommonCodes
+{
+    public class BaseActivity : AppCompatActivity
+    {
+        public Context CommonContext { get; set; }
+        public Activity CommonActivity { get; set; }
+        public AppCompatActivity CommonAppCompat { get; set; }
+        public BackPressCloseHandler CommonBackPressCloseHandler { get; set; }
+        public WebView CommonWebView { get; set; }
+        public WebChromeClient.ICustomViewCallback CommonCustomViewCallback { get; set; }
+        public FrameLayout CommonFullscreenContainer { get; set; }
+
+        protected override void OnCreate(Bundle savedInstanceState)
+        {
+            base.OnCreate(savedInstanceState);
+
+            CommonContext = this;
+            CommonActivity = this;
+            CommonAppCompat = this;
+            SetActionBar();
+        }
+
+        public override void OnBackPressed()
+        {
+            base.OnBackPressed();
+            Fragment opacityFrag = SupportFragmentManager.FindFragmentByTag("OPACITY");
+            Fragment youtubeFrag = SupportFragmentManager.FindFragmentByTag("EDUREQUEST");
+            if (opacityFrag != null)
+            {
+                BackPressMenuClose(opacityFrag);
+            }
+            else if (youtubeFrag != null && opacityFrag == null)
+            {
+                if (youtubeFrag.Activity.RequestedOrientation == ScreenOrientation.Landscape)
+                {
+                    View view = youtubeFrag.View;
+                    const ScreenOrientation ScreenOrientationPortrait = ScreenOrientation.Portrait;
+                    Window window = youtubeFrag.Activity.Window;
+                    WindowManagerLayoutParams attrs = window.Attributes;
+                    const WindowManagerFlags WMLFullscreen = WindowManagerFlags.Fullscreen;
+
+                    window.ClearFlags(WMLFullscreen);
+                    if (view != null)
+                        view.SystemUiVisibility = StatusBarVisibility.Visible;
+                    attrs.Flags = WindowManagerFlags.DrawsSystemBarBackgrounds | WindowManagerFlags.SplitTouch | WindowManagerFlags.LayoutInsetDecor | WindowManagerFlags.LayoutInScreen;
+                    window.AddFlags(attrs.Flags);
+                    window.Attributes = attrs;
+                    if ((int)Android.OS.Build.VERSION.SdkInt >= 23)
+                        window.SetStatusBarColor(Color.ParseColor("#BF3E42"));
+                    FrameLayout decor = (FrameLayout)youtubeFrag.Activity.Window.DecorView;
+                    decor.RemoveView(CommonFullscreenContainer);
+                    CommonFullscreenContainer = null;
+                    view = null;
+                    CommonCustomViewCallback.OnCustomViewHidden();
+                    youtubeFrag.Activity.RequestedOrientation = ScreenOrientationPortrait;
+                }
+                else
+                {
+                    LayoutNavigation.BaseRemoveFragment(this, youtubeFrag);
+                    SupportFragmentManager.PopBackStackImmediate("EDUREQUEST", AndroidX.Fragment.App.FragmentManager.PopBackStackInclusive);
+                    SetActionBar();
+                }
+            }
+            else
+            {
+                SupportFragmentManager.PopBackStackImmediate();
+                Intent i = new Intent(this, typeof(MainTitleActivity));
+                i.SetFlags(ActivityFlags.ClearWhenTaskReset);
+                i.SetFlags(ActivityFlags.NewTask);
+                StartActivity(i);
+                OverridePendingTransition(Resource.Animation.fade_in, Resource.Animation.fade_out);
+                Finish();
+            }
+        }
+
+        protected override void OnPause()
+        {
+            base.OnPause();
+
+            if (CommonWebView != null)
+            {
+                CommonWebView.OnPause();
+                CommonWebView.PauseTimers();
+            }
+        }
+
+        protected override void OnResume()
+        {
+            base.OnResume();
+
+            if (CommonWebView != null)
+            {
+                CommonWebView.OnResume();
+                CommonWebView.ResumeTimers();
+            }
+        }
+        protected override void Dispose(bool disposing)
+        {
+            base.Dispose(disposing);
+            GC.Collect(GC.MaxGeneration);
+        }
+        protected override void OnDestroy()
+        {
+            base.OnDestroy();
+            if (CommonWebView != null)
+                CommonWebView.Destroy();
+            Dispose();
+        }
+
+        public void GetcustomViewCallback(WebChromeClient.ICustomViewCallback callback)
+        {
+            CommonCustomViewCallback = callback;
+        }
+        public void GetFullScreenContainer(FrameLayout fContainer)
+        {
+            CommonFullscreenContainer = fContainer;
+        }
+        public void ActionBarReSet()
+        {
+            SetActionBar();
+            CommonWebView.Reload();
+        }
+        public void ActiveOnResume()
+        {
+            OnResume();
+        }
+
+        public virtual void SetActionBar()
+        {
+        }
+
+        public virtual void ActionBarShow()
+        {
+            SupportActionBar.Show();
+        }
+
+        public virtual void BackPressMenuClose(Fragment GetopFrag)
+        {
+            if (GetopFrag != null)
+            {
+                LayoutNavigation.BaseRemoveFragment(this, GetopFrag);
+
+                Fragment menuFrag = SupportFragmentManager.FindFragmentByTag("MENUFRAG");
+                LayoutNavigation.BaseRemoveFragment(this, menuFrag);
+                SupportFragmentManager.PopBackStackImmediate("OPACITY", AndroidX.Fragment.App.FragmentManager.PopBackStackInclusive);
+                SupportFragmentManager.PopBackStackImmediate("MENUFRAG", AndroidX.Fragment.App.FragmentManager.PopBackStackInclusive);
+            }
+        }
+
+        public void BackPressClose()
+        {
+            CommonBackPressCloseHandler = new BackPressCloseHandler(this);
+        }
+        public virtual void SetBottomMenuBar()
+        {
+            ImageButton backbotbtn = FindViewById<ImageButton>(Resource.Id.BackBotBtn);
+            ImageButton homebutbtn = FindViewById<ImageButton>(Resource.Id.HomeBtn);
+            ImageButton menubotbtn = FindViewById<ImageButton>(Resource.Id.MenuBotBtn);
+            ImageButton topmoveebotbtn = FindViewById<ImageButton>(Resource.Id.TopMoveBotBtn);
+
+            backbotbtn.Click += (q, w) =>
+            {
+                Intent i = new Intent(this, typeof(MainTitleActivity));
+                StartActivity(i);
+                OverridePendingTransition(Resource.Animation.fade_in, Resource.Animation.fade_out);
+                Finish();
+            };
+            homebutbtn.Click += (t, y) =>
+            {
+                Intent i = new Intent(this, typeof(MainTitleActivity));
+                StartActivity(i);
+                OverridePendingTransition(Resource.Animation.fade_in, Resource.Animation.fade_out);
+                Finish();
+            };
+            menubotbtn.Click += (s, e) =>
+            {
+                Fragment MenuFrag = SupportFragmentManager.FindFragmentByTag("MENUFRAG");
+
+                if (MenuFrag == null)
+                {
+                    LayoutNavigation.BaseFragmentMove<OpacityFragment>(this, "OPACITY");
+                    Bundle menuargs = new Bundle();
+                    menuargs.PutString("PAGETYPE", "NEWS");
+                    LayoutNavigation.BaseFragmentMove<MenuFragment>(this, menuargs, "MENUFRAG");
+                }
+            };
+            topmoveebotbtn.Click += (e, r) =>
+            {
+                ObjectAnimator anim = ObjectAnimator.OfInt(this.CommonWebView, "scrollY", CommonWebView.ScrollY, 0);
+                anim.SetDuration(500);
+                anim.Start();
+            };
+        }
+    }
+}
