@@ -6,6 +6,7 @@ using AndroidX.AppCompat.App;
 using Android.Views;
 using Google.Android.Material.Navigation;
 using AndroidX.DrawerLayout.Widget;
+using Lanraria.CommonCodes;
 
 namespace Lanraria.Activitys
 {

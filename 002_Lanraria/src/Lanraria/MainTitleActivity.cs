@@ -26,9 +26,7 @@ using Share.Items;
 
 using Xamarin.Essentials;
 
-using Lanraria.Holders;
 using Lanraria.CommonCodes;
-using Lanraria.Intents;
 using Lanraria.Fragments;
 
 namespace Lanraria.Activitys

@@ -32,7 +32,7 @@ namespace Share.Items
 
             switch (method)
             {
-                case ITEMSTYPE.MAIN:
+                case ITEMSTYPE.ONAIR:
                     url = string.Format("{0}/{1}", localUrl, "WebServices/OnairJsonService.aspx");
                     this.Parameter = "";
                     break;
@@ -94,6 +94,6 @@ namespace Share.Items
 
     public enum ITEMSTYPE
     {
-        MAIN
+        ONAIR
     }
 }

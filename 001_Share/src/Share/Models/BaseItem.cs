@@ -14,16 +14,19 @@ namespace Share.Models
         private int mTotalRowCount;
         public string ReturnCode
         {
+            get { return this.mReturnCode; }
             set { this.mReturnCode = value; }
         }
 
         public string ReturnMessage
         {
+            get { return this.mReturnMessage; }
             set { this.mReturnMessage = value; }
         }
 
         public int TotalRowCount
         {
+            get { return this.mTotalRowCount; }
             set { this.mTotalRowCount = value; }
         }
 

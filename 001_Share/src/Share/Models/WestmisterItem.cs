@@ -6,7 +6,7 @@ namespace Share.Models
     public class WestminsterItem : BaseItem
     {
         [DebuggerBrowsableAttribute(DebuggerBrowsableState.Never)]
-        private List<WestminsterItems> mItems;
+        private List<WestminsterItems> mItems = new List<WestminsterItems>();
 
         public List<WestminsterItems> Items { get { return mItems; } }
     }
@@ -30,26 +30,31 @@ namespace Share.Models
 
         public int Idx
         {
+            get { return this.mIdx; }
             set { this.mIdx = value; }
         }
 
         public bool Read
         {
+            get { return this.mRead; }
             set { this.mRead = value; }
         }
 
         public string Qnum
         {
+            get { return this.mQnum; }
             set { this.mQnum = value; }
         }
 
         public string Question
         {
+            get { return this.mQuestion; }
             set { this.mQuestion = value; }
         }
 
         public string Answer
         {
+            get { return this.mAnswer; }
             set { this.mAnswer = value; }
         }
 

@@ -11,7 +11,6 @@ using Lanraria.Activitys;
 using Lanraria.CommonCodes;
 
 using System;
-using Lanraria.CommonCodes.Dialog;
 
 using AlertDialog = Android.App.AlertDialog;
 using Fragment = AndroidX.Fragment.App.Fragment;

@@ -13,7 +13,6 @@ using Lanraria.Activitys;
 using Lanraria.CommonCodes;
 
 using System;
-using Lanraria.CommonCodes.Dialog;
 
 using AlertDialog = Android.App.AlertDialog;
 

@@ -11,7 +11,6 @@ using Android.Views;
 using Android.Views.Animations;
 using Android.Webkit;
 using Android.Net;
-using Lanraria.Adapters;
 using Android.Runtime;
 using com.refractored;
 using static Android.Views.ViewGroup;
@@ -29,7 +28,6 @@ using static Android.Provider.Settings;
 using Uri = Android.Net.Uri;
 using Android.Graphics.Pdf;
 using AndroidX.Core.App;
-using LanrariaShare;
 using Fragment = AndroidX.Fragment.App.Fragment;
 using FragmentManager = AndroidX.Fragment.App.FragmentManager;
 

@@ -21,7 +21,6 @@ using Android.Graphics.Drawables;
 using Xamarin.Essentials;
 using static Android.Provider.Settings;
 using System.Text;
-using LanrariaShare;
 using AndroidX.AppCompat.App;
 using Lanraria.CommonCodes;
 using Fragment = AndroidX.Fragment.App.Fragment;

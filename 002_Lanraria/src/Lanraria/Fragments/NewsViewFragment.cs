@@ -216,6 +216,15 @@ namespace Lanraria.Fragments
                 CommonAppcompat.Finish();
             };
         }
+
+        /// <summary>
+        /// 상세 화면 종류 (공지 : 1, 뉴스 : 2)
+        /// </summary>
+        public enum Noticefile
+        {
+            Notice = 1,
+            News = 2
+        }
     }
 
     public class NewsViewClient : WebViewClient

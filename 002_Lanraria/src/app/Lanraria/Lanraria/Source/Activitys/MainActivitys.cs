@@ -669,4 +669,14 @@ namespace Lanraria.Activitys
             }
         }
     }
+
+    /// <summary>
+    /// 홈페이지 목록 화면 종류 1:공지사항 2:새소식 3:주보
+    /// </summary>
+    public enum WebNewsType
+    {
+        Notice = 1,
+        News = 2,
+        Paper = 3
+    }
 }

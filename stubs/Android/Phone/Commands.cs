@@ -1,0 +1,140 @@
+// Stand-in for the Android device itself: the commands a user types on the phone (see stubs/Device).
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Text;
+using System.Threading;
+using Android.App;
+using Android.Content;
+using Android.Views;
+using Android.Webkit;
+using Android.Widget;
+
+namespace Phone
+{
+    public partial class Device
+    {
+        /// <summary>Runs one typed command and waits until the phone is idle; returns what the command prints.</summary>
+        public string Run(string line)
+        {
+            string[] words = line.Trim().Split(' ', 2, StringSplitOptions.RemoveEmptyEntries);
+            if (words.Length == 0)
+                return "";
+            string rest = words.Length > 1 ? words[1].Trim() : null;
+            string output = "";
+            if (words[0] == "wait")
+            {
+                Thread.Sleep(int.Parse(rest));
+                Idle();
+                return "";
+            }
+            Invoke(() => output = Command(words[0], rest));
+            return output;
+        }
+
+        string Command(string command, string rest)
+        {
+            string[] args = rest?.Split(' ', StringSplitOptions.RemoveEmptyEntries) ?? new string[0];
+            switch (command)
+            {
+                case "screen":
+                    return Screen();
+                case "tap":
+                    View view = Find(rest);
+                    if (view == null)
+                        return "no view " + rest;
+                    view.PerformClick();
+                    return "";
+                case "link":
+                    string id = args.Length > 1 ? args[0] : null;
+                    WebView page = TopWebView(id);
+                    if (page == null)
+                        return "no web page";
+                    page.Navigate(args[args.Length - 1]);
+                    return "";
+                case "alert":
+                case "confirm":
+                case "video":
+                    WebView web = TopWebView(null);
+                    if (web == null)
+                        return "no web page";
+                    if (command == "alert")
+                        web.JsAlert(rest);
+                    else if (command == "confirm")
+                        web.JsConfirm(rest);
+                    else
+                        web.ShowVideo();
+                    return "";
+                case "button":
+                    Dialog dialog = Dialogs.LastOrDefault(d => d.Buttons.Any(b => b.Text == rest));
+                    if (dialog == null)
+                        return "no button " + rest;
+                    dialog.Press(rest);
+                    return "";
+                case "back":
+                    Dialog shown = Dialogs.LastOrDefault();
+                    if (shown != null)
+                    {
+                        if (shown.Cancelable)
+                            shown.Dismiss();
+                        return "";
+                    }
+                    Top?.OnBackPressed();
+                    return "";
+                case "network":
+                    Network = rest == "on";
+                    return "";
+                case "install":
+                    Installed[args[0]] = args.Skip(1).ToArray();
+                    return "";
+                case "start":
+                    Type type = App.GetTypes().FirstOrDefault(t => t.Name == args[0] && typeof(Activity).IsAssignableFrom(t));
+                    if (type == null)
+                        return "no activity " + args[0];
+                    Intent intent = new Intent(Application, type);
+                    foreach (string pair in args.Skip(1))
+                    {
+                        string[] kv = pair.Split('=', 2);
+                        if (int.TryParse(kv[1], out int number))
+                            intent.PutExtra(kv[0], number);
+                        else
+                            intent.PutExtra(kv[0], kv[1]);
+                    }
+                    StartActivity(Top ?? Application, intent);
+                    return "";
+                case "quit":
+                    End();
+                    return "";
+                default:
+                    return "unknown command " + command;
+            }
+        }
+
+        string Screen()
+        {
+            Activity top = Top;
+            if (top == null)
+                return "no activity";
+            StringBuilder text = new StringBuilder();
+            text.AppendLine("activity " + top.GetType().Name + (top.RequestedOrientation == Android.Content.PM.ScreenOrientation.Landscape ? " (landscape)" : ""));
+            if (top is AndroidX.Fragment.App.FragmentActivity fragments && fragments.SupportFragmentManager.Tags.Any())
+                text.AppendLine("fragments " + string.Join(" ", fragments.SupportFragmentManager.Tags));
+            foreach (View view in Shown())
+            {
+                string name = NameOf(1, view.Id);
+                string state = view.Describe();
+                if (name == null && state == null)
+                    continue;
+                text.Append("  " + (name ?? "-") + " " + view.GetType().Name);
+                if (view.Visibility != ViewStates.Visible)
+                    text.Append(" " + view.Visibility.ToString().ToLower());
+                if (state != null)
+                    text.Append(" " + state);
+                text.AppendLine();
+            }
+            foreach (Dialog dialog in Dialogs)
+                text.AppendLine("dialog " + dialog.Describe());
+            return text.ToString().TrimEnd();
+        }
+    }
+}
