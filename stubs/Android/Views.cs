@@ -16,6 +16,7 @@ namespace Android.Views
     {
         internal readonly Context Context;
         internal ViewGroup Parent;
+        internal string Layout;
 
         public View(Context context)
         {
@@ -214,6 +215,7 @@ namespace Android.Views
         {
             XElement element = XDocument.Load(context.Device.ResourcePath("layout", 0, resource)).Root;
             View view = Create(element, root);
+            view.Layout = context.Device.NameOf(0, resource);
             if (root != null && attachToRoot)
             {
                 root.AddView(view);

@@ -237,10 +237,6 @@ namespace Lanraria
             public const int imgBtnUpArrow = 2131361853;
             // aapt resource value: 0x7F0A003E
             public const int ImgSlide = 2131361854;
-            // aapt resource value: 0x7F0A003F
-            public const int intro_progress = 2131361855;
-            // aapt resource value: 0x7F0A0040
-            public const int intro_webview = 2131361856;
             // aapt resource value: 0x7F0A0041
             public const int Layout = 2131361857;
             // aapt resource value: 0x7F0A0042

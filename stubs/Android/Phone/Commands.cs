@@ -121,6 +121,8 @@ namespace Phone
                 text.AppendLine("fragments " + string.Join(" ", fragments.SupportFragmentManager.Tags));
             foreach (View view in Shown())
             {
+                if (view.Layout != null)
+                    text.AppendLine(" layout " + view.Layout);
                 string name = NameOf(1, view.Id);
                 string state = view.Describe();
                 if (name == null && state == null)

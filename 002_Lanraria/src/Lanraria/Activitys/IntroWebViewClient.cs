@@ -276,12 +276,12 @@ namespace Lanraria.Activitys
         {
             base.OnPageFinished(view, url);
 
-            ProgressBar wIntroProgressBar = wActivity.FindViewById<ProgressBar>(Resource.Id.intro_progress);
+            ProgressBar wIntroProgressBar = wActivity.FindViewById<ProgressBar>(Resource.Id.mProgressBar);
             wIntroProgressBar.Activated = false;
             wIntroProgressBar.Clickable = true;
             wIntroProgressBar.Visibility = Android.Views.ViewStates.Gone;
 
-            WebView _myLoginPage = wActivity.FindViewById<WebView>(Resource.Id.intro_webview);
+            WebView _myLoginPage = wActivity.FindViewById<WebView>(Resource.Id.CommonWebView);
             _myLoginPage.Visibility = Android.Views.ViewStates.Visible;
         }
     }

@@ -1,0 +1,13 @@
+#!/usr/bin/env bash
+# Starts the on-air service replacement, runs the phone with http_proxy pointing at it, stops the service on exit.
+#   stubs/start.sh [STATE]     STATE is the broadcast state the service answers: 2 = on air (default), else off air
+# The phone reads typed commands from standard input; a file of commands can be piped in.
+set -euo pipefail
+cd "$(dirname "$0")/.."
+dotnet build -v q -nologo -clp:ErrorsOnly stubs/Device/Device.csproj >&2
+dotnet build -v q -nologo -clp:ErrorsOnly stubs/OnAirServer/OnAirServer.csproj >&2
+exec 3< <(dotnet stubs/OnAirServer/bin/Debug/net10.0/OnAirServer.dll "${1:-2}")
+server=$!
+trap 'kill $server 2>/dev/null || true' EXIT
+read -r port <&3
+http_proxy="http://127.0.0.1:$port" dotnet stubs/Device/bin/Debug/net10.0/Device.dll
