@@ -4,8 +4,9 @@
 # The phone reads typed commands from standard input; a file of commands can be piped in.
 set -euo pipefail
 cd "$(dirname "$0")/.."
-dotnet build -v q -nologo -clp:"ErrorsOnly;NoSummary" stubs/Device/Device.csproj >&2
-dotnet build -v q -nologo -clp:"ErrorsOnly;NoSummary" stubs/OnAirServer/OnAirServer.csproj >&2
+for project in stubs/Device/Device.csproj stubs/OnAirServer/OnAirServer.csproj; do
+    out=$(dotnet build -v q -nologo "$project" 2>&1) || { echo "$out" >&2; exit 1; }
+done
 exec 3< <(dotnet stubs/OnAirServer/bin/Debug/net10.0/OnAirServer.dll "${1:-2}")
 server=$!
 trap 'kill $server 2>/dev/null || true' EXIT
