@@ -573,7 +573,7 @@ namespace AndroidX.ViewPager.Widget
         }
     }
 
-    /// <summary>Pages of an adapter: the current one and one on each side are instantiated; only the current one is shown.</summary>
+    /// <summary>Pages of an adapter: at layout, the current one and one on each side are instantiated; only the current one is shown.</summary>
     public class ViewPager : ViewGroup
     {
         PagerAdapter adapter;
@@ -593,7 +593,7 @@ namespace AndroidX.ViewPager.Widget
                 adapter = value;
                 items.Clear();
                 current = 0;
-                Populate();
+                Post(Populate);
             }
         }
 
@@ -611,7 +611,7 @@ namespace AndroidX.ViewPager.Widget
             if (item == current)
                 return;
             current = item;
-            Populate();
+            Post(Populate);
             foreach (IOnPageChangeListener listener in listeners.ToList())
                 listener.OnPageSelected(item);
         }

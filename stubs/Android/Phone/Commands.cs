@@ -46,11 +46,11 @@ namespace Phone
                     view.PerformClick();
                     return "";
                 case "link":
-                    string id = args.Length > 1 ? args[0] : null;
+                    string id = args.Length > 1 && Names[1].ContainsKey(args[0]) ? args[0] : null;
                     WebView page = TopWebView(id);
                     if (page == null)
                         return "no web page";
-                    page.Navigate(args[args.Length - 1]);
+                    page.Navigate(id == null ? rest : rest.Substring(id.Length).Trim());
                     return "";
                 case "alert":
                 case "confirm":
@@ -66,13 +66,13 @@ namespace Phone
                         web.ShowVideo();
                     return "";
                 case "button":
-                    Dialog dialog = Dialogs.LastOrDefault(d => d.Buttons.Any(b => b.Text == rest));
+                    Dialog dialog = Shown<Dialog>().LastOrDefault(d => d.Buttons.Any(b => b.Text == rest));
                     if (dialog == null)
                         return "no button " + rest;
                     dialog.Press(rest);
                     return "";
                 case "back":
-                    Dialog shown = Dialogs.LastOrDefault();
+                    Dialog shown = Shown<Dialog>().LastOrDefault();
                     if (shown != null)
                     {
                         if (shown.Cancelable)
@@ -80,6 +80,12 @@ namespace Phone
                         return "";
                     }
                     Top?.OnBackPressed();
+                    return "";
+                case "tab":
+                    AndroidX.ViewPager.Widget.ViewPager pager = Shown().OfType<AndroidX.ViewPager.Widget.ViewPager>().LastOrDefault();
+                    if (pager == null)
+                        return "no tabs";
+                    pager.CurrentItem = int.Parse(rest);
                     return "";
                 case "network":
                     Network = rest == "on";
@@ -110,6 +116,12 @@ namespace Phone
             }
         }
 
+        /// <summary>The dialogs over the top activity.</summary>
+        IEnumerable<T> Shown<T>() where T : Dialog
+        {
+            return Dialogs.OfType<T>().Where(d => d.Owner == Top).ToList();
+        }
+
         string Screen()
         {
             Activity top = Top;
@@ -134,7 +146,7 @@ namespace Phone
                     text.Append(" " + state);
                 text.AppendLine();
             }
-            foreach (Dialog dialog in Dialogs)
+            foreach (Dialog dialog in Shown<Dialog>())
                 text.AppendLine("dialog " + dialog.Describe());
             return text.ToString().TrimEnd();
         }

@@ -549,7 +549,7 @@ namespace Lanraria.Fragments
                 else if (ViewTYPE == "MAIN")
                     (mActivity as MainTitleActivity).GetFullScreenContainer(mFullscreenContainer);
                 else
-                    (mActivity as TotalSermonListActivity).GetFullScreenContainer(mFullscreenContainer);
+                    (mActivity as BaseActivity).GetFullScreenContainer(mFullscreenContainer);
 
                 decor.AddView(mFullscreenContainer, COVER_SCREEN_PARAMS);
 
@@ -562,7 +562,7 @@ namespace Lanraria.Fragments
                 else if (ViewTYPE == "MAIN")
                     (mActivity as MainTitleActivity).GetcustomViewCallback(callback);
                 else
-                    (mActivity as TotalSermonListActivity).GetcustomViewCallback(callback);
+                    (mActivity as BaseActivity).GetcustomViewCallback(callback);
 
                 mActivity.RequestedOrientation = ScreenOrientation.Landscape;
             }

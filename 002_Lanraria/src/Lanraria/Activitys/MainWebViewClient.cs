@@ -52,7 +52,7 @@ namespace Lanraria.Activitys
                         if (url.Contains("TYPE=S"))
                         {
                             int nLastURLIdx = tempBannerURL[0].ToLower().LastIndexOf("idx=");
-                            String[] seq = tempBannerURL[0].Substring(nLastURLIdx + 4, 10).Split('&');
+                            String[] seq = tempBannerURL[0].Substring(nLastURLIdx + 4, Math.Min(10, tempBannerURL[0].Length - (nLastURLIdx + 4))).Split('&');
                             string sSermonListURL = string.Format("{0}{1}{2}{3}", wActivity.Resources.GetString(Resource.String.url), "/Sermon/SermonList.aspx?Seq=", seq[0], "&Stype=S");
 
                             wActivity.RunOnUiThread(() =>
@@ -80,6 +80,8 @@ namespace Lanraria.Activitys
 
                                 LayoutNavigation.BaseFragmentMove<SermonViewFragment>(wActivity, bundle, "SERMONVIEW");
                             });
+
+                            return true;
                         }
                     }
                     else

@@ -333,7 +333,7 @@ namespace Lanraria.Fragments
                 mFullscreenContainer.AddView(view, COVER_SCREEN_PARAMS);
 
                 if(!MAINTYPE) 
-                  ((NewsActivity)mActivity).GetFullScreenContainer(mFullscreenContainer);
+                  ((BaseActivity)mActivity).GetFullScreenContainer(mFullscreenContainer);
                 else if(MAINTYPE)
                  ((MainTitleActivity)mActivity).GetFullScreenContainer(mFullscreenContainer);
 
@@ -343,7 +343,7 @@ namespace Lanraria.Fragments
                 mCustomViewCallback = callback;
 
                 if(!MAINTYPE) 
-                  ((NewsActivity)mActivity).GetcustomViewCallback(callback);
+                  ((BaseActivity)mActivity).GetcustomViewCallback(callback);
                 else if (MAINTYPE) 
                   ((MainTitleActivity)mActivity).GetcustomViewCallback(callback);
 

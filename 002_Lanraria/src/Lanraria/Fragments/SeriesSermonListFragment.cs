@@ -438,12 +438,12 @@ namespace Lanraria.Fragments
                 FrameLayout decor = (FrameLayout)mActivity.Window.DecorView;
                 mFullscreenContainer = new SeriesFullscreenHolder(mActivity.ApplicationContext);
                 mFullscreenContainer.AddView(view, COVER_SCREEN_PARAMS);
-                ((CoreActivities.TotalSermonListActivity)mActivity).GetFullScreenContainer(mFullscreenContainer);
+                ((BaseActivity)mActivity).GetFullScreenContainer(mFullscreenContainer);
                 decor.AddView(mFullscreenContainer, COVER_SCREEN_PARAMS);
                 mCustomView = view;
                 setFullscreen(true);
                 mCustomViewCallback = callback;
-                ((CoreActivities.TotalSermonListActivity)mActivity).GetcustomViewCallback(callback);
+                ((BaseActivity)mActivity).GetcustomViewCallback(callback);
                 mActivity.RequestedOrientation = ScreenOrientation.Landscape;
                 base.OnShowCustomView(view, callback);
             }
