@@ -100,7 +100,7 @@ namespace Lanraria.Activitys
                 mFullscreenContainer = new IntroFullscreenHolder(mActivity.ApplicationContext);
                 mFullscreenContainer.AddView(view, COVER_SCREEN_PARAMS);
 
-                ((IntroActivity)mActivity).GetFullScreenContainer(mFullscreenContainer);
+                ((CommonCodes.BaseActivity)mActivity).GetFullScreenContainer(mFullscreenContainer);
 
                 decor.AddView(mFullscreenContainer, COVER_SCREEN_PARAMS);
 
@@ -108,7 +108,7 @@ namespace Lanraria.Activitys
                 setFullscreen(true);
                 mCustomViewCallback = callback;
 
-                ((IntroActivity)mActivity).GetcustomViewCallback(callback);
+                ((CommonCodes.BaseActivity)mActivity).GetcustomViewCallback(callback);
                 mActivity.RequestedOrientation = ScreenOrientation.Landscape;
             }
             base.OnShowCustomView(view, callback);

@@ -50,8 +50,8 @@ namespace Lanraria.Fragments
 
                     if (PAGETYPE == "MAIN")
                     {
-                        MainTitleActivity activity = ((MainTitleActivity)wActivity);
-                        activity.WebViewResume();
+                        CommonCodes.BaseActivity activity = ((CommonCodes.BaseActivity)wActivity);
+                        activity.ActiveOnResume();
                     }
                 });
             }

@@ -151,6 +151,7 @@ public class IntroActivity : BaseActivity
         var isOnline = networkInfo != null && networkInfo.IsConnected;
 
         var TYPE = Intent.GetIntExtra("TYPE", 1);
+        ViewType = TYPE;
 
         switch (TYPE)
         {
@@ -344,7 +345,7 @@ public class IntroActivity : BaseActivity
 
                     if (OpacityFragment != null)
                     {
-                        LayoutNavigation.BaseRemoveFragment(this, OnAirFragment);
+                        LayoutNavigation.BaseRemoveFragment(this, OpacityFragment);
 
                         var MenuFragment = SupportFragmentManager.FindFragmentByTag("MENUFRAG");
                         LayoutNavigation.BaseRemoveFragment(this, MenuFragment);
