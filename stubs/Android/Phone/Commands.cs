@@ -104,7 +104,7 @@ namespace Phone
                         if (int.TryParse(kv[1], out int number))
                             intent.PutExtra(kv[0], number);
                         else
-                            intent.PutExtra(kv[0], kv[1]);
+                            intent.PutExtra(kv[0], kv[1].Trim('"'));
                     }
                     StartActivity(Top ?? Application, intent);
                     return "";
