@@ -680,7 +680,9 @@ namespace Lanraria.Fragments
             {//세례교육
                 wActivity.SupportFragmentManager.PopBackStackImmediate("OPACITY", FragmentManager.PopBackStackInclusive);
                 wActivity.SupportFragmentManager.PopBackStackImmediate();
-                BaseFragmentMove<BaptismIndexFragment>(wActivity, "BAPTISMINDEX");
+                Android.OS.Bundle bundle = new Android.OS.Bundle();
+                bundle.PutInt("Idx", Convert.ToInt32(urlDecode.Split('^')[2]));
+                BaseFragmentMove<BaptismIndexFragment>(wActivity, bundle, "BAPTISMINDEX");
             }
             else if (urlDecode.Contains("^REQUIRED"))
             {//예배필청
