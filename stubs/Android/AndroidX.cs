@@ -91,8 +91,10 @@ namespace AndroidX.AppCompat.App
 
     public class ActionBarDrawerToggle : Java.Lang.Object, AndroidX.DrawerLayout.Widget.DrawerLayout.IDrawerListener
     {
+        /// <summary>The toolbar's navigation button opens the drawer.</summary>
         public ActionBarDrawerToggle(Android.App.Activity activity, AndroidX.DrawerLayout.Widget.DrawerLayout drawerLayout, AndroidX.AppCompat.Widget.Toolbar toolbar, int openDrawerContentDescRes, int closeDrawerContentDescRes)
         {
+            toolbar.Click += (sender, e) => drawerLayout.Opened = true;
         }
 
         public void SyncState()
@@ -171,8 +173,11 @@ namespace AndroidX.Core.View
 
 namespace AndroidX.DrawerLayout.Widget
 {
+    /// <summary>Its navigation drawer shows only while it is open.</summary>
     public class DrawerLayout : ViewGroup
     {
+        internal bool Opened;
+
         public DrawerLayout(Context context) : base(context)
         {
         }
@@ -183,6 +188,17 @@ namespace AndroidX.DrawerLayout.Widget
 
         public void CloseDrawers()
         {
+            Opened = false;
+        }
+
+        internal override IEnumerable<View> ShownChildren()
+        {
+            return Children.Where(child => Opened || !(child is Google.Android.Material.Navigation.NavigationView)).ToList();
+        }
+
+        internal override string Describe()
+        {
+            return Opened ? "drawer open" : "drawer closed";
         }
 
         public interface IDrawerListener
@@ -573,11 +589,13 @@ namespace AndroidX.ViewPager.Widget
         }
     }
 
-    /// <summary>Pages of an adapter: at layout, the current one and one on each side are instantiated; only the current one is shown.</summary>
+    /// <summary>Pages of an adapter: at the first layout, then at each page change, the current one and one on each side are
+    /// instantiated; only the current one is shown.</summary>
     public class ViewPager : ViewGroup
     {
         PagerAdapter adapter;
         int current;
+        bool laidOut;
         readonly Dictionary<int, Java.Lang.Object> items = new Dictionary<int, Java.Lang.Object>();
         readonly List<IOnPageChangeListener> listeners = new List<IOnPageChangeListener>();
 
@@ -593,6 +611,7 @@ namespace AndroidX.ViewPager.Widget
                 adapter = value;
                 items.Clear();
                 current = 0;
+                laidOut = false;
                 Post(Populate);
             }
         }
@@ -611,7 +630,8 @@ namespace AndroidX.ViewPager.Widget
             if (item == current)
                 return;
             current = item;
-            Post(Populate);
+            if (laidOut)
+                Populate();
             foreach (IOnPageChangeListener listener in listeners.ToList())
                 listener.OnPageSelected(item);
         }
@@ -629,6 +649,7 @@ namespace AndroidX.ViewPager.Widget
         {
             if (adapter == null || adapter.Count == 0)
                 return;
+            laidOut = true;
             for (int position = Math.Max(0, current - 1); position <= Math.Min(adapter.Count - 1, current + 1); position++)
                 if (!items.ContainsKey(position))
                     items[position] = adapter.InstantiateItem(this, position);

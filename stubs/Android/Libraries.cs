@@ -3,6 +3,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Xml.Linq;
 using Android.Content;
 using Android.Content.Res;
 using Android.Views;
@@ -44,11 +45,40 @@ namespace Google.Android.Material.Navigation
         {
         }
 
+        /// <summary>Adds a view for each item of Resources/menu/&lt;name&gt;.xml; tapping one selects it.</summary>
         public void InflateMenu(int resId)
         {
+            XNamespace android = "http://schemas.android.com/apk/res/android";
+            foreach (XElement item in XDocument.Load(Context.Device.ResourcePath("menu", 4, resId)).Root.Descendants("item"))
+            {
+                MenuItem view = new MenuItem(Context) { Text = (string)item.Attribute(android + "title") };
+                view.ContentDescription = view.Text;
+                view.Click += (sender, e) => NavigationItemSelected?.Invoke(this, new NavigationItemSelectedEventArgs { MenuItem = view });
+                AddView(view);
+            }
         }
 
         public event EventHandler<NavigationItemSelectedEventArgs> NavigationItemSelected;
+
+        class MenuItem : global::Android.Widget.TextView, IMenuItem
+        {
+            bool itemChecked;
+
+            internal MenuItem(Context context) : base(context)
+            {
+            }
+
+            public IMenuItem SetChecked(bool @checked)
+            {
+                itemChecked = @checked;
+                return this;
+            }
+
+            internal override string Describe()
+            {
+                return base.Describe() + (itemChecked ? " checked" : "");
+            }
+        }
 
         public class NavigationItemSelectedEventArgs : EventArgs
         {

@@ -374,6 +374,11 @@ namespace Android.Views
         {
             return X;
         }
+
+        public float GetY()
+        {
+            return Y;
+        }
     }
 
     public class GestureDetector

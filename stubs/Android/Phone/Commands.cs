@@ -87,6 +87,23 @@ namespace Phone
                         return "no tabs";
                     pager.CurrentItem = int.Parse(rest);
                     return "";
+                case "scroll":
+                    View scrolled = Find(args[0]);
+                    if (scrolled == null)
+                        return "no view " + args[0];
+                    scrolled.ScrollTo(0, int.Parse(args[1]));
+                    return "";
+                case "fling":
+                    bool left = rest == "left";
+                    Top.OnTouchEvent(new MotionEvent { Down = true, X = left ? 900 : 180, Y = 960 });
+                    Top.OnTouchEvent(new MotionEvent { X = left ? 180 : 900, Y = 960, Velocity = left ? -2400 : 2400 });
+                    return "";
+                case "media":
+                    Android.Media.MediaPlayer player = Players.LastOrDefault();
+                    if (player == null)
+                        return "nothing playing";
+                    player.End();
+                    return "";
                 case "network":
                     Network = rest == "on";
                     return "";

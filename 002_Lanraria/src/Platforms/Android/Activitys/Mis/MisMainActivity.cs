@@ -128,7 +128,7 @@ namespace Lanraria.Activitys.Mis
 
         public override bool OnFling(MotionEvent e1, MotionEvent e2, float velocityX, float velocityY)
         {
-            if (System.Math.Abs(e1.GetX() - e2.GetX()) > SWIPE_MAX_OFF_PATH)
+            if (System.Math.Abs(e1.GetY() - e2.GetY()) > SWIPE_MAX_OFF_PATH)
             {
                 return false;
             }
