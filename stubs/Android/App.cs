@@ -160,6 +160,24 @@ namespace Android.App
     {
     }
 
+    /// <summary>Registers a service, as Xamarin writes it into the manifest.</summary>
+    [AttributeUsage(AttributeTargets.Class)]
+    public class ServiceAttribute : Attribute
+    {
+    }
+
+    /// <summary>The intents a service takes, as Xamarin writes them into the manifest.</summary>
+    [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
+    public class IntentFilterAttribute : Attribute
+    {
+        public IntentFilterAttribute(string[] actions)
+        {
+            Actions = actions;
+        }
+
+        public string[] Actions { get; }
+    }
+
     /// <summary>A dialog window: shown on the device log, its buttons pressed with the `button` command.</summary>
     public class Dialog : Java.Lang.Object
     {

@@ -3,6 +3,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
+using System.Text.RegularExpressions;
 using System.Threading;
 using Android.App;
 using Android.Content;
@@ -14,6 +15,23 @@ namespace Phone
 {
     public partial class Device
     {
+        /// <summary>Each command and the form of what follows it.</summary>
+        static readonly Dictionary<string, string> Usage = new Dictionary<string, string>
+        {
+            { "screen", "" }, { "tap", "ID" }, { "link", "[ID] URL" }, { "alert", "TEXT" }, { "confirm", "TEXT" },
+            { "video", "" }, { "button", "TEXT" }, { "back", "" }, { "wait", "MS" }, { "network", "on|off" },
+            { "install", "PACKAGE [TYPE…]" }, { "push", "TEXT | push data KEY=VALUE…" }, { "notification", "" },
+            { "tab", "N" }, { "scroll", "ID Y" }, { "fling", "left|right" }, { "media", "end" },
+            { "start", "ACTIVITY [KEY=VALUE…]" }, { "quit", "" }
+        };
+
+        static readonly Dictionary<string, Regex> Form = new Dictionary<string, Regex>
+        {
+            { "", new Regex("^$") }, { "ID", new Regex(@"^\S+$") }, { "MS", new Regex(@"^\d+$") }, { "N", new Regex(@"^\d+$") },
+            { "ID Y", new Regex(@"^\S+ \d+$") }, { "on|off", new Regex("^(on|off)$") }, { "left|right", new Regex("^(left|right)$") },
+            { "end", new Regex("^end$") }, { "ACTIVITY [KEY=VALUE…]", new Regex(@"^\S+( \S+=\S*)*$") }
+        };
+
         /// <summary>Runs one typed command and waits until the phone is idle; returns what the command prints.</summary>
         public string Run(string line)
         {
@@ -21,6 +39,10 @@ namespace Phone
             if (words.Length == 0)
                 return "";
             string rest = words.Length > 1 ? words[1].Trim() : null;
+            if (!Usage.TryGetValue(words[0], out string usage))
+                return "unknown command " + words[0];
+            if (Form.TryGetValue(usage, out Regex form) ? !form.IsMatch(rest ?? "") : rest == null)
+                return "usage: " + words[0] + " " + usage;
             string output = "";
             if (words[0] == "wait")
             {
@@ -104,6 +126,25 @@ namespace Phone
                         return "nothing playing";
                     player.End();
                     return "";
+                case "push":
+                    Firebase.Messaging.RemoteMessage message = new Firebase.Messaging.RemoteMessage { From = "lanraria-fcm" };
+                    if (Regex.IsMatch(rest, @"^data \S+="))
+                        foreach (Match pair in Regex.Matches(rest.Substring(5), @"(\S+?)=(.*?)(?=\s+\S+=|$)"))
+                            message.Data[pair.Groups[1].Value] = pair.Groups[2].Value;
+                    else
+                        message.Body = rest;
+                    Firebase.Messaging.FirebaseMessagingService messaging = Service("com.google.firebase.MESSAGING_EVENT") as Firebase.Messaging.FirebaseMessagingService;
+                    if (messaging == null)
+                        return "no messaging service";
+                    messaging.OnMessageReceived(message);
+                    return "";
+                case "notification":
+                    Notification notification = Notifications.LastOrDefault();
+                    if (notification == null)
+                        return "no notification";
+                    Notifications.Remove(notification);
+                    StartActivity(notification.ContentIntent.Context, notification.ContentIntent.Intent);
+                    return "";
                 case "network":
                     Network = rest == "on";
                     return "";
@@ -129,7 +170,7 @@ namespace Phone
                     End();
                     return "";
                 default:
-                    return "unknown command " + command;
+                    return "";
             }
         }
 

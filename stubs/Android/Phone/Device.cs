@@ -35,6 +35,7 @@ namespace Phone
         internal readonly Dictionary<string, string[]> Installed = new Dictionary<string, string[]>();
         internal readonly Context Application;
         internal string Clip;
+        bool started;
 
         /// <summary>Network on (LTE / Wi-fi) or off.</summary>
         public bool Network { get; set; } = true;
@@ -205,6 +206,11 @@ namespace Phone
                     foreach (Activity above in Stack.Skip(at).Reverse().ToList())
                         above.Finish();
             }
+            if (!started)
+            {
+                started = true;
+                Post(() => (Service("com.google.firebase.INSTANCE_ID_EVENT") as Firebase.Iid.FirebaseInstanceIdService)?.OnTokenRefresh());
+            }
             Activity activity = (Activity)Activator.CreateInstance(intent.Component);
             activity.Intent = intent;
             lock (Stack)
@@ -259,6 +265,14 @@ namespace Phone
                 else if (top.State == ActivityState.Paused && !top.Finishing)
                     Resume(top);
             });
+        }
+
+        /// <summary>The app's service registered for the action, as the manifest would name it.</summary>
+        internal Service Service(string action)
+        {
+            Type type = App.GetTypes().FirstOrDefault(t => t.GetCustomAttribute<ServiceAttribute>() != null
+                && t.GetCustomAttributes<IntentFilterAttribute>().Any(f => f.Actions.Contains(action)));
+            return type == null ? null : (Service)Activator.CreateInstance(type);
         }
 
         internal void Kill()

@@ -11,6 +11,8 @@ namespace Lanraria.CommonCodes
     /// <summary>
     /// 디바이스 토큰 아이디를 읽고 서버로 보냄
     /// </summary>
+    [Service]
+    [IntentFilter(new[] { "com.google.firebase.INSTANCE_ID_EVENT" })]
     public class MyFirebaseIIDService : FirebaseInstanceIdService
     {
         const string TAG = "MyFirebaseIIDService";

@@ -7,6 +7,8 @@ using Lanraria.Activitys;
 
 namespace Lanraria.CommonCodes
 {
+    [Service]
+    [IntentFilter(new[] { "com.google.firebase.MESSAGING_EVENT" })]
     public class MyFirebaseMessagingService: FirebaseMessagingService
     {
         const string TAG = "MyFirebaseMsgService";
