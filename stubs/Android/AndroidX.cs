@@ -59,15 +59,6 @@ namespace AndroidX.AppCompat.App
         {
         }
 
-        public void SetIcon(int iconId)
-        {
-        }
-
-        public void SetMessage(string message)
-        {
-            Message = message;
-        }
-
         public void SetButton(int whichButton, string text, EventHandler<DialogClickEventArgs> handler)
         {
             AddButton(-1 - whichButton, text, handler);

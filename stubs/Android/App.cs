@@ -204,6 +204,15 @@ namespace Android.App
             Cancelable = flag;
         }
 
+        public void SetIcon(int iconId)
+        {
+        }
+
+        public void SetMessage(string message)
+        {
+            Message = message;
+        }
+
         public void Show()
         {
             if (!device.Dialogs.Contains(this))
@@ -239,15 +248,6 @@ namespace Android.App
     {
         internal AlertDialog(Context context) : base(context)
         {
-        }
-
-        public void SetIcon(int iconId)
-        {
-        }
-
-        public void SetMessage(string message)
-        {
-            Message = message;
         }
 
         public void SetButton(string text, EventHandler<DialogClickEventArgs> handler)
@@ -294,12 +294,11 @@ namespace Android.App
 
     public class PendingIntent
     {
-        internal Context Context;
         internal Intent Intent;
 
         public static PendingIntent GetActivity(Context context, int requestCode, Intent intent, PendingIntentFlags flags)
         {
-            return new PendingIntent { Context = context, Intent = intent };
+            return new PendingIntent { Intent = intent };
         }
     }
 

@@ -48,7 +48,7 @@ namespace Android.Content
 
         public void StartActivity(Intent intent)
         {
-            Device.StartActivity(this, intent);
+            Device.StartActivity(intent);
         }
 
         public void StartActivity(Type type)

@@ -88,13 +88,13 @@ namespace Phone
                         web.ShowVideo();
                     return "";
                 case "button":
-                    Dialog dialog = Shown<Dialog>().LastOrDefault(d => d.Buttons.Any(b => b.Text == rest));
+                    Dialog dialog = ShownDialogs().LastOrDefault(d => d.Buttons.Any(b => b.Text == rest));
                     if (dialog == null)
                         return "no button " + rest;
                     dialog.Press(rest);
                     return "";
                 case "back":
-                    Dialog shown = Shown<Dialog>().LastOrDefault();
+                    Dialog shown = ShownDialogs().LastOrDefault();
                     if (shown != null)
                     {
                         if (shown.Cancelable)
@@ -143,7 +143,7 @@ namespace Phone
                     if (notification == null)
                         return "no notification";
                     Notifications.Remove(notification);
-                    StartActivity(notification.ContentIntent.Context, notification.ContentIntent.Intent);
+                    StartActivity(notification.ContentIntent.Intent);
                     return "";
                 case "network":
                     Network = rest == "on";
@@ -164,7 +164,7 @@ namespace Phone
                         else
                             intent.PutExtra(kv[0], kv[1].Trim('"'));
                     }
-                    StartActivity(Top ?? Application, intent);
+                    StartActivity(intent);
                     return "";
                 case "quit":
                     End();
@@ -175,9 +175,9 @@ namespace Phone
         }
 
         /// <summary>The dialogs over the top activity.</summary>
-        IEnumerable<T> Shown<T>() where T : Dialog
+        List<Dialog> ShownDialogs()
         {
-            return Dialogs.OfType<T>().Where(d => d.Owner == Top).ToList();
+            return Dialogs.Where(d => d.Owner == Top).ToList();
         }
 
         string Screen()
@@ -204,7 +204,7 @@ namespace Phone
                     text.Append(" " + state);
                 text.AppendLine();
             }
-            foreach (Dialog dialog in Shown<Dialog>())
+            foreach (Dialog dialog in ShownDialogs())
                 text.AppendLine("dialog " + dialog.Describe());
             return text.ToString().TrimEnd();
         }

@@ -179,7 +179,7 @@ namespace Phone
         public void Launch()
         {
             Type launcher = App.GetTypes().First(t => t.GetCustomAttribute<ActivityAttribute>()?.MainLauncher == true);
-            Invoke(() => StartActivity(Application, new Intent(Application, launcher)));
+            Invoke(() => StartActivity(new Intent(Application, launcher)));
         }
 
         /// <summary>The activity on top of the stack.</summary>
@@ -192,7 +192,7 @@ namespace Phone
             }
         }
 
-        internal void StartActivity(Context from, Intent intent)
+        internal void StartActivity(Intent intent)
         {
             if (intent.Component == null)
             {
@@ -231,13 +231,13 @@ namespace Phone
                 Resume(activity);
         }
 
-        internal void Resume(Activity activity)
+        void Resume(Activity activity)
         {
             activity.State = ActivityState.Resumed;
             activity.PerformResume();
         }
 
-        internal void Pause(Activity activity)
+        void Pause(Activity activity)
         {
             activity.State = ActivityState.Paused;
             activity.PerformPause();
