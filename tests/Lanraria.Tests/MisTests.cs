@@ -103,5 +103,13 @@ namespace Lanraria.Tests
             Assert.Contains("MenuItem \"설교\" checked", phone.Screen());
             Assert.DoesNotContain("MenuItem \"묵상\" checked", phone.Screen());
         }
+
+        [Fact]
+        public void BaptismActivityShowsItsEmptyScreen()
+        {
+            using TestPhone phone = new TestPhone();
+            phone.Run("start BaptismActivity");
+            Assert.Equal("activity BaptismActivity", phone.Screen());
+        }
     }
 }
