@@ -1,4 +1,7 @@
+using System.Net;
+using System.Net.Sockets;
 using Lanraria.Activitys;
+using Share.Items;
 using Xunit;
 
 namespace Lanraria.Tests
@@ -35,6 +38,33 @@ namespace Lanraria.Tests
             Assert.True(phone.Logged("[activity] finish MainTitleActivity"));
             Assert.True(phone.Logged("[web] load http://m.church.example/OnAir.aspx"));
             Assert.Contains("layout actionbar_onair", phone.Screen());
+        }
+
+        [Fact]
+        public void OnAirServiceFailureShowsOffAir()
+        {
+            using TestPhone phone = new TestPhone();
+            IWebProxy proxy = WebRequest.DefaultWebProxy;
+            TcpListener closed = new TcpListener(IPAddress.Loopback, 0);
+            closed.Start();
+            closed.Stop();
+            WebRequest.DefaultWebProxy = new WebProxy("http://127.0.0.1:" + ((IPEndPoint)closed.LocalEndpoint).Port);
+            try
+            {
+                phone.Home();
+            }
+            finally
+            {
+                WebRequest.DefaultWebProxy = proxy;
+            }
+            Assert.Contains("  offonline ImageButton", phone.Screen());
+            Assert.DoesNotContain("  online ImageButton", phone.Screen());
+
+            // 오류 응답(404)도 빈 응답으로 알린다
+            string answer = null;
+            GetItemsAsync.Create(data => answer = data).POST("http://sermonserver.example/WebServices/Missing.aspx");
+            phone.Until(() => answer != null);
+            Assert.Equal("", answer);
         }
 
         [Fact]

@@ -318,6 +318,8 @@ namespace Lanraria.Activitys
 
             // SELECT DATA INDEX
             string STR = string.Format("{0}:", name);
+            if (filteris_data.IndexOf(STR) < 0)
+                return string.Empty;
             string select_data = filteris_data.Substring(filteris_data.IndexOf(STR));
             select_data = select_data.Substring(0, select_data.IndexOf(",")).Replace(STR, "").Trim();
 

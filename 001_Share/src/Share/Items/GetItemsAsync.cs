@@ -61,14 +61,22 @@ namespace Share.Items
         {
             HttpWebRequest request = (HttpWebRequest)asynchronousResult.AsyncState;
 
-            // End the operation
-            using (Stream postStream = request.EndGetRequestStream(asynchronousResult))
+            try
             {
+                // End the operation
+                using (Stream postStream = request.EndGetRequestStream(asynchronousResult))
+                {
 
-                byte[] byteArray = UTF8Encoding.UTF8.GetBytes(this.Parameter);
-                postStream.Write(byteArray, 0, byteArray.Length);
+                    byte[] byteArray = UTF8Encoding.UTF8.GetBytes(this.Parameter);
+                    postStream.Write(byteArray, 0, byteArray.Length);
 
-                request.BeginGetResponse(new AsyncCallback(GetResponseCallback), request);
+                    request.BeginGetResponse(new AsyncCallback(GetResponseCallback), request);
+                }
+            }
+            catch (Exception e) when (e is WebException || e is IOException)
+            {
+                // 연결 실패: 빈 응답으로 알림
+                action.Invoke(string.Empty);
             }
         }
 
@@ -76,18 +84,26 @@ namespace Share.Items
         {
             HttpWebRequest request = (HttpWebRequest)asynchronousResult.AsyncState;
 
-            using (HttpWebResponse response = (HttpWebResponse)request.EndGetResponse(asynchronousResult))
+            try
             {
-                // Read the response into a Stream object.
-                using (Stream responseStream = response.GetResponseStream())
+                using (HttpWebResponse response = (HttpWebResponse)request.EndGetResponse(asynchronousResult))
                 {
-                    // Read the stream into a StreamReader
-                    using (StreamReader streamReader = new StreamReader(responseStream))
+                    // Read the response into a Stream object.
+                    using (Stream responseStream = response.GetResponseStream())
                     {
-                        String responseString = streamReader.ReadToEnd();
-                        action.Invoke(responseString);
+                        // Read the stream into a StreamReader
+                        using (StreamReader streamReader = new StreamReader(responseStream))
+                        {
+                            String responseString = streamReader.ReadToEnd();
+                            action.Invoke(responseString);
+                        }
                     }
                 }
+            }
+            catch (Exception e) when (e is WebException || e is IOException)
+            {
+                // 오류 응답 또는 연결 끊김: 빈 응답으로 알림
+                action.Invoke(string.Empty);
             }
         }
     }
