@@ -99,14 +99,16 @@ namespace Lanraria.Tests
             using TestPhone phone = new TestPhone();
             phone.Device.Network = false;
             phone.Device.Launch();
+            phone.Until(() => phone.Device.Ended);
+            Assert.True(phone.Logged("[toast] LTE/Wifi 연결 후 다시 실행 해주세요."));
             Assert.True(phone.Logged("[process] killed"));
-            Assert.True(phone.Device.Ended);
             Assert.False(phone.Logged("[activity] start MainTitleActivity"));
 
             using TestPhone home = new TestPhone().Home();
             home.Run("network off", "start MainTitleActivity");
+            home.Until(() => home.Device.Ended);
+            Assert.True(home.Logged("[toast] LTE/Wifi 연결 후 다시 실행 해주세요."));
             Assert.True(home.Logged("[process] killed"));
-            Assert.True(home.Device.Ended);
         }
 
         [Fact]

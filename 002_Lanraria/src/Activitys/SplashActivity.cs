@@ -40,11 +40,11 @@ namespace Lanraria.Activitys
                     System.Threading.Thread.Sleep(1000);
                     RunOnUiThread(() =>
                     {
-                        Toast.MakeText(ApplicationContext, "LTE/Wifi 연결 후 다시 실행 해주세요.", ToastLength.Short);
+                        Toast.MakeText(ApplicationContext, "LTE/Wifi 연결 후 다시 실행 해주세요.", ToastLength.Short).Show();
+                        FinishAffinity();
+                        Android.OS.Process.KillProcess(Android.OS.Process.MyPid());
                     });
                 });
-                FinishAffinity();
-                Android.OS.Process.KillProcess(Android.OS.Process.MyPid());
             }
         }
 

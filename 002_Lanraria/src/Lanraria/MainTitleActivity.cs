@@ -110,12 +110,11 @@ namespace Lanraria.Activitys
 
                     RunOnUiThread(() =>
                     {
-                        Toast.MakeText(this, "LTE/Wifi 연결 후 다시 실행 해주세요.", ToastLength.Short);
+                        Toast.MakeText(this, "LTE/Wifi 연결 후 다시 실행 해주세요.", ToastLength.Short).Show();
+                        this.FinishAffinity();
+                        Android.OS.Process.KillProcess(Android.OS.Process.MyPid());
                     });
                 });
-
-                this.FinishAffinity();
-                Android.OS.Process.KillProcess(Android.OS.Process.MyPid());
             }
 
             SetContentView(Resource.Layout.MainWebview);
