@@ -36,6 +36,21 @@ namespace Lanraria.Tests
         }
 
         [Fact]
+        public void IntroLinksThatOnlyNameMapOrMacAndShortMailLinks()
+        {
+            using TestPhone phone = new TestPhone();
+            phone.Run("start IntroActivity TYPE=2", "link " + Site + "/Intro/Map.aspx?tab=2", "link " + Site + "/Meditation/ToDayMacChain.aspx?Day=2",
+                "link mailto:?subject=문의", "link mailto:?subject=1+1=2&body=a=b");
+            Assert.DoesNotContain("fragments", phone.Screen());
+            Assert.True(phone.Logged("[intent] action=android.intent.action.SENDTO data=mailto: android.intent.extra.SUBJECT=문의"));
+            Assert.True(phone.Logged("[intent] action=android.intent.action.SENDTO data=mailto: android.intent.extra.SUBJECT=1 1=2 android.intent.extra.TEXT=a=b"));
+
+            using TestPhone home = new TestPhone().Home();
+            home.Run("link " + Site + "/Meditation/ToDayMacChain.aspx");
+            Assert.IsType<MainTitleActivity>(home.Device.Top);
+        }
+
+        [Fact]
         public void IntroAlertsAndVideo()
         {
             using TestPhone phone = new TestPhone();

@@ -66,7 +66,7 @@ namespace Lanraria.Activitys
             }
 
             string url1 = HttpUtility.UrlDecode(urlEncode);
-            if (url1.Contains("Map"))
+            if (url1.Contains("Map^"))
             {
                 string[] url2 = url1.Split('^');
                 int mMapCode = Convert.ToInt16(url2[1]);
@@ -134,7 +134,7 @@ namespace Lanraria.Activitys
                     result = true;
                 }
             }
-            else if (url1.Contains("Mac"))
+            else if (url1.Contains("^Mac"))
             {
                 string[] url2 = url1.Split('^');
                 Bundle b = new Bundle();
@@ -174,11 +174,12 @@ namespace Lanraria.Activitys
             }
             else if (url1.Contains("mailto:?subject="))
             {
-                string[] url2 = url1.Replace("mailto:?", "").Split('&');
+                string[] url2 = url1.Replace("mailto:?", "").Split('&', 2);
                 Intent intent = new Intent(Intent.ActionSendto);
                 intent.SetData(Uri.Parse("mailto:"));
-                intent.PutExtra(Intent.ExtraSubject, url2[0].Split('=')[1]);
-                intent.PutExtra(Intent.ExtraText, url2[1].Split('=')[1]);
+                intent.PutExtra(Intent.ExtraSubject, url2[0].Split('=', 2)[1]);
+                if (url2.Length > 1)
+                    intent.PutExtra(Intent.ExtraText, url2[1].Split('=', 2)[1]);
                 wActivity.StartActivity(intent);
                 result = true;
             }

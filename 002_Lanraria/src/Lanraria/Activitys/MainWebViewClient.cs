@@ -152,7 +152,7 @@ namespace Lanraria.Activitys
                         wActivity.StartActivity(intent);
                     });
                 }
-                else if (url.Contains("Mac"))
+                else if (url.Contains("^Mac"))
                 {
                     /* ^Mac + 월 + 일 */
                     String[] macchainUrl = url.Split('^');
