@@ -226,6 +226,14 @@ namespace AndroidX.Fragment.App
                 fragment.PerformPause();
             base.PerformPause();
         }
+
+        /// <summary>The activity's fragments are destroyed with it.</summary>
+        protected override void OnDestroy()
+        {
+            base.OnDestroy();
+            foreach (Fragment fragment in SupportFragmentManager.Fragments.Reverse())
+                SupportFragmentManager.Remove(fragment);
+        }
     }
 
     public class Fragment : Java.Lang.Object
@@ -412,7 +420,7 @@ namespace AndroidX.Fragment.App
                 fragment.PerformResume();
         }
 
-        void Remove(Fragment fragment)
+        internal void Remove(Fragment fragment)
         {
             if (fragment == null || !added.Remove(fragment))
                 return;

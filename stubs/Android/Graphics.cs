@@ -110,19 +110,39 @@ namespace Android.Media
         Music = 3
     }
 
-    /// <summary>Plays nothing: logs what it is asked to do on the device log; the `media end` command completes the playing one.</summary>
+    /// <summary>Plays nothing: logs what it is asked to do on the device log; the `media end` command completes the playing one.
+    /// It keeps Android's states: a call in a state where Android refuses it throws IllegalStateException; a network
+    /// source takes the device's buffering time to prepare, on the calling thread for Prepare, in the background for PrepareAsync.</summary>
     public class MediaPlayer : Java.Lang.Object
     {
+        enum State
+        {
+            Idle,
+            Initialized,
+            Preparing,
+            Prepared,
+            Started,
+            Paused,
+            Stopped,
+            PlaybackCompleted
+        }
+
         readonly Phone.Device device = Phone.Device.Current;
         string source;
+        State state;
+        int preparation;
 
         public event EventHandler Completion;
 
         public event EventHandler<ErrorEventArgs> Error;
 
+        public event EventHandler Prepared;
+
         public class ErrorEventArgs : EventArgs
         {
         }
+
+        public bool IsPlaying => state == State.Started;
 
         public void SetAudioStreamType(Stream streamtype)
         {
@@ -138,21 +158,41 @@ namespace Android.Media
 
         public void SetDataSource(string path)
         {
+            Move("setDataSource", State.Initialized, State.Idle);
             source = path;
         }
 
         public void SetDataSource(Java.IO.FileDescriptor fd, long offset, long length)
         {
+            Move("setDataSource", State.Initialized, State.Idle);
             source = fd.FilePath.Substring(fd.FilePath.IndexOf("Assets")) + " (" + offset + ", " + length + ")";
         }
 
         public void Prepare()
         {
+            Move("prepare", State.Prepared, State.Initialized, State.Stopped);
             device.Write("media", "prepare " + source);
+            if (Streamed)
+                System.Threading.Thread.Sleep(device.Buffering);
+        }
+
+        public void PrepareAsync()
+        {
+            Move("prepareAsync", State.Preparing, State.Initialized, State.Stopped);
+            device.Write("media", "prepare " + source);
+            int preparing = ++preparation;
+            System.Threading.Tasks.Task.Delay(Streamed ? device.Buffering : 0).ContinueWith(_ => device.Post(() =>
+            {
+                if (state != State.Preparing || preparing != preparation)
+                    return;
+                state = State.Prepared;
+                Prepared?.Invoke(this, EventArgs.Empty);
+            }));
         }
 
         public void Start()
         {
+            Move("start", State.Started, State.Prepared, State.Started, State.Paused, State.PlaybackCompleted);
             device.Players.Remove(this);
             device.Players.Add(this);
             device.Write("media", "start " + source);
@@ -160,17 +200,23 @@ namespace Android.Media
 
         public void Pause()
         {
+            Move("pause", State.Paused, State.Started, State.Paused, State.PlaybackCompleted);
+            device.Players.Remove(this);
             device.Write("media", "pause " + source);
         }
 
         public void Stop()
         {
+            Move("stop", State.Stopped, State.Prepared, State.Started, State.Stopped, State.Paused, State.PlaybackCompleted);
             device.Players.Remove(this);
             device.Write("media", "stop " + source);
         }
 
         public void Reset()
         {
+            state = State.Idle;
+            preparation++;
+            device.Players.Remove(this);
             device.Write("media", "reset");
             source = null;
         }
@@ -183,7 +229,18 @@ namespace Android.Media
 
         internal void End()
         {
+            state = State.PlaybackCompleted;
+            device.Players.Remove(this);
             Completion?.Invoke(this, EventArgs.Empty);
+        }
+
+        bool Streamed => source != null && source.StartsWith("http");
+
+        void Move(string method, State to, params State[] valid)
+        {
+            if (Array.IndexOf(valid, state) < 0)
+                throw new Java.Lang.IllegalStateException(method + " called in state " + state);
+            state = to;
         }
     }
 }

@@ -23,6 +23,13 @@ namespace Java.Lang
     {
     }
 
+    public class IllegalStateException : Exception
+    {
+        internal IllegalStateException(string message) : base(message)
+        {
+        }
+    }
+
     public class String : Object, ICharSequence
     {
         private readonly string value;

@@ -16,10 +16,10 @@ namespace Lanraria.Tests
             Assert.Contains("fragments SERMONVIEW", phone.Screen());
             Assert.Contains("sermonContent WebView url=" + Site + "/Sermon/SermonView.aspx?Seq=99", phone.Screen());
 
-            phone.Run("link " + Site + "/MediaPlayer^Start^http://media.church.example/99.mp3^javascript:playing();",
-                "link " + Site + "/MediaPlayer^Pause^^javascript:paused();");
-            Assert.True(phone.Logged("[media] start http://media.church.example/99.mp3"));
+            phone.Run("link " + Site + "/MediaPlayer^Start^http://media.church.example/99.mp3^javascript:playing();");
+            phone.Until(() => phone.Logged("[media] start http://media.church.example/99.mp3"));
             Assert.True(phone.Logged("[js] javascript:playing();"));
+            phone.Run("link " + Site + "/MediaPlayer^Pause^^javascript:paused();");
             Assert.True(phone.Logged("[media] pause http://media.church.example/99.mp3"));
             phone.Run("link " + Site + "/SHARE^은혜로운 설교 " + Site + "/s/99^주일 설교", "link mailto:?subject=설교&body=99");
             Assert.True(phone.Logged("[intent] chooser \"공유\" action=android.intent.action.SEND type=text/plain android.intent.extra.SUBJECT=주일 설교 android.intent.extra.TEXT=은혜로운 설교 " + Site + "/s/99"));
@@ -34,6 +34,22 @@ namespace Lanraria.Tests
             phone.Run("tap btnActionBarBefore");
             Assert.DoesNotContain("fragments", phone.Screen());
             Assert.Contains("layout MainActionBarCustom", phone.Screen());
+        }
+
+        [Fact]
+        public void SermonPageAudioReplaysSwitchesAndIsReleasedOnLeaving()
+        {
+            using TestPhone phone = new TestPhone().Home();
+            phone.Run("link " + Site + "/Sermon/SermonView.aspx?Seq=99");
+            phone.PlaysAudio("tap buttonBottomMenuHome");
+        }
+
+        [Fact]
+        public void SeriesListAudioReplaysSwitchesAndIsReleasedOnLeaving()
+        {
+            using TestPhone phone = new TestPhone().Home();
+            phone.Run("link " + Site + "/Sermon/Banner.aspx?idx=1234&TYPE=S^BANNER");
+            phone.PlaysAudio("tap backBtn_arg");
         }
 
         [Fact]

@@ -37,17 +37,34 @@ namespace Lanraria.Tests
             using TestPhone phone = new TestPhone();
             phone.Run("start TotalSermonListActivity type=0 category=\"2\"");
             Assert.Contains("tabpageLayoutWebView WebView url=" + Site + "/Sermon/SermonList.aspx?Category=2", phone.Screen());
-            phone.Run("link " + Site + "/MediaPlayer^Start^http://media.church.example/3.mp3^javascript:play();",
-                "link " + Site + "/MediaPlayer^Pause^^javascript:pause();",
+            phone.Run("link " + Site + "/MediaPlayer^Start^http://media.church.example/3.mp3^javascript:play();");
+            phone.Until(() => phone.Logged("[media] start http://media.church.example/3.mp3"));
+            phone.Run("link " + Site + "/MediaPlayer^Pause^^javascript:pause();",
                 "link " + Site + "/SHARE^말씀^제목", "link mediajavascript:stopAll();");
-            Assert.Equal(new[] { "[media] prepare http://media.church.example/3.mp3", "[media] start http://media.church.example/3.mp3", "[js] javascript:play();",
+            Assert.Equal(new[] { "[media] prepare http://media.church.example/3.mp3", "[js] javascript:play();", "[media] start http://media.church.example/3.mp3",
                 "[media] pause http://media.church.example/3.mp3", "[js] javascript:pause();",
-                "[media] stop http://media.church.example/3.mp3", "[media] reset" },
+                "[media] reset" },
                 phone.Device.Log.FindAll(l => l.StartsWith("[media]") || l.StartsWith("[js] javascript:p")));
             Assert.True(phone.Logged("[intent] chooser \"공유\" action=android.intent.action.SEND type=text/plain android.intent.extra.SUBJECT=제목 android.intent.extra.TEXT=말씀"));
             Assert.True(phone.Logged("[js] javascript:stopAll();"));
             phone.Run("network off", "link " + Site + "/Sermon/SermonView.aspx?Seq=1");
             Assert.True(phone.Logged("[toast] LTE / Wi-fi 연결이 필요합니다"));
+        }
+
+        [Fact]
+        public void SermonArchiveAudioReplaysSwitchesAndIsReleasedOnLeaving()
+        {
+            using TestPhone phone = new TestPhone();
+            phone.Run("start TotalSermonListActivity type=0");
+            phone.PlaysAudio("tap imgBtnPrayer");
+        }
+
+        [Fact]
+        public void SearchResultAudioReplaysSwitchesAndIsReleasedOnLeaving()
+        {
+            using TestPhone phone = new TestPhone();
+            phone.Run("start TotalSearchResultActivity URL=" + Site + "/Sermon/SermonTotalResult.aspx?Keyword=x^1^2^3^4^5^6^7^8^9");
+            phone.PlaysAudio("tap imgBtn_logo");
         }
 
         [Fact]
@@ -88,6 +105,12 @@ namespace Lanraria.Tests
             phone.Run("tap btnActionBarBefore", "link " + Site + "/Sermon/SermonList.aspx?Seq=44");
             Assert.Contains("webView_arg WebView url=" + Site + "/Sermon/SermonList.aspx?Seq=44", phone.Screen());
             phone.Run("tap backBtn_arg");
+            Assert.Contains("layout SearchEndAction_Action", phone.Screen());
+
+            // a sermon opened from a series that a sermon page opened
+            phone.Run("link " + Site + "/Sermon/SermonView.aspx?Seq=3", "link " + Site + "/Sermon/SermonList.aspx?Seq=44",
+                "link " + Site + "/Sermon/SermonView.aspx?Seq=5", "tap buttonBottomMenuBefore");
+            Assert.Contains("fragments SERIESSERMONLIST", phone.Screen());
             Assert.Contains("layout SearchEndAction_Action", phone.Screen());
         }
 

@@ -66,6 +66,25 @@ namespace Lanraria.Tests
             Device.Idle();
         }
 
+        /// <summary>The top page plays sermon audio as its links ask: a pause before any start, a start, the audio's end and a
+        /// replay, a pause and another sermon's audio; then <paramref name="leave"/> leaves the page, which releases the player.
+        /// The UI thread never waits while a stream buffers.</summary>
+        public void PlaysAudio(string leave)
+        {
+            const string Media = "link http://m.church.example/MediaPlayer^";
+            Device.Buffering = 600;
+            Run(Media + "Pause^^javascript:paused();", Media + "Start^http://media.church.example/1.mp3^javascript:playing();");
+            Until(() => Logged("[media] start http://media.church.example/1.mp3"));
+            Run("media end", Media + "Start^^javascript:playing();");
+            Until(() => Device.Log.FindAll(l => l == "[media] start http://media.church.example/1.mp3").Count == 2);
+            Run(Media + "Pause^^javascript:paused();", Media + "Start^http://media.church.example/2.mp3^javascript:playing();");
+            Until(() => Logged("[media] start http://media.church.example/2.mp3"));
+            Assert.Equal(2, Device.Log.FindAll(l => l == "[media] start http://media.church.example/1.mp3").Count);
+            Run(leave);
+            Assert.Equal("[media] reset", Device.Log.FindLast(l => l.StartsWith("[media]")));
+            Assert.DoesNotContain(Device.Log, l => l.StartsWith("[choreographer]"));
+        }
+
         public void Dispose()
         {
             Assert.Null(Device.Crash);

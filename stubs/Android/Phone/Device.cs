@@ -40,6 +40,9 @@ namespace Phone
         /// <summary>Network on (LTE / Wi-fi) or off.</summary>
         public bool Network { get; set; } = true;
 
+        /// <summary>Milliseconds a network audio stream takes to buffer before it can play.</summary>
+        public int Buffering { get; set; } = 1000;
+
         /// <summary>The device's Firebase registration token.</summary>
         public string FirebaseToken { get; set; } = "fcm-" + Guid.NewGuid().ToString("N").Substring(0, 16);
 
@@ -76,6 +79,7 @@ namespace Phone
         {
             foreach (Action action in queue.GetConsumingEnumerable())
             {
+                long started = Environment.TickCount64;
                 try
                 {
                     if (!Ended)
@@ -87,6 +91,10 @@ namespace Phone
                 }
                 finally
                 {
+                    // Android's Choreographer reports a main thread that missed 30 frames or more.
+                    long frames = (Environment.TickCount64 - started) / 16;
+                    if (frames >= 30)
+                        Write("choreographer", "Skipped " + frames + " frames!  The application may be doing too much work on its main thread.");
                     lock (gate)
                     {
                         pending--;

@@ -18,6 +18,8 @@ namespace Lanraria.Fragments
 {
     public class SermonViewFragment : BaseFragment
     {
+        private SermonViewWebViewClient sermonViewWebViewClient;
+
         public override void OnCreate(Bundle savedInstanceState)
         {
             base.OnCreate(savedInstanceState);
@@ -93,11 +95,19 @@ namespace Lanraria.Fragments
                 wView.LoadUrl(sermonView_obj.GetString("Path") + String.Format("&API={0}", test));
             }
 
-            wView.SetWebViewClient(new SermonViewWebViewClient(this, contentView, CommonAppcompat, viewTYPE));
+            wView.SetWebViewClient(sermonViewWebViewClient = new SermonViewWebViewClient(this, contentView, CommonAppcompat, viewTYPE));
             SetBottomMenuBar();
 
             return contentView;
         }  
+
+        public override void OnDestroy()
+        {
+            // 화면을 떠나면 재생중인 오디오를 해제한다.
+            if (sermonViewWebViewClient != null)
+                sermonViewWebViewClient.ReleaseMediaPlayer();
+            base.OnDestroy();
+        }
 
         public override void SetActionBar()
         {
@@ -282,6 +292,15 @@ namespace Lanraria.Fragments
                         result_fragment.ActionBarReSet();
                     }
                 }
+                else if (CommonAppcompat.GetType().Name == typeof(TotalSearchResultActivity).Name)
+                {
+                    (CommonAppcompat as TotalSearchResultActivity).searchActivityOnResume();
+                    (CommonAppcompat as TotalSearchResultActivity).actionBarSet();
+
+                    Fragment serierSermonFragment = CommonAppcompat.SupportFragmentManager.FindFragmentByTag("SERIESSERMONLIST");
+                    if (serierSermonFragment != null)
+                        serierSermonFragment.OnResume();
+                }
                 else
                 {
                     (CommonAppcompat as TotalSermonListActivity).SeriesactionBarSet();   // ActionBar Reset
@@ -337,6 +356,7 @@ namespace Lanraria.Fragments
         private string wviewTYPE;
         private MediaPlayer mediaPlayer = null;
         private string AudioUrl = String.Empty;
+        private bool mediaPrepared = false;
 
         public SermonViewWebViewClient(AndroidX.Fragment.App.Fragment fragment, View view, AndroidX.AppCompat.App.AppCompatActivity activity, string ViewType)
         {
@@ -369,7 +389,8 @@ namespace Lanraria.Fragments
             {
                 if (mediaPlayer != null)
                 {
-                    mediaPlayer.Stop();
+                    if (mediaPlayer.IsPlaying)
+                        mediaPlayer.Stop();
                     mediaPlayer.Reset();
                     mediaPlayer.Dispose();
                     mediaPlayer = null;
@@ -390,7 +411,8 @@ namespace Lanraria.Fragments
                 // 액티비티에 보내는 작업도 있지만, 이벤트를 발생시키지 않는다.(웹 뷰로 읽어들이는거임)
                 if (mediaPlayer != null)
                 {
-                    mediaPlayer.Stop();
+                    if (mediaPlayer.IsPlaying)
+                        mediaPlayer.Stop();
                     mediaPlayer.Reset();
                     mediaPlayer.Dispose();
                     mediaPlayer = null;
@@ -470,33 +492,47 @@ namespace Lanraria.Fragments
 
                     if (url_split[1] == "Start")
                     {
+                        // 다른 오디오를 재생하면 이전 플레이어를 해제한다.
+                        if (!String.IsNullOrEmpty(url_split[2]) && url_split[2] != AudioUrl)
+                            ReleaseMediaPlayer();
                         if (!String.IsNullOrEmpty(url_split[2]))
                             AudioUrl = url_split[2];
 
                         if (mediaPlayer == null)
                         {
                             mediaPlayer = new MediaPlayer();
+                            mediaPrepared = false;
+                            // 끝까지 재생하거나 오류가 나면 해제하여, 다시 재생할 때 새로 준비한다.
                             mediaPlayer.Completion += (sender, args) =>
                             {
                                 mediaPlayer.Stop();
+                                ReleaseMediaPlayer();
                             };
                             mediaPlayer.Error += (sender, args) =>
                             {
-                                mediaPlayer.Stop();
+                                ReleaseMediaPlayer();
+                            };
+                            mediaPlayer.Prepared += (sender, args) =>
+                            {
+                                mediaPrepared = true;
+                                mediaPlayer.Start();
                             };
                             mediaPlayer.SetAudioStreamType(Stream.Music);
                             mediaPlayer.SetScreenOnWhilePlaying(true);
                             mediaPlayer.SetWakeMode(wActivity, WakeLockFlags.Partial);
                             mediaPlayer.SetDataSource(AudioUrl);
 
-                            mediaPlayer.Prepare();
+                            // 네트워크 버퍼링이 UI 스레드를 막지 않도록 비동기로 준비한다.
+                            mediaPlayer.PrepareAsync();
                         }
-                        mediaPlayer.Start();
+                        else if (mediaPrepared)
+                            mediaPlayer.Start();
                         view.EvaluateJavascript(url_split[3], null);
                     }
                     else if (url_split[1] == "Pause")
                     {
-                        mediaPlayer.Pause();
+                        if (mediaPlayer != null && mediaPlayer.IsPlaying)
+                            mediaPlayer.Pause();
                         view.EvaluateJavascript(url_split[3], null);
                     }
 
@@ -504,6 +540,21 @@ namespace Lanraria.Fragments
             }
 
             return true;
+        }
+
+        /// <summary>
+        /// 오디오 플레이어를 멈추고 해제한다.
+        /// </summary>
+        public void ReleaseMediaPlayer()
+        {
+            if (mediaPlayer != null)
+            {
+                if (mediaPlayer.IsPlaying)
+                    mediaPlayer.Stop();
+                mediaPlayer.Reset();
+                mediaPlayer.Dispose();
+                mediaPlayer = null;
+            }
         }
     }
 

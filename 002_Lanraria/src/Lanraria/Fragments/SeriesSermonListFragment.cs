@@ -25,6 +25,8 @@ namespace Lanraria.Fragments
 {
     public class SeriesSermonListFragment : BaseFragment
     {
+        private SeriesSermonListWebViewClient seriesSermonListWebViewClient;
+
         public override void OnCreate(Bundle savedInstanceState)
         {
             base.OnCreate(savedInstanceState);
@@ -84,7 +86,7 @@ namespace Lanraria.Fragments
             webView.Settings.AllowFileAccessFromFileURLs = true;
             webView.Settings.AllowUniversalAccessFromFileURLs = true;
 
-            webView.SetWebViewClient(new SeriesSermonListWebViewClient(view, CommonAppcompat, this.viewTYPE));
+            webView.SetWebViewClient(seriesSermonListWebViewClient = new SeriesSermonListWebViewClient(view, CommonAppcompat, this.viewTYPE));
             webView.SetWebChromeClient(new SeriesViewWebChromeClient(CommonAppcompat));
 
             this.CommonWebView = webView;
@@ -95,6 +97,14 @@ namespace Lanraria.Fragments
             this.SetBottomMenuBar();
 
             return view;
+        }
+
+        public override void OnDestroy()
+        {
+            // 화면을 떠나면 재생중인 오디오를 해제한다.
+            if (seriesSermonListWebViewClient != null)
+                seriesSermonListWebViewClient.ReleaseMediaPlayer();
+            base.OnDestroy();
         }
 
         /// <summary>
@@ -259,6 +269,7 @@ namespace Lanraria.Fragments
 
             MediaPlayer mediaPlayer = null;     //오디오 플레이어
             string AudioUrl = string.Empty;     //오디오 URL
+            bool mediaPrepared = false;         //오디오 준비 완료
 
             public SeriesSermonListWebViewClient(View view, AppCompatActivity activity, string viewType)
             {
@@ -283,7 +294,8 @@ namespace Lanraria.Fragments
                     {
                         if(mediaPlayer != null)
                         {
-                            mediaPlayer.Stop();
+                            if (mediaPlayer.IsPlaying)
+                                mediaPlayer.Stop();
                             mediaPlayer.Reset();
                             mediaPlayer.Dispose();
                             mediaPlayer = null;
@@ -343,6 +355,9 @@ namespace Lanraria.Fragments
                             string[] arrUrl = url.Split('^');
                             if (arrUrl[1] == "Start")
                             {
+                                //! 다른 오디오를 재생하면 이전 플레이어를 해제한다.
+                                if (!string.IsNullOrEmpty(arrUrl[2]) && arrUrl[2] != AudioUrl)
+                                    ReleaseMediaPlayer();
                                 //! 전체 설교에서 넘어온 오디오재생은 JSInterface 가 아니므로 추가
                                 if (!string.IsNullOrEmpty(arrUrl[2]))
                                     AudioUrl = arrUrl[2];
@@ -350,29 +365,39 @@ namespace Lanraria.Fragments
                                 if (mediaPlayer == null)
                                 {
                                     mediaPlayer = new MediaPlayer();
+                                    mediaPrepared = false;
+                                    //! 끝까지 재생하거나 오류가 나면 해제하여, 다시 재생할 때 새로 준비한다.
                                     mediaPlayer.Completion += (object sender, EventArgs args) =>
                                     {
                                         mediaPlayer.Stop();
+                                        ReleaseMediaPlayer();
                                     };
                                     mediaPlayer.Error += (object sender, MediaPlayer.ErrorEventArgs args) =>
                                     {
-                                        mediaPlayer.Stop();
+                                        ReleaseMediaPlayer();
+                                    };
+                                    mediaPlayer.Prepared += (object sender, EventArgs args) =>
+                                    {
+                                        mediaPrepared = true;
+                                        mediaPlayer.Start();
                                     };
 
                                     mediaPlayer.SetAudioStreamType(Android.Media.Stream.Music);
                                     mediaPlayer.SetScreenOnWhilePlaying(true);
                                     mediaPlayer.SetWakeMode(wActivity, Android.OS.WakeLockFlags.Partial);
                                     mediaPlayer.SetDataSource(AudioUrl);
-                                    mediaPlayer.Prepare();
+                                    //! 네트워크 버퍼링이 UI 스레드를 막지 않도록 비동기로 준비한다.
+                                    mediaPlayer.PrepareAsync();
                                 }
-
-                                mediaPlayer.Start();
+                                else if (mediaPrepared)
+                                    mediaPlayer.Start();
                                 view.EvaluateJavascript(arrUrl[3], null);
 
                             }
                             else if (arrUrl[1] == "Pause")
                             {
-                                mediaPlayer.Pause();
+                                if (mediaPlayer != null && mediaPlayer.IsPlaying)
+                                    mediaPlayer.Pause();
                                 view.EvaluateJavascript(arrUrl[3], null);
 
                             }
@@ -401,6 +426,21 @@ namespace Lanraria.Fragments
                 progressBar.Visibility = ViewStates.Gone;
 
                 view.Visibility = ViewStates.Visible;
+            }
+
+            /// <summary>
+            /// 오디오 플레이어를 멈추고 해제한다.
+            /// </summary>
+            public void ReleaseMediaPlayer()
+            {
+                if (mediaPlayer != null)
+                {
+                    if (mediaPlayer.IsPlaying)
+                        mediaPlayer.Stop();
+                    mediaPlayer.Reset();
+                    mediaPlayer.Dispose();
+                    mediaPlayer = null;
+                }
             }
         }
 

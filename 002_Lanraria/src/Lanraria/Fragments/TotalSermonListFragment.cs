@@ -24,6 +24,7 @@ namespace Lanraria.Fragments
     {
         private int positions;
         private string Category = string.Empty;
+        private TotalSermonListWebViewClient totalSermonListWebViewClient;
         private static string tabTitle;
         private static int tabIndexs;
         public static WebView sermonWebView;
@@ -99,7 +100,7 @@ namespace Lanraria.Fragments
             webview.Settings.AllowFileAccess = true;
             webview.Settings.AllowFileAccessFromFileURLs = true;
             webview.Settings.AllowUniversalAccessFromFileURLs = true;
-            webview.SetWebViewClient(new TotalSermonListWebViewClient(CommonAppcompat));
+            webview.SetWebViewClient(totalSermonListWebViewClient = new TotalSermonListWebViewClient(CommonAppcompat));
             webview.SetWebChromeClient(new TotalSermonListWebChromeClient(CommonAppcompat));
 
             // 웹로드
@@ -180,6 +181,14 @@ namespace Lanraria.Fragments
             SetBottomMenuBar();
 
             return view;
+        }
+
+        public override void OnDestroy()
+        {
+            // 화면을 떠나면 재생중인 오디오를 해제...
+            if (totalSermonListWebViewClient != null)
+                totalSermonListWebViewClient.ReleaseMediaPlayer();
+            base.OnDestroy();
         }
 
         public override void SetActionBar()
@@ -282,6 +291,7 @@ namespace Lanraria.Fragments
         private AppCompatActivity wActivity;
         private Android.Media.MediaPlayer mediaPlayer = null;
         private string AudioUrl = string.Empty;
+        private bool mediaPrepared = false;
 
         public TotalSermonListWebViewClient(AppCompatActivity activity)
         {
@@ -309,7 +319,8 @@ namespace Lanraria.Fragments
             {
                 if (mediaPlayer != null)
                 {
-                    mediaPlayer.Stop();
+                    if (mediaPlayer.IsPlaying)
+                        mediaPlayer.Stop();
                     mediaPlayer.Reset();
                     mediaPlayer.Dispose();
                     mediaPlayer = null;
@@ -380,32 +391,46 @@ namespace Lanraria.Fragments
                     string[] sMediaPlayer = url.Split('^');
                     if (sMediaPlayer[1] == "Start")
                     {
+                        // 다른 오디오를 재생하면 이전 플레이어를 해제...
+                        if (!string.IsNullOrEmpty(sMediaPlayer[2]) && sMediaPlayer[2] != AudioUrl)
+                            ReleaseMediaPlayer();
                         if (!string.IsNullOrEmpty(sMediaPlayer[2]))
                             AudioUrl = sMediaPlayer[2];
 
                         if (mediaPlayer == null)
                         {
                             mediaPlayer = new Android.Media.MediaPlayer();
+                            mediaPrepared = false;
+                            // 끝까지 재생하거나 오류가 나면 해제하여 다시 재생할 때 새로 준비...
                             mediaPlayer.Completion += delegate (object sender, EventArgs args)
                             {
                                 mediaPlayer.Stop();
+                                ReleaseMediaPlayer();
                             };
                             mediaPlayer.Error += delegate (object sender, Android.Media.MediaPlayer.ErrorEventArgs args)
                             {
-                                mediaPlayer.Stop();
+                                ReleaseMediaPlayer();
+                            };
+                            mediaPlayer.Prepared += delegate (object sender, EventArgs args)
+                            {
+                                mediaPrepared = true;
+                                mediaPlayer.Start();
                             };
                             mediaPlayer.SetAudioStreamType(Android.Media.Stream.Music);
                             mediaPlayer.SetScreenOnWhilePlaying(true);
                             mediaPlayer.SetWakeMode(wActivity, WakeLockFlags.Partial);
                             mediaPlayer.SetDataSource(AudioUrl);
-                            mediaPlayer.Prepare();
+                            // 네트워크 버퍼링이 UI 스레드를 막지 않도록 비동기로 준비...
+                            mediaPlayer.PrepareAsync();
                         }
-                        mediaPlayer.Start();
+                        else if (mediaPrepared)
+                            mediaPlayer.Start();
                         view.EvaluateJavascript(sMediaPlayer[3], null);
                     }
                     else if (sMediaPlayer[1] == "Pause")
                     {
-                        mediaPlayer.Pause();
+                        if (mediaPlayer != null && mediaPlayer.IsPlaying)
+                            mediaPlayer.Pause();
                         view.EvaluateJavascript(sMediaPlayer[3], null);
                     }
                 }
@@ -423,6 +448,21 @@ namespace Lanraria.Fragments
             base.OnPageFinished(view, url);
 
             ((TotalSermonListActivity)wActivity).progressOFF();
+        }
+
+        /// <summary>
+        /// 오디오 플레이어를 멈추고 해제...
+        /// </summary>
+        public void ReleaseMediaPlayer()
+        {
+            if (mediaPlayer != null)
+            {
+                if (mediaPlayer.IsPlaying)
+                    mediaPlayer.Stop();
+                mediaPlayer.Reset();
+                mediaPlayer.Dispose();
+                mediaPlayer = null;
+            }
         }
     }
 

@@ -28,6 +28,7 @@ namespace Lanraria.Fragments
     {
         private int position; // view의 페이지 순번
         private string parameters; //뷰페이저 order_TOTAL 에서 넘어온 파라미터
+        private TotalSearchResultWebViewClient totalSearchResultWebViewClient; //음성 재생을 맡은 WebViewClient
 
         public static TotalSearchResultFragment NewInstance(int position, string parameters)
         {
@@ -101,7 +102,7 @@ namespace Lanraria.Fragments
 
             string jsCommand = string.Empty;
 
-            webView.SetWebViewClient(new TotalSearchResultWebViewClient(CommonAppcompat));
+            webView.SetWebViewClient(totalSearchResultWebViewClient = new TotalSearchResultWebViewClient(CommonAppcompat));
             webView.SetWebChromeClient(new TotalSearchResultWebChromeClient(CommonAppcompat));
             switch (position)
             {
@@ -141,6 +142,14 @@ namespace Lanraria.Fragments
             SetBottomMenuBar();
 
             return mContent;
+        }
+
+        public override void OnDestroy()
+        {
+            // 화면을 떠나면 재생중인 음성을 해제한다.
+            if (totalSearchResultWebViewClient != null)
+                totalSearchResultWebViewClient.ReleaseMediaPlayer();
+            base.OnDestroy();
         }
 
         /// <summary>
@@ -204,6 +213,7 @@ namespace Lanraria.Fragments
         // MeadiPlayer 전역변수 선언
         private MediaPlayer mediaPlayer = null;
         private string AudioUrl = string.Empty;
+        private bool mediaPrepared = false;
 
         public TotalSearchResultWebViewClient(AppCompatActivity activity)
         {
@@ -228,7 +238,8 @@ namespace Lanraria.Fragments
                 if (mediaPlayer != null)
                 {
                     // 재생중인 음성 멈추고 해제
-                    mediaPlayer.Stop();
+                    if (mediaPlayer.IsPlaying)
+                        mediaPlayer.Stop();
                     mediaPlayer.Reset();
                     mediaPlayer.Dispose();
                     mediaPlayer = null;
@@ -280,36 +291,48 @@ namespace Lanraria.Fragments
                     var MediaPlayer = url.Split('^');
                     if (MediaPlayer[1].Equals("Start"))
                     {
+                        // 다른 음성을 재생하면 이전 플레이어를 해제
+                        if (!string.IsNullOrEmpty(MediaPlayer[2]) && MediaPlayer[2] != AudioUrl)
+                            ReleaseMediaPlayer();
                         if (!string.IsNullOrEmpty(MediaPlayer[2]))
                             AudioUrl = MediaPlayer[2];
 
                         if (mediaPlayer == null)
                         {
                             mediaPlayer = new Android.Media.MediaPlayer();
-                            // 완료 핸들러
+                            mediaPrepared = false;
+                            // 완료 핸들러: 해제하여 다시 재생할 때 새로 준비
                             mediaPlayer.Completion += (sender, args) =>
                             {
                                 mediaPlayer.Stop();
+                                ReleaseMediaPlayer();
                             };
                             // 에러 핸들러
                             mediaPlayer.Error += (sender, args) =>
                             {
-                                mediaPlayer.Stop();
+                                ReleaseMediaPlayer();
+                            };
+                            // 준비 완료 핸들러
+                            mediaPlayer.Prepared += (sender, args) =>
+                            {
+                                mediaPrepared = true;
+                                mediaPlayer.Start();
                             };
 
                             mediaPlayer.SetAudioStreamType(Stream.Music); // 스트림 형태가 음악 파일임을 명시한다
                             mediaPlayer.SetScreenOnWhilePlaying(true);
                             mediaPlayer.SetWakeMode(wActivity, WakeLockFlags.Partial); // Screen이 꺼지지않도록 한다
                             mediaPlayer.SetDataSource(AudioUrl);
-                            mediaPlayer.Prepare();
+                            mediaPlayer.PrepareAsync(); // 네트워크 버퍼링이 UI 스레드를 막지 않도록 비동기로 준비
                         }
-
-                        mediaPlayer.Start();
+                        else if (mediaPrepared)
+                            mediaPlayer.Start();
                         view.EvaluateJavascript(MediaPlayer[3], null);
                     }
                     else if (MediaPlayer[1].Equals("Pause"))
                     {
-                        mediaPlayer.Pause();
+                        if (mediaPlayer != null && mediaPlayer.IsPlaying)
+                            mediaPlayer.Pause();
                         view.EvaluateJavascript(MediaPlayer[3], null);
                     }
                 }
@@ -332,6 +355,21 @@ namespace Lanraria.Fragments
         {
             base.OnPageFinished(view, url);
             ((Activitys.TotalSearchResultActivity)wActivity).progressOFF();
+        }
+
+        /// <summary>
+        /// 재생중인 음성 멈추고 해제
+        /// </summary>
+        public void ReleaseMediaPlayer()
+        {
+            if (mediaPlayer != null)
+            {
+                if (mediaPlayer.IsPlaying)
+                    mediaPlayer.Stop();
+                mediaPlayer.Reset();
+                mediaPlayer.Dispose();
+                mediaPlayer = null;
+            }
         }
     }
 
