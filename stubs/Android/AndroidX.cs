@@ -458,6 +458,9 @@ namespace AndroidX.Fragment.App
 
         public FragmentTransaction Remove(Fragment fragment)
         {
+            // AndroidX dereferences the fragment at once.
+            if (fragment == null)
+                throw new NullReferenceException("Attempt to read from field 'FragmentManager Fragment.mFragmentManager' on a null object reference");
             ops.Add(new FragmentManager.Op { Fragment = fragment });
             return this;
         }

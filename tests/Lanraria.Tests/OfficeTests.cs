@@ -89,6 +89,13 @@ namespace Lanraria.Tests
             Assert.DoesNotContain("fragments", phone.Screen());
             Assert.Equal(2, Loads(phone, Site + "/Office/Education.aspx"));
 
+            // the back key closes the menu, then the request form, then goes home
+            phone.Run("tap newlifebotmentRightMenu", "back");
+            Assert.DoesNotContain("fragments", phone.Screen());
+            phone.Run("link " + Site + "/Office/Education.aspx?^REQUEST^21", "back");
+            Assert.DoesNotContain("fragments", phone.Screen());
+            Assert.IsType<EduRequestActivity>(phone.Device.Top);
+
             phone.Run("link " + Site + "/Office/Education.aspx?^CANCEL^21", "tap webview_prev_btn");
             Assert.True(phone.Logged("[web] load " + Site + "/Office/EducationCancel.aspx?idx=21"));
             Assert.DoesNotContain("fragments", phone.Screen());

@@ -39,7 +39,6 @@ namespace Lanraria.CommonCodes
 
         public override void OnBackPressed()
         {
-            base.OnBackPressed();
             Fragment opacityFrag = SupportFragmentManager.FindFragmentByTag("OPACITY");
             Fragment youtubeFrag = SupportFragmentManager.FindFragmentByTag("EDUREQUEST");
             if (opacityFrag != null)
