@@ -102,7 +102,7 @@ namespace Android.Webkit
 
         internal override string Describe()
         {
-            return "url=" + Url;
+            return "url=" + Url + (ScrollY != 0 ? " scrollY=" + ScrollY : "");
         }
 
         class CustomViewCallback : Java.Lang.Object, WebChromeClient.ICustomViewCallback

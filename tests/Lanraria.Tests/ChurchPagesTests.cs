@@ -89,6 +89,22 @@ namespace Lanraria.Tests
         }
 
         [Fact]
+        public void IntroBottomTopScrollsUpAndBottomBackActsAsTheBackKey()
+        {
+            using TestPhone phone = new TestPhone();
+            phone.Run("start IntroActivity TYPE=2", "scroll CommonWebView 500");
+            Assert.Contains("scrollY=500", phone.Screen());
+            phone.Run("tap BottomNavTop");
+            Assert.IsType<IntroActivity>(phone.Device.Top);
+            Assert.DoesNotContain("scrollY", phone.Screen());
+            phone.Run("tap BottomNavMenu", "tap BottomNavBackward");
+            Assert.DoesNotContain("fragments", phone.Screen());
+            Assert.IsType<IntroActivity>(phone.Device.Top);
+            phone.Run("tap BottomNavBackward");
+            Assert.IsType<MainTitleActivity>(phone.Device.Top);
+        }
+
+        [Fact]
         public void NewsListsOpenTheirDetailAndPdf()
         {
             using TestPhone phone = new TestPhone();

@@ -546,7 +546,7 @@ public class IntroActivity : BaseActivity
         var navMenu = FindViewById<ImageButton>(Lanraria.Resource.Id.BottomNavMenu);
         var navBack = FindViewById<ImageButton>(Lanraria.Resource.Id.BottomNavBackward);
 
-        navTop.Click += BottomNavHome_Click;
+        navTop.Click += BottomNavTop_Click;
         navHome.Click += BottomNavHome_Click;
 
         navMenu.Click += (s, e) =>
@@ -563,7 +563,7 @@ public class IntroActivity : BaseActivity
             }
         };
 
-        navBack.Click += BottomNavTop_Click;
+        navBack.Click += (s, e) => OnBackPressed();
 
     }
 }
