@@ -106,10 +106,11 @@ namespace Lanraria.CommonCodes
 
             int dayOfYear = date.DayOfYear - dayOfWeekNum;
 
-            if (dayOfYear < 0)
+            // 주는 일요일부터: 작년에 시작한 주는 0주차, 올해 첫 일요일부터 1주차
+            if (dayOfYear <= 0)
                 weekofyear = 0;
             else
-                weekofyear = (dayOfYear / 7) > 0 ? (dayOfYear / 7) : 1;
+                weekofyear = ((dayOfYear + 6) / 7) > 0 ? ((dayOfYear + 6) / 7) : 1;
 
             return weekofyear;
         }
@@ -201,7 +202,7 @@ namespace Lanraria.CommonCodes
 
                 if (week == weekofmonth && (TestEndDate.DayOfWeek == System.DayOfWeek.Saturday)
                     || (week == weekofmonth && TestEndDate.Day == daycount)
-                    || (week == weekofmonth && TestEndDate.Month == sysTime.Month && TestEndDate.Day == sysTime.Day))
+                    || (week == weekofmonth && TestEndDate.Date == sysTime.Date))
                     break;
             }
 

@@ -356,8 +356,7 @@ namespace Lanraria.CommonCodes
             {
                 if (DParagraph == EParagraph)
                     result += $"{DChapter}{"편"}";
-
-                if (!(DChapter == EChapter))
+                else if (!(DChapter == EChapter))
                     result += $"{DChapter}편{DParagraph}~{EChapter}편{EParagraph}{"절"}";
                 else
                     result += $"{DChapter}편{DParagraph}~{EParagraph}{"절"}";
@@ -393,8 +392,7 @@ namespace Lanraria.CommonCodes
             {
                 if (DParagraph == EParagraph)
                     result += $"{DChapter}{"편"}";
-
-                if (DChapter != EChapter)
+                else if (DChapter != EChapter)
                     result += $"{DChapter}편{DParagraph}~{EChapter}편{EParagraph}{"절"}";
                 else
                     result += $"{DChapter}편{DParagraph}~{EParagraph}{"절"}";
