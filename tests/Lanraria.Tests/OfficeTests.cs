@@ -1,4 +1,7 @@
+using Android.OS;
 using Lanraria.Activitys;
+using Lanraria.CommonCodes;
+using Lanraria.Fragments;
 using Xunit;
 
 namespace Lanraria.Tests
@@ -45,6 +48,27 @@ namespace Lanraria.Tests
             Assert.Equal(3, Loads(phone, Site + "/Office/ApplyWorship.aspx"));
             phone.Run("link " + Site + "/Office/ApplyWorship.aspx?^APPLY^8", "tap titlebar_right_search");
             Assert.IsType<TotalSermonSearchActivity>(phone.Device.Top);
+        }
+
+        [Fact]
+        public void WorshipFormHostedByTheHomeScreenClosesOnCancelAndCompletion()
+        {
+            using TestPhone phone = new TestPhone().Home();
+            void Open()
+            {
+                Bundle bundle = new Bundle();
+                bundle.PutString("Path", Site + "/Office/ApplyWorshipWrite.aspx?params=7");
+                bundle.PutString("type", "main");
+                phone.Device.Invoke(() => LayoutNavigation.BaseFragmentMove<ApplyWorshipFragment>((MainTitleActivity)phone.Device.Top, bundle, "APPLYWORSHIP"));
+                Assert.Contains("fragments APPLYWORSHIP", phone.Screen());
+            }
+            Open();
+            phone.Run("link " + Site + "/Office/ApplyWorshipWrite.aspx?^CANCEL");
+            Assert.DoesNotContain("fragments", phone.Screen());
+            Open();
+            phone.Run("alert 신청 완료 되었습니다.", "button 확인");
+            Assert.DoesNotContain("fragments", phone.Screen());
+            Assert.Contains("layout MainActionBarCustom", phone.Screen());
         }
 
         [Theory]

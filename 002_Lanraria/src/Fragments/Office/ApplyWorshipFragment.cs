@@ -125,7 +125,7 @@ namespace Lanraria.Fragments
                 {
                     LayoutNavigation.BaseRemoveFragment(wActivity, fragment);
                     wActivity.SupportFragmentManager.PopBackStackImmediate(null, PopBackStackInclusive);
-                    ApplyWorshipActivity w = (ApplyWorshipActivity)wActivity;
+                    BaseActivity w = (BaseActivity)wActivity;
                     w.ActionBarReSet();
                 }
                 return true;
@@ -171,7 +171,7 @@ namespace Lanraria.Fragments
                         result.Confirm();
                         LayoutNavigation.BaseRemoveFragment(wActivity, fragment);
                         wActivity.SupportFragmentManager.PopBackStackImmediate(null, PopBackStackInclusive);
-                        ApplyWorshipActivity w = (ApplyWorshipActivity)wActivity;
+                        BaseActivity w = (BaseActivity)wActivity;
                         w.ActionBarReSet();
                     });
                 }
@@ -186,7 +186,7 @@ namespace Lanraria.Fragments
                         result.Confirm();
                         LayoutNavigation.BaseRemoveFragment(wActivity, fragment);
                         wActivity.SupportFragmentManager.PopBackStackImmediate(null, PopBackStackInclusive);
-                        ApplyWorshipActivity w = (ApplyWorshipActivity)wActivity;
+                        BaseActivity w = (BaseActivity)wActivity;
                         w.ActionBarReSet();
                     });
                 }
