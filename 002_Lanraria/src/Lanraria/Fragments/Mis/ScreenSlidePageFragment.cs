@@ -31,15 +31,23 @@ namespace Lanraria.Fragments.Mis
         }
 
         
+        // 시스템이 프레그먼트를 다시 만들 때 사용 (위치는 Arguments에서 복원)
+        public ScreenSlidePageFragment()
+        {
+        }
+
         public ScreenSlidePageFragment(int position)
         {
             Position = position;
+            Arguments = new Bundle();
+            Arguments.PutInt("Position", position);
         }
 
         public override void OnCreate(Bundle savedInstanceState)
         {
             base.OnCreate(savedInstanceState);
-            
+            if (Arguments != null)
+                Position = Arguments.GetInt("Position");
         }
 
         public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)

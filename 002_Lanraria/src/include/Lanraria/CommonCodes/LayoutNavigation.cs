@@ -53,6 +53,8 @@ namespace Lanraria.CommonCodes
         public static void BaseRemoveFragment(AppCompatActivity activity, string tag)
         {
             Fragment fragment = activity.SupportFragmentManager.FindFragmentByTag(tag);
+            if (fragment == null) // 이미 삭제되었거나 추가되지 않은 프레그먼트
+                return;
 
             FragmentTransaction fragmentTransaction = activity.SupportFragmentManager.BeginTransaction();
             fragmentTransaction.SetCustomAnimations(Resource.Animation.animation_slideup, Resource.Animation.animation_slidedown);
@@ -77,6 +79,8 @@ namespace Lanraria.CommonCodes
         public static void BaseRemoveAniRightAndLeftFragment(AppCompatActivity activity, string tag)
         {
             Fragment fragment = activity.SupportFragmentManager.FindFragmentByTag(tag);
+            if (fragment == null) // 이미 삭제되었거나 추가되지 않은 프레그먼트
+                return;
 
             FragmentTransaction fragmentTransaction = activity.SupportFragmentManager.BeginTransaction();
             fragmentTransaction.SetCustomAnimations(Resource.Animation.animation_slidelefleft, Resource.Animation.animation_sliderightout);
