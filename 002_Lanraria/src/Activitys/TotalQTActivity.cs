@@ -117,7 +117,7 @@ namespace Lanraria.Activitys
 
                 Intent intent = new Intent(this, typeof(MainTitleActivity));
                 intent.SetFlags(ActivityFlags.NoAnimation);
-                intent.SetFlags(ActivityFlags.NewTask);
+                intent.AddFlags(ActivityFlags.NewTask);
                 StartActivity(intent);
                 OverridePendingTransition(Resource.Animation.anim_left_in, Resource.Animation.anim_left_out);
                 Finish();

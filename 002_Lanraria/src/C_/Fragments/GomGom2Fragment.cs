@@ -132,7 +132,7 @@ namespace Lanraria.Fragments
                     {
                         Intent intent = new Intent(wActivity, typeof(GomGom2Activity));
                         intent.SetFlags(ActivityFlags.NoAnimation);
-                        intent.SetFlags(ActivityFlags.NewTask);
+                        intent.AddFlags(ActivityFlags.NewTask);
                         wActivity.StartActivity(intent);
                         wActivity.OverridePendingTransition(Resource.Animation.activity_open_right, Resource.Animation.activity_close_left);
                         wActivity.Finish();

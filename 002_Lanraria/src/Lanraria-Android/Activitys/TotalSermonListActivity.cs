@@ -246,7 +246,7 @@ namespace Lanraria.Activitys
                 SupportFragmentManager.PopBackStackImmediate();
                 Intent newIntent = new Intent(this, typeof(MainTitleActivity));
                 newIntent.SetFlags(ActivityFlags.NoAnimation);
-                newIntent.SetFlags(ActivityFlags.NewTask);
+                newIntent.AddFlags(ActivityFlags.NewTask);
                 StartActivity(newIntent);
                 OverridePendingTransition(Resource.Animation.hold, Resource.Animation.anim_in);
                 Finish();

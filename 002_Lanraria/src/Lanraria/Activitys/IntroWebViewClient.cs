@@ -247,7 +247,7 @@ namespace Lanraria.Activitys
                         wActivity.SupportFragmentManager.PopBackStackImmediate();
                         Intent intent = new Intent(wActivity, typeof(OnlineContributionActivity));
                         intent.SetFlags(ActivityFlags.NoAnimation);
-                        intent.SetFlags(ActivityFlags.NewTask);
+                        intent.AddFlags(ActivityFlags.NewTask);
                         wActivity.StartActivity(intent);
                         wActivity.OverridePendingTransition(Resource.Animation.left_right, Resource.Animation.hold);
                         wActivity.Finish();

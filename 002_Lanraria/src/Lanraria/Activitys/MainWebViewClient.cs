@@ -145,7 +145,7 @@ namespace Lanraria.Activitys
                     {
                         Intent intent = new Intent(wActivity, typeof(TotalSermonListActivity));
                         intent.SetFlags(ActivityFlags.NoAnimation);
-                        intent.SetFlags(ActivityFlags.NewTask);
+                        intent.AddFlags(ActivityFlags.NewTask);
                         intent.PutExtra("type", 0);
                         intent.PutExtra("category", noticeUrl[2]);
 
@@ -172,7 +172,7 @@ namespace Lanraria.Activitys
                     {
                         Intent intent = new Intent(wActivity, typeof(TotalQTActivity));
                         intent.SetFlags(ActivityFlags.NoAnimation);
-                        intent.SetFlags(ActivityFlags.NewTask);
+                        intent.AddFlags(ActivityFlags.NewTask);
                         intent.PutExtra("type", 0);
 
                         wActivity.StartActivity(intent);
@@ -186,7 +186,7 @@ namespace Lanraria.Activitys
                     {
                         Intent intent = new Intent(wActivity, typeof(TotalQTActivity));
                         intent.SetFlags(ActivityFlags.NoAnimation);
-                        intent.SetFlags(ActivityFlags.NewTask);
+                        intent.AddFlags(ActivityFlags.NewTask);
                         intent.PutExtra("type", 1);
 
                         wActivity.StartActivity(intent);
@@ -200,7 +200,7 @@ namespace Lanraria.Activitys
                     {
                         Intent intent = new Intent(wActivity, typeof(TotalQTActivity));
                         intent.SetFlags(ActivityFlags.NoAnimation);
-                        intent.SetFlags(ActivityFlags.NewTask);
+                        intent.AddFlags(ActivityFlags.NewTask);
                         intent.PutExtra("type", 2);
 
                         wActivity.StartActivity(intent);
@@ -214,7 +214,7 @@ namespace Lanraria.Activitys
                     {
                         Intent intent = new Intent(wActivity, typeof(TotalQTActivity));
                         intent.SetFlags(ActivityFlags.NoAnimation);
-                        intent.SetFlags(ActivityFlags.NewTask);
+                        intent.AddFlags(ActivityFlags.NewTask);
                         intent.PutExtra("type", 3);
 
                         wActivity.StartActivity(intent);
@@ -228,7 +228,7 @@ namespace Lanraria.Activitys
                     {
                         Intent intent = new Intent(wActivity, typeof(TotalQTActivity));
                         intent.SetFlags(ActivityFlags.NoAnimation);
-                        intent.SetFlags(ActivityFlags.NewTask);
+                        intent.AddFlags(ActivityFlags.NewTask);
                         intent.PutExtra("type", 4);
 
                         wActivity.StartActivity(intent);
@@ -242,7 +242,7 @@ namespace Lanraria.Activitys
                     {
                         Intent intent = new Intent(wActivity, typeof(TotalQTActivity));
                         intent.SetFlags(ActivityFlags.NoAnimation);
-                        intent.SetFlags(ActivityFlags.NewTask);
+                        intent.AddFlags(ActivityFlags.NewTask);
                         intent.PutExtra("type", 5);
 
                         wActivity.StartActivity(intent);
@@ -256,7 +256,7 @@ namespace Lanraria.Activitys
                     {
                         Intent intent = new Intent(wActivity, typeof(TotalQTActivity));
                         intent.SetFlags(ActivityFlags.NoAnimation);
-                        intent.SetFlags(ActivityFlags.NewTask);
+                        intent.AddFlags(ActivityFlags.NewTask);
                         intent.PutExtra("type", 3);
 
                         wActivity.StartActivity(intent);
@@ -351,7 +351,7 @@ namespace Lanraria.Activitys
                     {
                         Intent intent = new Intent(wActivity, typeof(IntroActivity));
                         intent.SetFlags(ActivityFlags.NoAnimation);
-                        intent.SetFlags(ActivityFlags.NewTask);
+                        intent.AddFlags(ActivityFlags.NewTask);
                         intent.PutExtra("TYPE", 7);
 
                         wActivity.StartActivity(intent);
@@ -366,7 +366,7 @@ namespace Lanraria.Activitys
                     {
                         Intent intent = new Intent(wActivity, typeof(IntroActivity));
                         intent.SetFlags(ActivityFlags.NoAnimation);
-                        intent.SetFlags(ActivityFlags.NewTask);
+                        intent.AddFlags(ActivityFlags.NewTask);
                         intent.PutExtra("TYPE", 14);
 
                         wActivity.StartActivity(intent);

@@ -62,7 +62,7 @@ namespace Lanraria.Fragments
                     wActivity.SupportFragmentManager.PopBackStackImmediate();
                     Intent intent = new Intent(wActivity, typeof(MainTitleActivity))
                         .SetFlags(ActivityFlags.ClearTop)
-                        .SetFlags(ActivityFlags.NewTask);
+                        .AddFlags(ActivityFlags.NewTask);
                     wActivity.StartActivity(intent);
                     wActivity.OverridePendingTransition(Resource.Animation.fade_in, Resource.Animation.fade_out);
                     wActivity.Finish();
@@ -75,7 +75,7 @@ namespace Lanraria.Fragments
                     wActivity.SupportFragmentManager.PopBackStackImmediate();
                     Intent intent = new Intent(wActivity, typeof(IntroActivity))
                         .SetFlags(ActivityFlags.ClearTop)
-                        .SetFlags(ActivityFlags.NewTask)
+                        .AddFlags(ActivityFlags.NewTask)
                         .PutExtra("TYPE", 1);
                     wActivity.StartActivity(intent);
                     wActivity.OverridePendingTransition(Resource.Animation.fade_in, Resource.Animation.fade_out);
@@ -89,7 +89,7 @@ namespace Lanraria.Fragments
                     wActivity.SupportFragmentManager.PopBackStackImmediate();
                     Intent intent = new Intent(wActivity, typeof(IntroActivity))
                         .SetFlags(ActivityFlags.ClearTop)
-                        .SetFlags(ActivityFlags.NewTask)
+                        .AddFlags(ActivityFlags.NewTask)
                         .PutExtra("TYPE", 2);
                     wActivity.StartActivity(intent);
                     wActivity.OverridePendingTransition(Resource.Animation.fade_in, Resource.Animation.fade_out);
@@ -103,7 +103,7 @@ namespace Lanraria.Fragments
                     wActivity.SupportFragmentManager.PopBackStackImmediate();
                     Intent intent = new Intent(wActivity, typeof(IntroActivity))
                         .SetFlags(ActivityFlags.ClearTop)
-                        .SetFlags(ActivityFlags.NewTask)
+                        .AddFlags(ActivityFlags.NewTask)
                         .PutExtra("TYPE", 3);
                     wActivity.StartActivity(intent);
                     wActivity.OverridePendingTransition(Resource.Animation.fade_in, Resource.Animation.fade_out);
@@ -117,7 +117,7 @@ namespace Lanraria.Fragments
                     wActivity.SupportFragmentManager.PopBackStackImmediate();
                     Intent intent = new Intent(wActivity, typeof(IntroActivity))
                         .SetFlags(ActivityFlags.ClearTop)
-                        .SetFlags(ActivityFlags.NewTask)
+                        .AddFlags(ActivityFlags.NewTask)
                         .PutExtra("TYPE", 4);
                     wActivity.StartActivity(intent);
                     wActivity.OverridePendingTransition(Resource.Animation.fade_in, Resource.Animation.fade_out);
@@ -131,7 +131,7 @@ namespace Lanraria.Fragments
                     wActivity.SupportFragmentManager.PopBackStackImmediate();
                     Intent intent = new Intent(wActivity, typeof(IntroActivity))
                         .SetFlags(ActivityFlags.ClearTop)
-                        .SetFlags(ActivityFlags.NewTask)
+                        .AddFlags(ActivityFlags.NewTask)
                        .PutExtra("TYPE", 5);
                     wActivity.StartActivity(intent);
                     wActivity.OverridePendingTransition(Resource.Animation.fade_in, Resource.Animation.fade_out);
@@ -145,7 +145,7 @@ namespace Lanraria.Fragments
                     wActivity.SupportFragmentManager.PopBackStackImmediate();
                     Intent intent = new Intent(wActivity, typeof(TotalSermonListActivity))
                         .SetFlags(ActivityFlags.ClearTop)
-                        .SetFlags(ActivityFlags.NewTask)
+                        .AddFlags(ActivityFlags.NewTask)
                         .PutExtra("type", 0);
                     wActivity.StartActivity(intent);
                     wActivity.OverridePendingTransition(Resource.Animation.fade_in, Resource.Animation.fade_out);
@@ -159,7 +159,7 @@ namespace Lanraria.Fragments
                     wActivity.SupportFragmentManager.PopBackStackImmediate();
                     Intent intent = new Intent(wActivity, typeof(TotalSermonListActivity))
                         .SetFlags(ActivityFlags.ClearTop)
-                        .SetFlags(ActivityFlags.NewTask)
+                        .AddFlags(ActivityFlags.NewTask)
                         .PutExtra("type", 1);
                     wActivity.StartActivity(intent);
                     wActivity.OverridePendingTransition(Resource.Animation.fade_in, Resource.Animation.fade_out);
@@ -173,7 +173,7 @@ namespace Lanraria.Fragments
                     wActivity.SupportFragmentManager.PopBackStackImmediate();
                     Intent intent = new Intent(wActivity, typeof(TotalSermonListActivity))
                         .SetFlags(ActivityFlags.ClearTop)
-                        .SetFlags(ActivityFlags.NewTask)
+                        .AddFlags(ActivityFlags.NewTask)
                         .PutExtra("type", 2);
                     wActivity.StartActivity(intent);
                     wActivity.OverridePendingTransition(Resource.Animation.fade_in, Resource.Animation.fade_out);
@@ -187,7 +187,7 @@ namespace Lanraria.Fragments
                     wActivity.SupportFragmentManager.PopBackStackImmediate();
                     Intent intent = new Intent(wActivity, typeof(TotalSermonListActivity))
                         .SetFlags(ActivityFlags.ClearTop)
-                        .SetFlags(ActivityFlags.NewTask)
+                        .AddFlags(ActivityFlags.NewTask)
                         .PutExtra("type", 3);
                     wActivity.StartActivity(intent);
                     wActivity.OverridePendingTransition(Resource.Animation.fade_in, Resource.Animation.fade_out);
@@ -201,7 +201,7 @@ namespace Lanraria.Fragments
                     wActivity.SupportFragmentManager.PopBackStackImmediate();
                     Intent intent = new Intent(wActivity, typeof(TotalSermonListActivity))
                         .SetFlags(ActivityFlags.ClearTop)
-                        .SetFlags(ActivityFlags.NewTask)
+                        .AddFlags(ActivityFlags.NewTask)
                         .PutExtra("type", 4);
                     wActivity.StartActivity(intent);
                     wActivity.OverridePendingTransition(Resource.Animation.fade_in, Resource.Animation.fade_out);
@@ -215,7 +215,7 @@ namespace Lanraria.Fragments
                     wActivity.SupportFragmentManager.PopBackStackImmediate();
                     Intent intent = new Intent(wActivity, typeof(TotalSermonListActivity))
                         .SetFlags(ActivityFlags.ClearTop)
-                        .SetFlags(ActivityFlags.NewTask)
+                        .AddFlags(ActivityFlags.NewTask)
                         .PutExtra("type", 5);
                     wActivity.StartActivity(intent);
                     wActivity.OverridePendingTransition(Resource.Animation.fade_in, Resource.Animation.fade_out);
@@ -229,7 +229,7 @@ namespace Lanraria.Fragments
                     wActivity.SupportFragmentManager.PopBackStackImmediate();
                     Intent intent = new Intent(wActivity, typeof(TotalSermonListActivity))
                         .SetFlags(ActivityFlags.ClearTop)
-                        .SetFlags(ActivityFlags.NewTask)
+                        .AddFlags(ActivityFlags.NewTask)
                         .PutExtra("type", 6);
                     wActivity.StartActivity(intent);
                     wActivity.OverridePendingTransition(Resource.Animation.fade_in, Resource.Animation.fade_out);
@@ -243,7 +243,7 @@ namespace Lanraria.Fragments
                     wActivity.SupportFragmentManager.PopBackStackImmediate();
                     Intent intent = new Intent(wActivity, typeof(TotalSermonListActivity))
                         .SetFlags(ActivityFlags.ClearTop)
-                        .SetFlags(ActivityFlags.NewTask)
+                        .AddFlags(ActivityFlags.NewTask)
                         .PutExtra("type", 7);
                     wActivity.StartActivity(intent);
                     wActivity.OverridePendingTransition(Resource.Animation.fade_in, Resource.Animation.fade_out);
@@ -257,7 +257,7 @@ namespace Lanraria.Fragments
                     wActivity.SupportFragmentManager.PopBackStackImmediate();
                     Intent intent = new Intent(wActivity, typeof(TotalSermonListActivity))
                         .SetFlags(ActivityFlags.ClearTop)
-                        .SetFlags(ActivityFlags.NewTask)
+                        .AddFlags(ActivityFlags.NewTask)
                         .PutExtra("type", 8);
                     wActivity.StartActivity(intent);
                     wActivity.OverridePendingTransition(Resource.Animation.fade_in, Resource.Animation.fade_out);
@@ -271,7 +271,7 @@ namespace Lanraria.Fragments
                     wActivity.SupportFragmentManager.PopBackStackImmediate();
                     Intent intent = new Intent(wActivity, typeof(TotalQTActivity))
                         .SetFlags(ActivityFlags.ClearTop)
-                        .SetFlags(ActivityFlags.NewTask);
+                        .AddFlags(ActivityFlags.NewTask);
                     wActivity.StartActivity(intent);
                     wActivity.OverridePendingTransition(Resource.Animation.fade_in, Resource.Animation.fade_out);
                     wActivity.Finish();
@@ -284,7 +284,7 @@ namespace Lanraria.Fragments
                     wActivity.SupportFragmentManager.PopBackStackImmediate();
                     Intent intent = new Intent(wActivity, typeof(IntroActivity))
                         .SetFlags(ActivityFlags.ClearTop)
-                        .SetFlags(ActivityFlags.NewTask)
+                        .AddFlags(ActivityFlags.NewTask)
                         .PutExtra("TYPE", 6);
                     wActivity.StartActivity(intent);
                     wActivity.OverridePendingTransition(Resource.Animation.fade_in, Resource.Animation.fade_out);
@@ -298,7 +298,7 @@ namespace Lanraria.Fragments
                     wActivity.SupportFragmentManager.PopBackStackImmediate();
                     Intent intent = new Intent(wActivity, typeof(IntroActivity))
                         .SetFlags(ActivityFlags.ClearTop)
-                        .SetFlags(ActivityFlags.NewTask)
+                        .AddFlags(ActivityFlags.NewTask)
                         .PutExtra("TYPE", 7);
                     wActivity.StartActivity(intent);
                     wActivity.OverridePendingTransition(Resource.Animation.fade_in, Resource.Animation.fade_out);
@@ -312,7 +312,7 @@ namespace Lanraria.Fragments
                     wActivity.SupportFragmentManager.PopBackStackImmediate();
                     Intent intent = new Intent(wActivity, typeof(IntroActivity))
                         .SetFlags(ActivityFlags.ClearTop)
-                        .SetFlags(ActivityFlags.NewTask)
+                        .AddFlags(ActivityFlags.NewTask)
                         .PutExtra("TYPE", 14);
                     wActivity.StartActivity(intent);
                     wActivity.OverridePendingTransition(Resource.Animation.fade_in, Resource.Animation.fade_out);
@@ -326,7 +326,7 @@ namespace Lanraria.Fragments
                     wActivity.SupportFragmentManager.PopBackStackImmediate();
                     Intent intent = new Intent(wActivity, typeof(IntroActivity))
                         .SetFlags(ActivityFlags.ClearTop)
-                        .SetFlags(ActivityFlags.NewTask)
+                        .AddFlags(ActivityFlags.NewTask)
                         .PutExtra("TYPE", 8);
                     wActivity.StartActivity(intent);
                     wActivity.OverridePendingTransition(Resource.Animation.fade_in, Resource.Animation.fade_out);
@@ -340,7 +340,7 @@ namespace Lanraria.Fragments
                     wActivity.SupportFragmentManager.PopBackStackImmediate();
                     Intent intent = new Intent(wActivity, typeof(IntroActivity))
                         .SetFlags(ActivityFlags.ClearTop)
-                        .SetFlags(ActivityFlags.NewTask)
+                        .AddFlags(ActivityFlags.NewTask)
                         .PutExtra("TYPE",9);
                     wActivity.StartActivity(intent);
                     wActivity.OverridePendingTransition(Resource.Animation.fade_in, Resource.Animation.fade_out);
@@ -354,7 +354,7 @@ namespace Lanraria.Fragments
                     wActivity.SupportFragmentManager.PopBackStackImmediate();
                     Intent intent = new Intent(wActivity, typeof(IntroActivity))
                            .SetFlags(ActivityFlags.ClearTop)
-                           .SetFlags(ActivityFlags.NewTask)
+                           .AddFlags(ActivityFlags.NewTask)
                            .PutExtra("TYPE", 6);
                     wActivity.StartActivity(intent);
                     wActivity.OverridePendingTransition(Resource.Animation.fade_in, Resource.Animation.fade_out);
@@ -368,7 +368,7 @@ namespace Lanraria.Fragments
                     wActivity.SupportFragmentManager.PopBackStackImmediate();
                     Intent intent = new Intent(wActivity, typeof(NewsActivity))
                         .SetFlags(ActivityFlags.ClearTop)
-                        .SetFlags(ActivityFlags.NewTask)
+                        .AddFlags(ActivityFlags.NewTask)
                         .PutExtra("TYPE", 1);
                     wActivity.StartActivity(intent);
                     wActivity.OverridePendingTransition(Resource.Animation.fade_in, Resource.Animation.fade_out);
@@ -382,7 +382,7 @@ namespace Lanraria.Fragments
                     wActivity.SupportFragmentManager.PopBackStackImmediate();
                     Intent intent = new Intent(wActivity, typeof(NewsActivity))
                         .SetFlags(ActivityFlags.ClearTop)
-                        .SetFlags(ActivityFlags.NewTask)
+                        .AddFlags(ActivityFlags.NewTask)
                         .PutExtra("TYPE", 2);
                     wActivity.StartActivity(intent);
                     wActivity.OverridePendingTransition(Resource.Animation.fade_in, Resource.Animation.fade_out);
@@ -396,7 +396,7 @@ namespace Lanraria.Fragments
                     wActivity.SupportFragmentManager.PopBackStackImmediate();
                     Intent intent = new Intent(wActivity, typeof(NewsActivity))
                         .SetFlags(ActivityFlags.ClearTop)
-                        .SetFlags(ActivityFlags.NewTask)
+                        .AddFlags(ActivityFlags.NewTask)
                         .PutExtra("TYPE", 3);
                     wActivity.StartActivity(intent);
                     wActivity.OverridePendingTransition(Resource.Animation.fade_in, Resource.Animation.fade_out);
@@ -410,7 +410,7 @@ namespace Lanraria.Fragments
                     wActivity.SupportFragmentManager.PopBackStackImmediate();
                     Intent intent = new Intent(wActivity, typeof(IntroActivity))
                          .SetFlags(ActivityFlags.ClearTop)
-                         .SetFlags(ActivityFlags.NewTask)
+                         .AddFlags(ActivityFlags.NewTask)
                          .PutExtra("TYPE", 10);
                     wActivity.StartActivity(intent);
                     wActivity.OverridePendingTransition(Resource.Animation.fade_in, Resource.Animation.fade_out);
@@ -424,7 +424,7 @@ namespace Lanraria.Fragments
                     wActivity.SupportFragmentManager.PopBackStackImmediate();
                     Intent intent = new Intent(wActivity, typeof(IntroActivity))
                         .SetFlags(ActivityFlags.ClearTop)
-                        .SetFlags(ActivityFlags.NewTask)
+                        .AddFlags(ActivityFlags.NewTask)
                         .PutExtra("TYPE", 11);
                     wActivity.StartActivity(intent);
                     wActivity.OverridePendingTransition(Resource.Animation.fade_in, Resource.Animation.fade_out);
@@ -551,7 +551,7 @@ namespace Lanraria.Fragments
                     wActivity.SupportFragmentManager.PopBackStackImmediate();
                     Intent intent = new Intent(wActivity, typeof(IntroActivity))
                         .SetFlags(ActivityFlags.ClearTop)
-                        .SetFlags(ActivityFlags.NewTask)
+                        .AddFlags(ActivityFlags.NewTask)
                         .PutExtra("TYPE", 13);
                     wActivity.StartActivity(intent);
                     wActivity.OverridePendingTransition(Resource.Animation.fade_in, Resource.Animation.fade_out);
@@ -579,7 +579,7 @@ namespace Lanraria.Fragments
                     wActivity.SupportFragmentManager.PopBackStackImmediate();
                     Intent intent = new Intent(wActivity, typeof(IntroActivity))
                         .SetFlags(ActivityFlags.ClearTop)
-                        .SetFlags(ActivityFlags.NewTask)
+                        .AddFlags(ActivityFlags.NewTask)
                         .PutExtra("TYPE", 15);
                     wActivity.StartActivity(intent);
                     wActivity.OverridePendingTransition(Resource.Animation.fade_in, Resource.Animation.fade_out);
@@ -593,7 +593,7 @@ namespace Lanraria.Fragments
                     wActivity.SupportFragmentManager.PopBackStackImmediate();
                     Intent intent = new Intent(wActivity, typeof(EduRequestActivity))
                         .SetFlags(ActivityFlags.ClearTop)
-                        .SetFlags(ActivityFlags.NewTask);
+                        .AddFlags(ActivityFlags.NewTask);
                     wActivity.StartActivity(intent);
                     wActivity.OverridePendingTransition(Resource.Animation.fade_in, Resource.Animation.fade_out);
                     wActivity.Finish();
@@ -606,7 +606,7 @@ namespace Lanraria.Fragments
                     wActivity.SupportFragmentManager.PopBackStackImmediate();
                     Intent intent = new Intent(wActivity, typeof(BibleGuideActivity))
                         .SetFlags(ActivityFlags.ClearTop)
-                        .SetFlags(ActivityFlags.NewTask);
+                        .AddFlags(ActivityFlags.NewTask);
                     wActivity.StartActivity(intent);
                     wActivity.OverridePendingTransition(Resource.Animation.fade_in, Resource.Animation.fade_out);
                     wActivity.Finish();
@@ -619,7 +619,7 @@ namespace Lanraria.Fragments
                     wActivity.SupportFragmentManager.PopBackStackImmediate();
                     Intent intent = new Intent(wActivity, typeof(GomGom2Activity))
                         .SetFlags(ActivityFlags.ClearTop)
-                        .SetFlags(ActivityFlags.NewTask);
+                        .AddFlags(ActivityFlags.NewTask);
                     wActivity.StartActivity(intent);
                     wActivity.OverridePendingTransition(Resource.Animation.fade_in, Resource.Animation.fade_out);
                     wActivity.Finish();
@@ -632,7 +632,7 @@ namespace Lanraria.Fragments
                     wActivity.SupportFragmentManager.PopBackStackImmediate();
                     Intent intent = new Intent(wActivity, typeof(OnlineContributionActivity))
                         .SetFlags(ActivityFlags.ClearTop)
-                        .SetFlags(ActivityFlags.NewTask);
+                        .AddFlags(ActivityFlags.NewTask);
                     wActivity.StartActivity(intent);
                     wActivity.OverridePendingTransition(Resource.Animation.fade_in, Resource.Animation.fade_out);
                     wActivity.Finish();
@@ -658,7 +658,7 @@ namespace Lanraria.Fragments
                     wActivity.SupportFragmentManager.PopBackStackImmediate();
                     Intent intent = new Intent(wActivity, typeof(Lanraria.Activitys.Mis.MisMainActivity))
                         .SetFlags(ActivityFlags.ClearTop)
-                        .SetFlags(ActivityFlags.NewTask);
+                        .AddFlags(ActivityFlags.NewTask);
                     wActivity.StartActivity(intent);
                     wActivity.OverridePendingTransition(Resource.Animation.fade_in, Resource.Animation.fade_out);
                     wActivity.Finish();
@@ -690,7 +690,7 @@ namespace Lanraria.Fragments
                 wActivity.SupportFragmentManager.PopBackStackImmediate();
                 Intent intent = new Intent(wActivity, typeof(SermonPilcheongActivity))
                     .SetFlags(ActivityFlags.ClearTop)
-                    .SetFlags(ActivityFlags.NewTask);
+                    .AddFlags(ActivityFlags.NewTask);
                 wActivity.StartActivity(intent);
                 wActivity.OverridePendingTransition(Resource.Animation.fade_in, Resource.Animation.fade_out);
                 wActivity.Finish();
@@ -700,7 +700,7 @@ namespace Lanraria.Fragments
                 wActivity.SupportFragmentManager.PopBackStackImmediate();
                 Intent intent = new Intent(wActivity, typeof(ApplyWorshipActivity))
                     .SetFlags(ActivityFlags.ClearTop)
-                    .SetFlags(ActivityFlags.NewTask);
+                    .AddFlags(ActivityFlags.NewTask);
                 wActivity.StartActivity(intent);
                 wActivity.OverridePendingTransition(Resource.Animation.fade_in, Resource.Animation.fade_out);
                 wActivity.Finish();

@@ -79,7 +79,7 @@ namespace Lanraria.Fragments.Mis
                     Activity.SupportFragmentManager.PopBackStackImmediate();
                     Intent intent = new Intent(Activity, typeof(MisMainActivity));
                     intent.SetFlags(ActivityFlags.NoAnimation);
-                    intent.SetFlags(ActivityFlags.NewTask);
+                    intent.AddFlags(ActivityFlags.NewTask);
                     Activity.StartActivity(intent);
                     Activity.OverridePendingTransition(Resource.Animation.fade_in, Resource.Animation.stay);
                     Activity.Finish();

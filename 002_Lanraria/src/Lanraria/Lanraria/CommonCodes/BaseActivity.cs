@@ -82,7 +82,7 @@ namespace Lanraria.CommonCodes
                 SupportFragmentManager.PopBackStackImmediate();
                 Intent i = new Intent(this, typeof(MainTitleActivity));
                 i.SetFlags(ActivityFlags.ClearWhenTaskReset);
-                i.SetFlags(ActivityFlags.NewTask);
+                i.AddFlags(ActivityFlags.NewTask);
                 StartActivity(i);
                 OverridePendingTransition(Resource.Animation.fade_in, Resource.Animation.fade_out);
                 Finish();

@@ -277,7 +277,7 @@ public class IntroActivity : BaseActivity
                     SupportFragmentManager.PopBackStackImmediate();
                     var intent = new Android.Content.Intent(this, typeof(MainTitleActivity));
                     intent.SetFlags(Android.Content.ActivityFlags.NoAnimation);
-                    intent.SetFlags(Android.Content.ActivityFlags.NewTask);
+                    intent.AddFlags(Android.Content.ActivityFlags.NewTask);
                     this.StartActivity(intent);
                     this.OverridePendingTransition(Lanraria.Resource.Animation.abc_fade_in, Lanraria.Resource.Animation.abc_fade_out);
                     this.Finish();
@@ -332,7 +332,7 @@ public class IntroActivity : BaseActivity
                     SupportFragmentManager.PopBackStackImmediate();
                     var intent = new Android.Content.Intent(this, typeof(MainTitleActivity));
                     intent.SetFlags(Android.Content.ActivityFlags.NoAnimation);
-                    intent.SetFlags(Android.Content.ActivityFlags.NewTask);
+                    intent.AddFlags(Android.Content.ActivityFlags.NewTask);
                     this.StartActivity(intent);
                     this.OverridePendingTransition(Lanraria.Resource.Animation.abc_fade_in, Lanraria.Resource.Animation.abc_fade_out);
                     this.Finish();
@@ -399,7 +399,7 @@ public class IntroActivity : BaseActivity
                         SupportFragmentManager.PopBackStackImmediate();
                         var intent = new Android.Content.Intent(this, typeof(MainTitleActivity));
                         intent.SetFlags(Android.Content.ActivityFlags.NoAnimation);
-                        intent.SetFlags(Android.Content.ActivityFlags.NewTask);
+                        intent.AddFlags(Android.Content.ActivityFlags.NewTask);
                         this.StartActivity(intent);
                         this.OverridePendingTransition(Lanraria.Resource.Animation.abc_fade_in, Lanraria.Resource.Animation.abc_fade_out);
                         this.Finish();
@@ -422,7 +422,7 @@ public class IntroActivity : BaseActivity
                     SupportFragmentManager.PopBackStackImmediate();
                     var intent = new Android.Content.Intent(this, typeof(MainTitleActivity));
                     intent.SetFlags(Android.Content.ActivityFlags.NoAnimation);
-                    intent.SetFlags(Android.Content.ActivityFlags.NewTask);
+                    intent.AddFlags(Android.Content.ActivityFlags.NewTask);
                     this.StartActivity(intent);
                     this.OverridePendingTransition(Lanraria.Resource.Animation.abc_fade_in, Lanraria.Resource.Animation.abc_fade_out);
                     this.Finish();

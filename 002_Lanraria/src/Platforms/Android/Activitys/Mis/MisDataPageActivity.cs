@@ -46,7 +46,7 @@ namespace Lanraria.Activitys.Mis
                 {
                     Android.Content.Intent intent = new Android.Content.Intent(this, typeof(MisMainActivity));
                     intent.SetFlags(Android.Content.ActivityFlags.ClearTop);
-                    intent.SetFlags(Android.Content.ActivityFlags.NewTask);
+                    intent.AddFlags(Android.Content.ActivityFlags.NewTask);
                     StartActivity(intent);
                     OverridePendingTransition(Resource.Animation.hold, Resource.Animation.disappear);
                     Finish();

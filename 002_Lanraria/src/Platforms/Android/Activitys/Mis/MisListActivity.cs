@@ -31,7 +31,7 @@ namespace Lanraria.Activitys.Mis
                 {
                     Intent intent = new Intent(this, typeof(MisMainActivity));
                     intent.SetFlags(ActivityFlags.ClearTop);
-                    intent.SetFlags(ActivityFlags.NewTask);
+                    intent.AddFlags(ActivityFlags.NewTask);
                     StartActivity(intent);
                     OverridePendingTransition(Resource.Animation.hold, Resource.Animation.disappear);
                     Finish();
@@ -69,7 +69,7 @@ namespace Lanraria.Activitys.Mis
                         var position = sender as ImageView;
                         Intent intent = new Intent(this, typeof(MisListViewActivity));
                         intent.SetFlags(ActivityFlags.ClearTop);
-                        intent.SetFlags(ActivityFlags.NewTask);
+                        intent.AddFlags(ActivityFlags.NewTask);
                         intent.PutExtra("Position", System.Convert.ToInt32(position.ContentDescription));
                         intent.PutExtra("ScrollY", svItem.ScrollY);
                         StartActivity(intent);
@@ -94,7 +94,7 @@ namespace Lanraria.Activitys.Mis
             {
                 Intent intent = new Intent(this, typeof(MisMainActivity));
                 intent.SetFlags(ActivityFlags.ClearTop);
-                intent.SetFlags(ActivityFlags.NewTask);
+                intent.AddFlags(ActivityFlags.NewTask);
                 StartActivity(intent);
                 OverridePendingTransition(Resource.Animation.hold, Resource.Animation.disappear);
                 Finish();

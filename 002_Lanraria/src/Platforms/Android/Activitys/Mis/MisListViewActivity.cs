@@ -75,7 +75,7 @@ namespace Lanraria.Activitys.Mis
                 {
                     Intent intent = new Intent(this, typeof(MisListActivity));
                     intent.SetFlags(ActivityFlags.ClearTop);
-                    intent.SetFlags(ActivityFlags.NewTask);
+                    intent.AddFlags(ActivityFlags.NewTask);
                     intent.PutExtra("ScrollY", ScrollY);
                     StartActivity(intent);
                     OverridePendingTransition(Resource.Animation.hold, Resource.Animation.disappear);
@@ -154,7 +154,7 @@ namespace Lanraria.Activitys.Mis
 
                 Intent intent = new Intent(this, typeof(MisListActivity));
                 intent.SetFlags(ActivityFlags.ClearTop);
-                intent.SetFlags(ActivityFlags.NewTask);
+                intent.AddFlags(ActivityFlags.NewTask);
                 intent.PutExtra("ScrollY", ScrollY);
                 StartActivity(intent);
                 OverridePendingTransition(Resource.Animation.hold, Resource.Animation.disappear);

@@ -55,7 +55,7 @@ namespace Lanraria.Activitys.Mis
                 {
                     Intent intent = new Intent(this, typeof(MainTitleActivity));
                     intent.SetFlags(ActivityFlags.ClearTop);
-                    intent.SetFlags(ActivityFlags.NewTask);
+                    intent.AddFlags(ActivityFlags.NewTask);
                     StartActivity(intent);
                     OverridePendingTransition(Resource.Animation.hold, Resource.Animation.disappear);
                     Finish();
@@ -68,7 +68,7 @@ namespace Lanraria.Activitys.Mis
                 {
                     Intent intent = new Intent(this, typeof(MisListActivity));
                     intent.SetFlags(ActivityFlags.ClearTop);
-                    intent.SetFlags(ActivityFlags.NewTask);
+                    intent.AddFlags(ActivityFlags.NewTask);
                     StartActivity(intent);
                     OverridePendingTransition(Resource.Animation.slide_in_right, Resource.Animation.slide_out_left);
                     Finish();
@@ -79,7 +79,7 @@ namespace Lanraria.Activitys.Mis
             {
                 Intent intent = new Intent(this, typeof(MisDataPageActivity));
                 intent.SetFlags(ActivityFlags.ClearTop);
-                intent.SetFlags(ActivityFlags.NewTask);
+                intent.AddFlags(ActivityFlags.NewTask);
                 StartActivity(intent);
                 OverridePendingTransition(Resource.Animation.slide_in_right, Resource.Animation.slide_out_left);
                 Finish();
@@ -96,7 +96,7 @@ namespace Lanraria.Activitys.Mis
             {
                 Intent intent = new Intent(this, typeof(MainTitleActivity));
                 intent.SetFlags(ActivityFlags.ClearTop);
-                intent.SetFlags(ActivityFlags.NewTask);
+                intent.AddFlags(ActivityFlags.NewTask);
                 StartActivity(intent);
                 OverridePendingTransition(Resource.Animation.hold, Resource.Animation.disappear);
                 Finish();
@@ -138,7 +138,7 @@ namespace Lanraria.Activitys.Mis
                 // 왼쪽으로 스와이프시 찬양페이지뷰로 이동
                 Intent intent = new Intent(activity, typeof(MisDataPageActivity));
                 intent.SetFlags(ActivityFlags.ClearTop);
-                intent.SetFlags(ActivityFlags.NewTask);
+                intent.AddFlags(ActivityFlags.NewTask);
                 activity.StartActivity(intent);
                 activity.OverridePendingTransition(Resource.Animation.slide_in_right, Resource.Animation.slide_out_left);
                 activity.Finish();
@@ -150,7 +150,7 @@ namespace Lanraria.Activitys.Mis
                 // 오른쪽으로 스와이프시 메인 화면으로 이동
                 Intent intent = new Intent(activity, typeof(MainTitleActivity));
                 intent.SetFlags(ActivityFlags.ClearTop);
-                intent.SetFlags(ActivityFlags.NewTask);
+                intent.AddFlags(ActivityFlags.NewTask);
                 activity.StartActivity(intent);
                 activity.OverridePendingTransition(Resource.Animation.hold, Resource.Animation.disappear);
                 activity.Finish();

@@ -206,7 +206,7 @@ namespace Lanraria.Activitys
                     // 이전 화면으로 나가기
                     Intent backIntent = new Intent(this, typeof(MainTitleActivity));
                     backIntent.SetFlags(ActivityFlags.NoAnimation);
-                    backIntent.SetFlags(ActivityFlags.NewTask);
+                    backIntent.AddFlags(ActivityFlags.NewTask);
                     StartActivity(backIntent);
                     OverridePendingTransition(Resource.Animation.left_in, Resource.Animation.right_out);
                     Finish();
@@ -265,7 +265,7 @@ namespace Lanraria.Activitys
                     // 이전 화면으로 나가기
                     Intent backIntent = new Intent(this, typeof(MainTitleActivity));
                     backIntent.SetFlags(ActivityFlags.NoAnimation);
-                    backIntent.SetFlags(ActivityFlags.NewTask);
+                    backIntent.AddFlags(ActivityFlags.NewTask);
                     StartActivity(backIntent);
                     OverridePendingTransition(Resource.Animation.left_in, Resource.Animation.right_out);
                     Finish();
@@ -285,7 +285,7 @@ namespace Lanraria.Activitys
                     // 이전 화면으로 나가기
                     Intent backIntent = new Intent(this, typeof(MainTitleActivity));
                     backIntent.SetFlags(ActivityFlags.NoAnimation);
-                    backIntent.SetFlags(ActivityFlags.NewTask);
+                    backIntent.AddFlags(ActivityFlags.NewTask);
                     StartActivity(backIntent);
                     OverridePendingTransition(Resource.Animation.left_in, Resource.Animation.right_out);
                     Finish();
