@@ -391,6 +391,10 @@ namespace Android.Content.Res
         public long StartOffset { get; internal set; }
 
         public long Length { get; internal set; }
+
+        public void Close()
+        {
+        }
     }
 
     public class ColorStateList

@@ -59,6 +59,11 @@ namespace Android.Views
 
         public event EventHandler Click;
 
+        public virtual bool OnTouchEvent(MotionEvent e)
+        {
+            return false;
+        }
+
         public T FindViewById<T>(int id) where T : View
         {
             return (T)Find(id);

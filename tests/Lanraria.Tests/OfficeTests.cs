@@ -123,7 +123,7 @@ namespace Lanraria.Tests
             phone.Run("link " + Site + "/Office/Education.aspx?^CANCEL^21", "tap webview_prev_btn");
             Assert.True(phone.Logged("[web] load " + Site + "/Office/EducationCancel.aspx?idx=21"));
             Assert.DoesNotContain("fragments", phone.Screen());
-            phone.Run("link " + Site + "/Office/Education.aspx?^PDF^" + Site + "/files/edu.pdf");
+            phone.Run("install com.adobe.reader application/pdf", "link " + Site + "/Office/Education.aspx?^PDF^" + Site + "/files/edu.pdf");
             Assert.True(phone.Logged("[intent] action=android.intent.action.VIEW data=" + Site + "/files/edu.pdf type=application/pdf"));
             phone.Run("link " + Site + "/Office/Education.aspx?^BAPTISM^5");
             Assert.Contains("webView WebView url=" + Site + "/Office/BaptismIndex.aspx?params=5", phone.Screen());

@@ -642,7 +642,7 @@ namespace Lanraria.Fragments
 
             if (enabled)
             {
-                winParams.Flags = WindowManagerFlags.Fullscreen;
+                winParams.Flags |= WindowManagerFlags.Fullscreen;
                 win.Attributes = winParams;
             }
             else
@@ -670,7 +670,7 @@ namespace Lanraria.Fragments
         }
 
         // 이벤트가 전파되지 못하도록 자기가 소비
-        public bool onTouchEvent(MotionEvent evt)
+        public override bool OnTouchEvent(MotionEvent evt)
         {
             return true;
         }

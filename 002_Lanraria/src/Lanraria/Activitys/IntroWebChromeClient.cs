@@ -136,7 +136,7 @@ namespace Lanraria.Activitys
             WindowManagerLayoutParams winParams = win.Attributes;
             if (enabled)
             {
-                winParams.Flags = WindowManagerFlags.Fullscreen;
+                winParams.Flags |= WindowManagerFlags.Fullscreen;
                 win.Attributes = winParams;
             }
             else
@@ -160,7 +160,7 @@ namespace Lanraria.Activitys
             this.SetBackgroundColor(Color.Black);
         }
 
-        public bool onTouchEvent(MotionEvent evt)
+        public override bool OnTouchEvent(MotionEvent evt)
         {
             return true;
         }

@@ -373,7 +373,7 @@ namespace Lanraria.Fragments
             WindowManagerLayoutParams winParams = win.Attributes;
             if (enabled)
             {
-                winParams.Flags = WindowManagerFlags.Fullscreen;
+                winParams.Flags |= WindowManagerFlags.Fullscreen;
                 win.Attributes = winParams;
             }
             else
@@ -421,7 +421,7 @@ namespace Lanraria.Fragments
             this.SetBackgroundColor(Color.Black);
         }
 
-        public bool onTouchEvent(MotionEvent evt)
+        public override bool OnTouchEvent(MotionEvent evt)
         {
             return true;
         }

@@ -509,7 +509,7 @@ namespace Lanraria.Fragments
                 WindowManagerLayoutParams winParams = win.Attributes;
                 if (enabled)
                 {
-                    winParams.Flags = WindowManagerFlags.Fullscreen;
+                    winParams.Flags |= WindowManagerFlags.Fullscreen;
                     win.Attributes = winParams;
                 }
                 else
@@ -538,7 +538,7 @@ namespace Lanraria.Fragments
                 this.SetBackgroundColor(Android.Graphics.Color.Black);
             }
 
-            public bool onTouchEvent(MotionEvent evt)
+            public override bool OnTouchEvent(MotionEvent evt)
             {
                 return true;
             }

@@ -525,7 +525,7 @@ namespace Lanraria.Fragments
             WindowManagerLayoutParams winParams = win.Attributes;
             if (enabled)
             {
-                winParams.Flags = WindowManagerFlags.Fullscreen;
+                winParams.Flags |= WindowManagerFlags.Fullscreen;
                 win.Attributes = winParams;
             }
             else
@@ -553,7 +553,7 @@ namespace Lanraria.Fragments
             SetBackgroundColor(Color.Black);
         }
 
-        public bool onTouchEvent(MotionEvent evt)
+        public override bool OnTouchEvent(MotionEvent evt)
         {
             return true;
         }

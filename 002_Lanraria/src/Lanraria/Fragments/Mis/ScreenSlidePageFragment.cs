@@ -55,6 +55,7 @@ namespace Lanraria.Fragments.Mis
             ViewGroup rootView = (ViewGroup)inflater.Inflate(Resource.Layout.MisFragmentSlideImg, container, false);
             Stream stream = Activity.Assets.Open(DataSource.ImageData["kr"][Position]);
             Drawable drawable = Drawable.CreateFromStream(stream, null);
+            stream.Close();
             ImageView imageView = rootView.FindViewById<ImageView>(Resource.Id.ImgSlide);
             btnBack = rootView.FindViewById<Button>(Resource.Id.btnBack);
             btnPlay = rootView.FindViewById<Button>(Resource.Id.btnPlay);

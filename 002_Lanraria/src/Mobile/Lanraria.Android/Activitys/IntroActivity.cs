@@ -297,7 +297,7 @@ public class IntroActivity : BaseActivity
                     OnResume();
 
                 } else if((this.RequestedOrientation) == Android.Content.PM.ScreenOrientation.Landscape) {
-                    var decorView = this.FindViewById(Lanraria.Resource.Layout.baseLayout_1);
+                    var decorView = this.Window.DecorView;
 
                     var win = this.Window;
                     var lp = win.Attributes;
@@ -356,7 +356,7 @@ public class IntroActivity : BaseActivity
                     }
                     else if ((this.RequestedOrientation) == Android.Content.PM.ScreenOrientation.Landscape)
                     {
-                        var decorView = this.FindViewById(Lanraria.Resource.Layout.baseLayout_1);
+                        var decorView = this.Window.DecorView;
 
                         var win = this.Window;
                         var lp = win.Attributes;

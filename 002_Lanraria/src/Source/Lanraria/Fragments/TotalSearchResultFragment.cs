@@ -441,7 +441,7 @@ namespace Lanraria.Fragments
 
             if (enabled)
             {
-                winParams.Flags = (WindowManagerFlags)bits1;
+                winParams.Flags |= (WindowManagerFlags)bits1;
                 window.Attributes = winParams;
             }
             else
@@ -471,7 +471,7 @@ namespace Lanraria.Fragments
             this.SetBackgroundColor(Color.Black);
         }
 
-        public bool onTouchEvent(MotionEvent evt)
+        public override bool OnTouchEvent(MotionEvent evt)
         {
             return true;
         }

@@ -14,8 +14,8 @@ namespace Lanraria.CommonCodes
             Fragment fragment = (Fragment)System.Activator.CreateInstance(typeof(T));
 
             FragmentTransaction baseFragment = activity.SupportFragmentManager.BeginTransaction();
-            baseFragment.Add(Android.Resource.Id.Content, fragment, tag);
             baseFragment.SetCustomAnimations(Resource.Animation.animation_slideup, Resource.Animation.animation_slidedown);
+            baseFragment.Add(Android.Resource.Id.Content, fragment, tag);
             baseFragment.AddToBackStack(tag);
             baseFragment.Commit();
         }
@@ -30,8 +30,8 @@ namespace Lanraria.CommonCodes
             fragment.Arguments = bundle;
 
             FragmentTransaction baseFragment = activity.SupportFragmentManager.BeginTransaction();
-            baseFragment.Add(Android.Resource.Id.Content, fragment, tag);
             baseFragment.SetCustomAnimations(Resource.Animation.animation_slideup, Resource.Animation.animation_slidedown);
+            baseFragment.Add(Android.Resource.Id.Content, fragment, tag);
             baseFragment.AddToBackStack(tag);
             baseFragment.Commit();
         }

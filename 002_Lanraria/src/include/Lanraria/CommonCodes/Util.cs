@@ -233,6 +233,8 @@ namespace Lanraria.CommonCodes
             StreamReader reader = new StreamReader(receviceStream);
 
             string responseData = reader.ReadToEnd();
+            reader.Close();
+            response.Close();
 
             return responseData;
         }

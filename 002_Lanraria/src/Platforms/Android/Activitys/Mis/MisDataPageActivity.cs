@@ -89,7 +89,8 @@ namespace Lanraria.Activitys.Mis
             public void OnPageSelected(int position)
             {
                 slideFragment = GetFragment(position);
-                slideFragment.Mp3PlayEvent += (int i) => { Mp3Play(i); };
+                slideFragment.Mp3PlayEvent -= Mp3Play; // 다시 선택된 페이지에 재생 핸들러가 겹치지 않도록
+                slideFragment.Mp3PlayEvent += Mp3Play;
                 slideFragment.PopBackStackEvent += () =>
                 {
                     if (mediaPlayer != null)
@@ -134,6 +135,7 @@ namespace Lanraria.Activitys.Mis
                         Android.Content.Res.AssetFileDescriptor afd = activity.Assets.OpenFd(DataSource.mp3Data[position]);
                         mediaPlayer.Reset();
                         mediaPlayer.SetDataSource(afd.FileDescriptor, afd.StartOffset, afd.Length);
+                        afd.Close();
                         mediaPlayer.Prepare();
                         mediaPlayer.Start();
                     }

@@ -43,6 +43,7 @@ namespace Lanraria.Activitys.Mis
                 ImageView ImageView = new ImageView(this);
                 var sr = Assets.Open(DataSource.ImageData["kr"][i]);
                 var drawable = Android.Graphics.Drawables.Drawable.CreateFromStream(sr, null);
+                sr.Close();
                 ImageView.SetImageDrawable(drawable);
 
                 ImageView.LayoutParameters = new ViewGroup.LayoutParams(ScreenBound.X, ScreenBound.X / 2);

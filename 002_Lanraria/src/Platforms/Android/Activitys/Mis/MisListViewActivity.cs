@@ -59,6 +59,7 @@ namespace Lanraria.Activitys.Mis
 
             var sr = Assets.Open(DataSource.ImageData["kr"][Position]);
             var drawable = Android.Graphics.Drawables.Drawable.CreateFromStream(sr, null);
+            sr.Close();
             ImageItem.SetImageDrawable(drawable);
 
             btnBack.Click += (sender, e) =>
@@ -162,6 +163,19 @@ namespace Lanraria.Activitys.Mis
             });
         }
 
+        // 화면이 없어질 때 재생중인 mp3 해제
+        protected override void OnDestroy()
+        {
+            base.OnDestroy();
+            if (mediaPlayer != null)
+            {
+                mediaPlayer.Stop();
+                mediaPlayer.Reset();
+                mediaPlayer.Dispose();
+                mediaPlayer = null;
+            }
+        }
+
         // 공용 mp3파싱 및 재생
 
         // ListView mp3에서 사용
@@ -206,6 +220,7 @@ namespace Lanraria.Activitys.Mis
                 AssetFileDescriptor afd = Assets.OpenFd(DataSource.mp3Data[Position]);
                 mediaPlayer.Reset();
                 mediaPlayer.SetDataSource(afd.FileDescriptor, afd.StartOffset, afd.Length);
+                afd.Close();
                 mediaPlayer.Prepare();
                 mediaPlayer.Start();
             }
