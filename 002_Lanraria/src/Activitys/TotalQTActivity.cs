@@ -77,11 +77,11 @@ namespace Lanraria.Activitys
             var _QTProgress = FindViewById<ProgressBar>(Resource.Id.progress);
             _QTProgress.Activated = true;
             _QTProgress.Clickable = true;
+            QTProgress = _QTProgress;
 
             if ((int)Android.OS.Build.VERSION.SdkInt < 23) progressOFF();
 
 
-            QTProgress = _QTProgress;
 
             // 뒤로가기 - 프로그램 종료
             BackPressClose();

@@ -208,9 +208,9 @@ namespace Lanraria.Activitys
             var _SRProgress = FindViewById<ProgressBar>(Resource.Id.progress);
             _SRProgress.Activated = true;
             _SRProgress.Clickable = true;
+            SRProgress = _SRProgress;
             if ((int)Android.OS.Build.VERSION.SdkInt < 23) progressOFF();
 
-            SRProgress = _SRProgress;
 
             // 뒤로가기 - 프로그램 종료
             BackPressClose();

@@ -28,7 +28,7 @@ namespace Lanraria.Fragments
             bool netWorkState;
             var cManager = CommonCodes.Util.GetConnectionStatus(wActivity);
             netWorkState = cManager != null && cManager.IsConnected ? true : false;
-            if (!netWorkState)
+            if (!netWorkState && !HttpUtility.UrlDecode(urlEncode).Contains("^CLOSE")) // 메뉴 닫기는 네트워크 없이도 동작
             {
                 Toast.MakeText(wActivity, "LTE / Wi-fi 연결이 필요합니다.", ToastLength.Short).Show();
                 return true;

@@ -258,7 +258,7 @@ namespace Lanraria.Fragments
 
             if ((url.StartsWith("http://") || url.StartsWith("https://")) && !url.Contains("/share/"))
             {
-                Intent intent = new Intent(Intent.ActionView, Android.Net.Uri.Parse(url));
+                Intent intent = new Intent(Intent.ActionView, Android.Net.Uri.Parse(urlEncode));
                 wActivity.StartActivity(intent);
 
                 return true;
@@ -268,26 +268,26 @@ namespace Lanraria.Fragments
                 if (url.Contains("/share/facebook"))
                 {
                     Intent intent = new Intent(Intent.ActionView);
-                    intent.SetData(Android.Net.Uri.Parse(url));
+                    intent.SetData(Android.Net.Uri.Parse(urlEncode));
                     wActivity.StartActivity(intent);
                 }
                 else if (url.Contains("/share/twitter"))
                 {
 
                     Intent intent = new Intent(Intent.ActionView);
-                    intent.SetData(Android.Net.Uri.Parse(url));
+                    intent.SetData(Android.Net.Uri.Parse(urlEncode));
                     wActivity.StartActivity(intent);
                 }
                 else if (url.Contains("/share/tumblr"))
                 {
                     Intent intent = new Intent(Intent.ActionView);
-                    intent.SetData(Android.Net.Uri.Parse(url));
+                    intent.SetData(Android.Net.Uri.Parse(urlEncode));
                     wActivity.StartActivity(intent);
                 }
                 else if (url.Contains("mailto:?subject="))
                 {
                     Intent intent = new Intent(Intent.ActionView);
-                    intent.SetData(Android.Net.Uri.Parse(url));
+                    intent.SetData(Android.Net.Uri.Parse(urlEncode));
                     wActivity.StartActivity(intent);
                 }
 

@@ -12,7 +12,7 @@ namespace Lanraria.Fragments
 {
     public class OpacityFragment : AndroidX.Fragment.App.Fragment
     {
-        static View opView = null;
+        View opView = null;
 
         public override void OnCreate(Bundle savedInstanceState)
         {

@@ -27,14 +27,14 @@ namespace Lanraria.Fragments
         private TotalSermonListWebViewClient totalSermonListWebViewClient;
         private static string tabTitle;
         private static int tabIndexs;
-        public static WebView sermonWebView;
-        public static WebView seriesWebView;
-        public static WebView bibleWebView;
-        public static WebView sortSermonWebView;
-        public static WebView seminarWebView;
-        public static WebView employeeWebView;
-        public static WebView subWebView;
-        public static WebView outsideWebView;
+        public WebView sermonWebView;
+        public WebView seriesWebView;
+        public WebView bibleWebView;
+        public WebView sortSermonWebView;
+        public WebView seminarWebView;
+        public WebView employeeWebView;
+        public WebView subWebView;
+        public WebView outsideWebView;
 
         public static TotalSermonListFragment NewInstance(int position, string title, string category)
         {
