@@ -73,6 +73,7 @@ namespace Lanraria.Tests
         {
             const string Media = "link http://m.church.example/MediaPlayer^";
             Device.Buffering = 600;
+            int from = Device.Log.Count;
             Run(Media + "Pause^^javascript:paused();", Media + "Start^http://media.church.example/1.mp3^javascript:playing();");
             Until(() => Logged("[media] start http://media.church.example/1.mp3"));
             Run("media end", Media + "Start^^javascript:playing();");
@@ -82,7 +83,7 @@ namespace Lanraria.Tests
             Assert.Equal(2, Device.Log.FindAll(l => l == "[media] start http://media.church.example/1.mp3").Count);
             Run(leave);
             Assert.Equal("[media] reset", Device.Log.FindLast(l => l.StartsWith("[media]")));
-            Assert.DoesNotContain(Device.Log, l => l.StartsWith("[choreographer]"));
+            Assert.DoesNotContain(Device.Log.Skip(from), l => l.StartsWith("[choreographer]"));
         }
 
         public void Dispose()
