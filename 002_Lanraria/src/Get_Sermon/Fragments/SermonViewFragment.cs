@@ -387,14 +387,7 @@ namespace Lanraria.Fragments
             // 자바스크립트 호출 대신에 url에 "mediajavascript" 값을 대신쓰는 이유는 자바스크립트 호출로 할 경우 리소스를 읽지 못하는 문제가 있어 대책으로 마련함
             if (url.Contains("mediajavascript:") == true)
             {
-                if (mediaPlayer != null)
-                {
-                    if (mediaPlayer.IsPlaying)
-                        mediaPlayer.Stop();
-                    mediaPlayer.Reset();
-                    mediaPlayer.Dispose();
-                    mediaPlayer = null;
-                }
+                ReleaseMediaPlayer();
                 view.EvaluateJavascript(url.Replace("mediajavascript", "javascript"), null);
                 return true;
             }
@@ -409,14 +402,7 @@ namespace Lanraria.Fragments
             else if (url.Contains("/SermonList.aspx") == true) // 메인 웹 뷰에서의 시리즈를 클릭했을 경우의 이벤트 수행
             {
                 // 액티비티에 보내는 작업도 있지만, 이벤트를 발생시키지 않는다.(웹 뷰로 읽어들이는거임)
-                if (mediaPlayer != null)
-                {
-                    if (mediaPlayer.IsPlaying)
-                        mediaPlayer.Stop();
-                    mediaPlayer.Reset();
-                    mediaPlayer.Dispose();
-                    mediaPlayer = null;
-                }
+                ReleaseMediaPlayer();
                 LayoutNavigation.BaseRemoveFragment(wActivity, fragment); // serviewfragment를 죽인다.
                 // 이전에 Fragment가 있다면 View를 종료한다(backstack에 add했음을 가정함)
                 wActivity.SupportFragmentManager.PopBackStackImmediate(fragment.Id, 1);
@@ -547,14 +533,7 @@ namespace Lanraria.Fragments
         /// </summary>
         public void ReleaseMediaPlayer()
         {
-            if (mediaPlayer != null)
-            {
-                if (mediaPlayer.IsPlaying)
-                    mediaPlayer.Stop();
-                mediaPlayer.Reset();
-                mediaPlayer.Dispose();
-                mediaPlayer = null;
-            }
+            Util.ReleaseMediaPlayer(ref mediaPlayer);
         }
     }
 

@@ -292,14 +292,7 @@ namespace Lanraria.Fragments
 
                     if (!url.Contains("MediaPlayer"))
                     {
-                        if(mediaPlayer != null)
-                        {
-                            if (mediaPlayer.IsPlaying)
-                                mediaPlayer.Stop();
-                            mediaPlayer.Reset();
-                            mediaPlayer.Dispose();
-                            mediaPlayer = null;
-                        }
+                        ReleaseMediaPlayer();
                     }
 
                     if (url.Contains("http") && !url.Contains("intent:"))
@@ -433,14 +426,7 @@ namespace Lanraria.Fragments
             /// </summary>
             public void ReleaseMediaPlayer()
             {
-                if (mediaPlayer != null)
-                {
-                    if (mediaPlayer.IsPlaying)
-                        mediaPlayer.Stop();
-                    mediaPlayer.Reset();
-                    mediaPlayer.Dispose();
-                    mediaPlayer = null;
-                }
+                UtilCore.ReleaseMediaPlayer(ref mediaPlayer);
             }
         }
 

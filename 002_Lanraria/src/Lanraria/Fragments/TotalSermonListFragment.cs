@@ -317,14 +317,7 @@ namespace Lanraria.Fragments
             // 오디오 종료 될 경우 미디어 플레이어를 다시 시작 할 수 있도록 Stop을 시켜줌...
             if (!url.Contains("MediaPlayer"))
             {
-                if (mediaPlayer != null)
-                {
-                    if (mediaPlayer.IsPlaying)
-                        mediaPlayer.Stop();
-                    mediaPlayer.Reset();
-                    mediaPlayer.Dispose();
-                    mediaPlayer = null;
-                }
+                ReleaseMediaPlayer();
             }
 
             if (url.Contains("http") && !url.Contains("intent:"))
@@ -455,14 +448,7 @@ namespace Lanraria.Fragments
         /// </summary>
         public void ReleaseMediaPlayer()
         {
-            if (mediaPlayer != null)
-            {
-                if (mediaPlayer.IsPlaying)
-                    mediaPlayer.Stop();
-                mediaPlayer.Reset();
-                mediaPlayer.Dispose();
-                mediaPlayer = null;
-            }
+            Util.ReleaseMediaPlayer(ref mediaPlayer);
         }
     }
 

@@ -235,15 +235,8 @@ namespace Lanraria.Fragments
 
             if (!url.Contains("MediaPlayer"))
             {
-                if (mediaPlayer != null)
-                {
-                    // 재생중인 음성 멈추고 해제
-                    if (mediaPlayer.IsPlaying)
-                        mediaPlayer.Stop();
-                    mediaPlayer.Reset();
-                    mediaPlayer.Dispose();
-                    mediaPlayer = null;
-                }
+                // 재생중인 음성 멈추고 해제
+                ReleaseMediaPlayer();
             }
 
             if (url.Contains("http") && !url.Contains("intent:"))
@@ -362,14 +355,7 @@ namespace Lanraria.Fragments
         /// </summary>
         public void ReleaseMediaPlayer()
         {
-            if (mediaPlayer != null)
-            {
-                if (mediaPlayer.IsPlaying)
-                    mediaPlayer.Stop();
-                mediaPlayer.Reset();
-                mediaPlayer.Dispose();
-                mediaPlayer = null;
-            }
+            Util.ReleaseMediaPlayer(ref mediaPlayer);
         }
     }
 

@@ -110,7 +110,7 @@ namespace Lanraria.CommonCodes
             if (dayOfYear <= 0)
                 weekofyear = 0;
             else
-                weekofyear = ((dayOfYear + 6) / 7) > 0 ? ((dayOfYear + 6) / 7) : 1;
+                weekofyear = (dayOfYear + 6) / 7;
 
             return weekofyear;
         }

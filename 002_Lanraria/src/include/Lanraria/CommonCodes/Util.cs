@@ -220,6 +220,21 @@ namespace Lanraria.CommonCodes
             }
         }
 
+        /// <summary>
+        /// 오디오 플레이어를 멈추고 해제 (준비 중인 플레이어는 멈출 수 없어 재생 중일 때만 Stop)
+        /// </summary>
+        public static void ReleaseMediaPlayer(ref Android.Media.MediaPlayer mediaPlayer)
+        {
+            if (mediaPlayer != null)
+            {
+                if (mediaPlayer.IsPlaying)
+                    mediaPlayer.Stop();
+                mediaPlayer.Reset();
+                mediaPlayer.Dispose();
+                mediaPlayer = null;
+            }
+        }
+
         public static string GETVimeoData(string url)
         {
             HttpWebRequest request = (HttpWebRequest)WebRequest.Create(url);
