@@ -24,6 +24,8 @@ namespace Lanraria.Tests
             phone.Run("link " + Site + "/SHARE^은혜로운 설교 " + Site + "/s/99^주일 설교", "link mailto:?subject=설교&body=99");
             Assert.True(phone.Logged("[intent] chooser \"공유\" action=android.intent.action.SEND type=text/plain android.intent.extra.SUBJECT=주일 설교 android.intent.extra.TEXT=은혜로운 설교 " + Site + "/s/99"));
             Assert.True(phone.Logged("[intent] action=android.intent.action.VIEW data=mailto:?subject=설교&body=99"));
+            phone.Run("link " + Site + "/Sermon/SermonText.aspx?Seq=99");
+            Assert.Contains("sermonContent WebView url=" + Site + "/Sermon/SermonText.aspx?Seq=99", phone.Screen());
 
             phone.Run("video");
             Assert.Contains("activity MainTitleActivity (landscape)", phone.Screen());

@@ -30,6 +30,8 @@ namespace Lanraria.Tests
             Assert.Contains("LCAATitle TextView \"예배신청\"", phone.Screen());
             phone.Run("link " + Site + "/Office/ApplyWorship.aspx?^APPLY^7");
             Assert.Contains("myWebView WebView url=" + Site + "/Office/ApplyWorshipWrite.aspx?params=7", phone.Screen());
+            phone.Run("link " + Site + "/Office/ApplyWorshipWrite.aspx?params=7&step=2");
+            Assert.Contains("myWebView WebView url=" + Site + "/Office/ApplyWorshipWrite.aspx?params=7&step=2", phone.Screen());
             phone.Run("confirm 신청하시겠습니까?");
             Assert.Contains("dialog 경고 | 신청하시겠습니까? | 확인 / 취소", phone.Screen());
             phone.Run("button 취소", "alert 이름을 입력하세요");

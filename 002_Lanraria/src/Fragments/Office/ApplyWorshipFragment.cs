@@ -127,8 +127,9 @@ namespace Lanraria.Fragments
                     wActivity.SupportFragmentManager.PopBackStackImmediate(null, PopBackStackInclusive);
                     BaseActivity w = (BaseActivity)wActivity;
                     w.ActionBarReSet();
+                    return true;
                 }
-                return true;
+                return false;
             }
             public override void OnPageFinished(WebView view, string url)
             {

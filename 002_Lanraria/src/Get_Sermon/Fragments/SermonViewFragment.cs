@@ -523,6 +523,8 @@ namespace Lanraria.Fragments
                     }
 
                 }
+                else // 그 밖의 링크는 웹 뷰가 그대로 연다.
+                    return false;
             }
 
             return true;
