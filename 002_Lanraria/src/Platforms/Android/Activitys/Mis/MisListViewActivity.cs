@@ -167,13 +167,7 @@ namespace Lanraria.Activitys.Mis
         protected override void OnDestroy()
         {
             base.OnDestroy();
-            if (mediaPlayer != null)
-            {
-                mediaPlayer.Stop();
-                mediaPlayer.Reset();
-                mediaPlayer.Dispose();
-                mediaPlayer = null;
-            }
+            Util.ReleaseMediaPlayer(ref mediaPlayer);
         }
 
         // 공용 mp3파싱 및 재생
