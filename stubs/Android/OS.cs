@@ -79,8 +79,10 @@ namespace Android.OS
 
     public enum BuildVersionCodes
     {
+        Honeycomb = 11,
         IceCreamSandwich = 14,
         Kitkat = 19,
+        Lollipop = 21,
         M = 23
     }
 

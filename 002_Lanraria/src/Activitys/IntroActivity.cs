@@ -260,7 +260,7 @@ public class IntroActivity : BaseActivity
                 if (MacChainFragment != null && OpacityFragment == null)
                 {
                     LayoutNavigation.BaseRemoveFragment(this, MacChainFragment);
-                    SupportFragmentManager.PopBackStackImmediate("MACCHAIN", 1);
+                    SupportFragmentManager.PopBackStackImmediate("MACCHAIN", (int)PopBackStackFlags.Inclusive);
                     actionbarSet();
                 }
                 else if (OpacityFragment != null)
@@ -269,8 +269,8 @@ public class IntroActivity : BaseActivity
 
                     var MenuFragment = SupportFragmentManager.FindFragmentByTag("MENUFRAG");
                     LayoutNavigation.BaseRemoveFragment(this, MenuFragment);
-                    SupportFragmentManager.PopBackStackImmediate("OPACITY", 1);
-                    SupportFragmentManager.PopBackStackImmediate("MENUFRAG", 1);
+                    SupportFragmentManager.PopBackStackImmediate("OPACITY", (int)PopBackStackFlags.Inclusive);
+                    SupportFragmentManager.PopBackStackImmediate("MENUFRAG", (int)PopBackStackFlags.Inclusive);
                 }
                 else
                 {
@@ -292,8 +292,8 @@ public class IntroActivity : BaseActivity
 
                     var MenuFragment = SupportFragmentManager.FindFragmentByTag("MENUFRAG");
                     LayoutNavigation.BaseRemoveFragment(this, MenuFragment);
-                    SupportFragmentManager.PopBackStackImmediate("OPACITY", 1);
-                    SupportFragmentManager.PopBackStackImmediate("MENUFRAG", 1);
+                    SupportFragmentManager.PopBackStackImmediate("OPACITY", (int)PopBackStackFlags.Inclusive);
+                    SupportFragmentManager.PopBackStackImmediate("MENUFRAG", (int)PopBackStackFlags.Inclusive);
                     OnResume();
 
                 } else if((this.RequestedOrientation) == Android.Content.PM.ScreenOrientation.Landscape) {
@@ -349,8 +349,8 @@ public class IntroActivity : BaseActivity
 
                         var MenuFragment = SupportFragmentManager.FindFragmentByTag("MENUFRAG");
                         LayoutNavigation.BaseRemoveFragment(this, MenuFragment);
-                        SupportFragmentManager.PopBackStackImmediate("OPACITY", 1);
-                        SupportFragmentManager.PopBackStackImmediate("MENUFRAG", 1);
+                        SupportFragmentManager.PopBackStackImmediate("OPACITY", (int)PopBackStackFlags.Inclusive);
+                        SupportFragmentManager.PopBackStackImmediate("MENUFRAG", (int)PopBackStackFlags.Inclusive);
                         OnResume();
 
                     }
@@ -413,8 +413,8 @@ public class IntroActivity : BaseActivity
 
                     var MenuFragment = SupportFragmentManager.FindFragmentByTag("MENUFRAG");
                     LayoutNavigation.BaseRemoveFragment(this, MenuFragment);
-                    SupportFragmentManager.PopBackStackImmediate("OPACITY", 1);
-                    SupportFragmentManager.PopBackStackImmediate("MENUFRAG", 1);
+                    SupportFragmentManager.PopBackStackImmediate("OPACITY", (int)PopBackStackFlags.Inclusive);
+                    SupportFragmentManager.PopBackStackImmediate("MENUFRAG", (int)PopBackStackFlags.Inclusive);
                     OnResume();
                 }
                 else

@@ -86,7 +86,7 @@ namespace Lanraria.Activitys
 
         public override void OnShowCustomView(View view, ICustomViewCallback callback)
         {
-            if ((int)Android.OS.Build.VERSION.SdkInt >= 14)
+            if (Android.OS.Build.VERSION.SdkInt >= BuildVersionCodes.IceCreamSandwich)
             {
                 if (mCustomView != null)
                 {
@@ -147,7 +147,7 @@ namespace Lanraria.Activitys
                 winParams.Flags = WindowManagerFlags.DrawsSystemBarBackgrounds | WindowManagerFlags.SplitTouch | WindowManagerFlags.LayoutInsetDecor | WindowManagerFlags.LayoutInScreen;
                 win.AddFlags(winParams.Flags);
                 win.Attributes = winParams;
-                if ((int)Android.OS.Build.VERSION.SdkInt >= 23)
+                if (Android.OS.Build.VERSION.SdkInt >= BuildVersionCodes.M)
                     win.SetStatusBarColor(Color.ParseColor("#BF3E42"));
             }
         }

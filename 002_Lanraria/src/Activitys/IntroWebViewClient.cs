@@ -256,7 +256,7 @@ namespace Lanraria.Activitys
                 else if (url1.Contains("^ONAIRCHURCHSCHOOL"))
                 {
                     Bundle args = new Bundle();
-                    args.PutInt("TYPE", 1);
+                    args.PutInt("TYPE", (int)NewsViewFragment.Noticefile.Notice);
                     args.PutInt("Idx", 1778);
                     LayoutNavigation.BaseFragmentMove<NewsViewFragment>(wActivity, args, "NOTICEVIEW");
                 }

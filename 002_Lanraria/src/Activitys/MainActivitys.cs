@@ -235,7 +235,7 @@ namespace Lanraria.Activitys
                         windowCustomFullScreen.ClearFlags(WindowManagerFlags.Fullscreen);
 
                         if (view != null)
-                            view.SystemUiVisibility = 0;
+                            view.SystemUiVisibility = StatusBarVisibility.Visible;
 
                         attrsCustomFullScreen.Flags = WindowManagerFlags.DrawsSystemBarBackgrounds | WindowManagerFlags.SplitTouch | WindowManagerFlags.LayoutInsetDecor | WindowManagerFlags.LayoutInScreen;
                         windowCustomFullScreen.AddFlags(attrsCustomFullScreen.Flags);
@@ -625,7 +625,7 @@ namespace Lanraria.Activitys
                     string[] copy = url.Split('^');
 
                     // 클립보드 서비스
-                    if ((int)Android.OS.Build.VERSION.SdkInt < 11)
+                    if (Android.OS.Build.VERSION.SdkInt < BuildVersionCodes.Honeycomb)
                     {
                         Android.Text.ClipboardManager clipboard = (Android.Text.ClipboardManager)wActivity.GetSystemService("clipboard");
                         clipboard.Text = copy[copy.Length - 1];

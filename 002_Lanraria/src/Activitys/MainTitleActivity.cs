@@ -126,7 +126,7 @@ namespace Lanraria.Activitys
             webview.Settings.CacheMode = CacheModes.NoCache; // 웹 캐시 사용설정
             webview.Settings.SetRenderPriority(WebSettings.RenderPriority.High); // 렌더링 우선순위
 
-            if ((int)Build.VERSION.SdkInt >= 19) // API 레벨 19 (kitkat)이상에서만 GPU 가속을 활성화 할 수 있다.
+            if (Build.VERSION.SdkInt >= BuildVersionCodes.Kitkat) // API 레벨 19 (kitkat)이상에서만 GPU 가속을 활성화 할 수 있다.
                 webview.SetLayerType(LayerType.Hardware, null); // GPU 가속 설정                
             else
                 webview.SetLayerType(LayerType.Software, null);  // SOFTWARE 타입으로 가속을 사용하지 않도록 합니다.
@@ -201,11 +201,11 @@ namespace Lanraria.Activitys
                     var globarWindow = sermonView.Activity.Window;
                     var layout = globarWindow.Attributes;
                     globarWindow.ClearFlags(WindowManagerFlags.Fullscreen);
-                    if (decoView != null) decoView.SystemUiVisibility = (StatusBarVisibility)0;
+                    if (decoView != null) decoView.SystemUiVisibility = StatusBarVisibility.Visible;
                     layout.Flags = WindowManagerFlags.LayoutInScreen | WindowManagerFlags.LayoutInsetDecor | WindowManagerFlags.SplitTouch | WindowManagerFlags.DrawsSystemBarBackgrounds;
                     globarWindow.AddFlags(layout.Flags);
                     globarWindow.Attributes = layout;
-                    if ((int)Build.VERSION.SdkInt >= 23) globarWindow.SetStatusBarColor(Android.Graphics.Color.ParseColor("#BF3E42"));
+                    if (Build.VERSION.SdkInt >= BuildVersionCodes.M) globarWindow.SetStatusBarColor(Android.Graphics.Color.ParseColor("#BF3E42"));
                     FrameLayout decor = (FrameLayout)sermonView.Activity.Window.DecorView;
                     decor.RemoveView(CommonFullscreenContainer);
                     CommonFullscreenContainer = null;
@@ -245,11 +245,11 @@ namespace Lanraria.Activitys
                     var globarWindow = newsView.Activity.Window;
                     var layout = globarWindow.Attributes;
                     globarWindow.ClearFlags(WindowManagerFlags.Fullscreen);
-                    if (decoView != null) decoView.SystemUiVisibility = (StatusBarVisibility)0;
+                    if (decoView != null) decoView.SystemUiVisibility = StatusBarVisibility.Visible;
                     layout.Flags = WindowManagerFlags.LayoutInScreen | WindowManagerFlags.LayoutInsetDecor | WindowManagerFlags.SplitTouch | WindowManagerFlags.DrawsSystemBarBackgrounds;
                     globarWindow.AddFlags(layout.Flags);
                     globarWindow.Attributes = layout;
-                    if ((int)Build.VERSION.SdkInt >= 23) globarWindow.SetStatusBarColor(Android.Graphics.Color.ParseColor("#BF3E42"));
+                    if (Build.VERSION.SdkInt >= BuildVersionCodes.M) globarWindow.SetStatusBarColor(Android.Graphics.Color.ParseColor("#BF3E42"));
                     FrameLayout decor = (FrameLayout)newsView.Activity.Window.DecorView;
                     decor.RemoveView(CommonFullscreenContainer);
                     CommonFullscreenContainer = null;
@@ -274,11 +274,11 @@ namespace Lanraria.Activitys
                     var globarWindow = seriesList.Activity.Window;
                     var layout = globarWindow.Attributes;
                     globarWindow.ClearFlags(WindowManagerFlags.Fullscreen);
-                    if (decoView != null) decoView.SystemUiVisibility = (StatusBarVisibility)0;
+                    if (decoView != null) decoView.SystemUiVisibility = StatusBarVisibility.Visible;
                     layout.Flags = WindowManagerFlags.LayoutInScreen | WindowManagerFlags.LayoutInsetDecor | WindowManagerFlags.SplitTouch | WindowManagerFlags.DrawsSystemBarBackgrounds;
                     globarWindow.AddFlags(layout.Flags);
                     globarWindow.Attributes = layout;
-                    if ((int)Build.VERSION.SdkInt >= 23) globarWindow.SetStatusBarColor(Android.Graphics.Color.ParseColor("#BF3E42"));
+                    if (Build.VERSION.SdkInt >= BuildVersionCodes.M) globarWindow.SetStatusBarColor(Android.Graphics.Color.ParseColor("#BF3E42"));
                     FrameLayout decor = (FrameLayout)seriesList.Activity.Window.DecorView;
                     decor.RemoveView(CommonFullscreenContainer);
                     CommonFullscreenContainer = null;

@@ -103,7 +103,7 @@ namespace Lanraria.Activitys
 
                     Bundle bundle = new Bundle();
                     bundle.PutBoolean("MAIN", true);
-                    bundle.PutInt("TYPE", 1); /* 공지 : 1, 뉴스 : 2 */
+                    bundle.PutInt("TYPE", (int)NewsViewFragment.Noticefile.Notice); /* 공지 : 1, 뉴스 : 2 */
                     bundle.PutInt("Idx", Convert.ToInt32(noticeUrl[2]));
 
                     LayoutNavigation.BaseFragmentMove<NewsViewFragment>(wActivity, bundle, "NOTICEVIEW");
@@ -116,7 +116,7 @@ namespace Lanraria.Activitys
 
                     Bundle bundle = new Bundle();
                     bundle.PutBoolean("MAIN", true);
-                    bundle.PutInt("TYPE", 2);
+                    bundle.PutInt("TYPE", (int)NewsViewFragment.Noticefile.News);
                     bundle.PutInt("Idx", Convert.ToInt32(noticeUrl[2]));
 
                     LayoutNavigation.BaseFragmentMove<NewsViewFragment>(wActivity, bundle, "NEWSVIEW");

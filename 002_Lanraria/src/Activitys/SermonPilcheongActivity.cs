@@ -31,7 +31,7 @@ namespace Lanraria.Activitys
 
             commonWebView.Settings.CacheMode = CacheModes.NoCache;
             commonWebView.Settings.SetRenderPriority(WebSettings.RenderPriority.High);
-            if ((int)Android.OS.Build.VERSION.SdkInt < 19)
+            if (Android.OS.Build.VERSION.SdkInt < BuildVersionCodes.Kitkat)
             {
                 commonWebView.SetLayerType(LayerType.Software, null);
             }

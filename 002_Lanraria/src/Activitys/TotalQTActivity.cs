@@ -64,7 +64,7 @@ namespace Lanraria.Activitys
             tabs.TabTextColorSelected = ColorStateList.ValueOf(Color.Argb(255, 181, 42, 54));
 
             // 5.0 보다 낮으면 $폰트조정, 하이라이트 길이 수정
-            if ((int)Android.OS.Build.VERSION.SdkInt < 21)
+            if (Android.OS.Build.VERSION.SdkInt < BuildVersionCodes.Lollipop)
             {
                 tabs.TabTextSize = 25;
                 tabs.UnderlineHeight = 3;
@@ -79,7 +79,7 @@ namespace Lanraria.Activitys
             _QTProgress.Clickable = true;
             QTProgress = _QTProgress;
 
-            if ((int)Android.OS.Build.VERSION.SdkInt < 23) progressOFF();
+            if (Android.OS.Build.VERSION.SdkInt < BuildVersionCodes.M) progressOFF();
 
 
 

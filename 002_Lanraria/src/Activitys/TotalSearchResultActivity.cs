@@ -194,7 +194,7 @@ namespace Lanraria.Activitys
             var listener = tabs.OnPageChangeListener;
 
             // 5.0 보다 낮으면 $폰트조정, 하이라이트 길이 수정
-            if ((int)Android.OS.Build.VERSION.SdkInt < 21)
+            if (Android.OS.Build.VERSION.SdkInt < BuildVersionCodes.Lollipop)
             {
                 tabs.TabTextSize = 25;
                 tabs.UnderlineHeight = 3;
@@ -209,7 +209,7 @@ namespace Lanraria.Activitys
             _SRProgress.Activated = true;
             _SRProgress.Clickable = true;
             SRProgress = _SRProgress;
-            if ((int)Android.OS.Build.VERSION.SdkInt < 23) progressOFF();
+            if (Android.OS.Build.VERSION.SdkInt < BuildVersionCodes.M) progressOFF();
 
 
             // 뒤로가기 - 프로그램 종료
@@ -258,13 +258,13 @@ namespace Lanraria.Activitys
                     var attributes = window.Attributes;
                     window.ClearFlags(WindowManagerFlags.Fullscreen);
 
-                    if (FSVView != null) FSVView.SystemUiVisibility = (StatusBarVisibility)0;
+                    if (FSVView != null) FSVView.SystemUiVisibility = StatusBarVisibility.Visible;
 
                     attributes.Flags = WindowManagerFlags.DrawsSystemBarBackgrounds | WindowManagerFlags.SplitTouch | WindowManagerFlags.LayoutInsetDecor | WindowManagerFlags.LayoutInScreen;
                     window.AddFlags(attributes.Flags);
                     window.Attributes = attributes;
 
-                    if ((int)Android.OS.Build.VERSION.SdkInt >= 23) window.SetStatusBarColor(Color.ParseColor("#BF3E42"));
+                    if (Android.OS.Build.VERSION.SdkInt >= BuildVersionCodes.M) window.SetStatusBarColor(Color.ParseColor("#BF3E42"));
 
                     if (CommonFullscreenContainer != null)
                     {

@@ -98,7 +98,7 @@ namespace Lanraria.Activitys
             tabs.IndicatorColor = Color.Argb(255, 181, 42, 54);
             tabs.IndicatorHeight = 20;
             tabs.TabTextColorSelected = ColorStateList.ValueOf(Color.Argb(255, 181, 42, 54));
-            if ((int)Build.VERSION.SdkInt < 21)
+            if (Build.VERSION.SdkInt < BuildVersionCodes.Lollipop)
             {
                 tabs.TabTextSize = 25;
                 tabs.UnderlineHeight = 3;
@@ -109,7 +109,7 @@ namespace Lanraria.Activitys
             var slprogress = FindViewById<ProgressBar>(Resource.Id.SermonListprogressBar);
             slprogress.Activated = true;
             slprogress.Clickable = true;
-            if ((int)Build.VERSION.SdkInt<23)
+            if (Build.VERSION.SdkInt < BuildVersionCodes.M)
             {
                 progressOFF();
             }        
@@ -143,8 +143,8 @@ namespace Lanraria.Activitys
                 LayoutNavigation.BaseRemoveFragment(this, opacity);
                 Fragment menu = SupportFragmentManager.FindFragmentByTag("MENUFRAG");
                 LayoutNavigation.BaseRemoveFragment(this, menu);
-                SupportFragmentManager.PopBackStackImmediate("OPACITY", 1);
-                SupportFragmentManager.PopBackStackImmediate("MENUFRAG", 1);
+                SupportFragmentManager.PopBackStackImmediate("OPACITY", (int)PopBackStackFlags.Inclusive);
+                SupportFragmentManager.PopBackStackImmediate("MENUFRAG", (int)PopBackStackFlags.Inclusive);
             }             
             //영상출력상태
             else if (tempFragment != null && opacity == null)
@@ -163,7 +163,7 @@ namespace Lanraria.Activitys
                     currentwindow.AddFlags(attr.Flags);
                     currentwindow.Attributes = attr;
 
-                    if ((int)Build.VERSION.SdkInt >= 23)
+                    if (Build.VERSION.SdkInt >= BuildVersionCodes.M)
                         currentwindow.SetStatusBarColor(Color.ParseColor("#BF3E42"));
 
                     FrameLayout frame = (FrameLayout)tempFragment.Activity.Window.DecorView;
@@ -177,7 +177,7 @@ namespace Lanraria.Activitys
                 else
                 {
                     LayoutNavigation.BaseRemoveFragment(this, tempFragment);
-                    SupportFragmentManager.PopBackStackImmediate("SERMONVIEW", 1);
+                    SupportFragmentManager.PopBackStackImmediate("SERMONVIEW", (int)PopBackStackFlags.Inclusive);
                     if (seriesTempFragment != null)
                     {
                         SeriesactionBarSet();
@@ -215,7 +215,7 @@ namespace Lanraria.Activitys
                     currentwindow.AddFlags(attr.Flags);
                     currentwindow.Attributes = attr;
 
-                    if ((int)Build.VERSION.SdkInt >= 23)
+                    if (Build.VERSION.SdkInt >= BuildVersionCodes.M)
                         currentwindow.SetStatusBarColor(Color.ParseColor("#BF3E42"));
 
                     FrameLayout frame = (FrameLayout)seriesTempFragment.Activity.Window.DecorView;
@@ -229,7 +229,7 @@ namespace Lanraria.Activitys
                 else
                 {
                     LayoutNavigation.BaseRemoveFragment(this, seriesTempFragment);
-                    SupportFragmentManager.PopBackStackImmediate("SERIESSERMONLIST", 1);
+                    SupportFragmentManager.PopBackStackImmediate("SERIESSERMONLIST", (int)PopBackStackFlags.Inclusive);
                     IList<Fragment> fraglist = SupportFragmentManager.Fragments;
                     if (fraglist != null)
                     {

@@ -51,7 +51,7 @@ namespace Lanraria.Activitys
             webview1.Settings.DomStorageEnabled = true;
             webview1.Settings.CacheMode = Android.Webkit.CacheModes.NoCache;
             webview1.Settings.SetRenderPriority(Android.Webkit.WebSettings.RenderPriority.High);
-            if ((int)Build.VERSION.SdkInt >= 19)
+            if (Build.VERSION.SdkInt >= BuildVersionCodes.Kitkat)
                 webview1.SetLayerType(Android.Views.LayerType.Hardware, null);
             else
                 webview1.SetLayerType(Android.Views.LayerType.Software, null);
@@ -78,8 +78,8 @@ namespace Lanraria.Activitys
                 LayoutNavigation.BaseRemoveFragment(this, opacity);
                 Fragment menu = SupportFragmentManager.FindFragmentByTag("MENUFRAG");
                 LayoutNavigation.BaseRemoveFragment(this, menu);
-                SupportFragmentManager.PopBackStackImmediate("OPACITY", 1);
-                SupportFragmentManager.PopBackStackImmediate("MENUFRAG", 1);
+                SupportFragmentManager.PopBackStackImmediate("OPACITY", (int)PopBackStackFlags.Inclusive);
+                SupportFragmentManager.PopBackStackImmediate("MENUFRAG", (int)PopBackStackFlags.Inclusive);
             }
             else
             {

@@ -61,7 +61,7 @@ namespace Lanraria.CommonCodes
                     attrs.Flags = WindowManagerFlags.DrawsSystemBarBackgrounds | WindowManagerFlags.SplitTouch | WindowManagerFlags.LayoutInsetDecor | WindowManagerFlags.LayoutInScreen;
                     window.AddFlags(attrs.Flags);
                     window.Attributes = attrs;
-                    if ((int)Android.OS.Build.VERSION.SdkInt >= 23)
+                    if (Android.OS.Build.VERSION.SdkInt >= BuildVersionCodes.M)
                         window.SetStatusBarColor(Color.ParseColor("#BF3E42"));
                     FrameLayout decor = (FrameLayout)youtubeFrag.Activity.Window.DecorView;
                     decor.RemoveView(CommonFullscreenContainer);

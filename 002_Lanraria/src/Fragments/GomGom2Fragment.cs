@@ -86,7 +86,7 @@ namespace Lanraria.Fragments
             btnBack.Click += delegate (object q, EventArgs w)      //포괄대리 위임
             {
                 LayoutNavigation.BaseRemoveFragment(CommonAppcompat, this);
-                CommonAppcompat.SupportFragmentManager.PopBackStackImmediate("GOMGOM2", 1);
+                CommonAppcompat.SupportFragmentManager.PopBackStackImmediate("GOMGOM2", FragmentManager.PopBackStackInclusive);
 
                 if (Arguments.GetString("type") == "main")
                 {

@@ -138,7 +138,7 @@ namespace Lanraria.Fragments
             {
 
                 LayoutNavigation.BaseRemoveFragment(CommonAppcompat, "MACCHAIN");
-                CommonAppcompat.SupportFragmentManager.PopBackStackImmediate("MACCHAIN", 1);
+                CommonAppcompat.SupportFragmentManager.PopBackStackImmediate("MACCHAIN", FragmentManager.PopBackStackInclusive);
                 if (viewTYPE == "INTRO")
                     ((IntroActivity)CommonAppcompat).actionbarSet();
                 else if (viewTYPE == "MAIN")

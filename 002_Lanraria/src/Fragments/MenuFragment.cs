@@ -130,8 +130,8 @@ namespace Lanraria.Fragments
                         Fragment menuFrag = CommonAppcompat.SupportFragmentManager.FindFragmentByTag("MENUFRAG");
                         LayoutNavigation.BaseRemoveAniRightAndLeftFragment(CommonAppcompat, menuFrag);
 
-                        CommonAppcompat.SupportFragmentManager.PopBackStackImmediate("OPACITY", 1);
-                        CommonAppcompat.SupportFragmentManager.PopBackStackImmediate("MENUFRAG", 1);
+                        CommonAppcompat.SupportFragmentManager.PopBackStackImmediate("OPACITY", FragmentManager.PopBackStackInclusive);
+                        CommonAppcompat.SupportFragmentManager.PopBackStackImmediate("MENUFRAG", FragmentManager.PopBackStackInclusive);
                     });
                 };
             }

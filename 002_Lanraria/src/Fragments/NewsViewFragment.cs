@@ -102,9 +102,9 @@ namespace Lanraria.Fragments
                 LayoutNavigation.BaseRemoveFragment(CommonAppcompat, this);
                 if (!mainType)
                 {
-                    if (viewTYPE == 1)
+                    if (viewTYPE == (int)Noticefile.Notice)
                     {
-                        CommonAppcompat.SupportFragmentManager.PopBackStackImmediate(null, 1);
+                        CommonAppcompat.SupportFragmentManager.PopBackStackImmediate(null, (int)PopBackStackFlags.Inclusive);
 
                         if (CommonAppcompat.GetType() == typeof(IntroActivity))
                             ((IntroActivity)CommonAppcompat).onAiractionBarset();
@@ -113,13 +113,13 @@ namespace Lanraria.Fragments
                     }
                     else
                     {
-                        CommonAppcompat.SupportFragmentManager.PopBackStackImmediate(null, 1);
+                        CommonAppcompat.SupportFragmentManager.PopBackStackImmediate(null, (int)PopBackStackFlags.Inclusive);
                         ((NewsActivity)CommonAppcompat).newsactionBarSet();
                     }
                 }
                 else
                 {
-                    CommonAppcompat.SupportFragmentManager.PopBackStackImmediate(null, 1);
+                    CommonAppcompat.SupportFragmentManager.PopBackStackImmediate(null, (int)PopBackStackFlags.Inclusive);
                     ((MainTitleActivity)CommonAppcompat).actionbarSet();
                     ((MainTitleActivity)CommonAppcompat).WebViewResume();
                 }
@@ -175,7 +175,7 @@ namespace Lanraria.Fragments
             ImageButton btnsearch = CommonAppcompat.FindViewById<ImageButton>(Resource.Id.searchbtn);
 
             TextView headertext = CommonAppcompat.FindViewById<TextView>(Resource.Id.headertext);
-            if (viewTYPE == 1)
+            if (viewTYPE == (int)Noticefile.Notice)
                 headertext.Text = "공지사항";
             else
                 headertext.Text = "뉴스";
@@ -184,9 +184,9 @@ namespace Lanraria.Fragments
                 LayoutNavigation.BaseRemoveFragment(CommonAppcompat, this);
                 if (!mainType)
                 {
-                    if (viewTYPE == 1)
+                    if (viewTYPE == (int)Noticefile.Notice)
                     {
-                        CommonAppcompat.SupportFragmentManager.PopBackStackImmediate(null, 1);
+                        CommonAppcompat.SupportFragmentManager.PopBackStackImmediate(null, (int)PopBackStackFlags.Inclusive);
 
                         if (CommonAppcompat.GetType() == typeof(IntroActivity))
                             ((IntroActivity)CommonAppcompat).onAiractionBarset();
@@ -195,13 +195,13 @@ namespace Lanraria.Fragments
                     }
                     else
                     {
-                        CommonAppcompat.SupportFragmentManager.PopBackStackImmediate(null, 1);
+                        CommonAppcompat.SupportFragmentManager.PopBackStackImmediate(null, (int)PopBackStackFlags.Inclusive);
                         ((NewsActivity)CommonAppcompat).newsactionBarSet();
                     }
                 }
                 else
                 {
-                    CommonAppcompat.SupportFragmentManager.PopBackStackImmediate(null, 1);
+                    CommonAppcompat.SupportFragmentManager.PopBackStackImmediate(null, (int)PopBackStackFlags.Inclusive);
                     ((MainTitleActivity)CommonAppcompat).actionbarSet();
                     ((MainTitleActivity)CommonAppcompat).WebViewResume();
                 }
@@ -380,7 +380,7 @@ namespace Lanraria.Fragments
             {
                 win.ClearFlags(WindowManagerFlags.Fullscreen);
                 if (mCustomView != null)
-                    mCustomView.SystemUiVisibility = (StatusBarVisibility)0;
+                    mCustomView.SystemUiVisibility = StatusBarVisibility.Visible;
 
 
                 winParams.Flags = WindowManagerFlags.DrawsSystemBarBackgrounds | WindowManagerFlags.SplitTouch | WindowManagerFlags.LayoutInsetDecor | WindowManagerFlags.LayoutInScreen;

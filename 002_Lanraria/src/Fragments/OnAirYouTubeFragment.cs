@@ -94,7 +94,7 @@ namespace Lanraria.Fragments
             btnback.Click += (sender, ev) => {
 
                 LayoutNavigation.BaseRemoveFragment(CommonAppcompat, this);
-                CommonAppcompat.SupportFragmentManager.PopBackStackImmediate(null, 1);
+                CommonAppcompat.SupportFragmentManager.PopBackStackImmediate(null, (int)PopBackStackFlags.Inclusive);
                 ((IntroActivity)CommonAppcompat).onAiractionBarset();
                 ((IntroActivity)CommonAppcompat).IntroActivityResume();
             };
@@ -139,7 +139,7 @@ namespace Lanraria.Fragments
 
             btnback.Click += (sender, ev) => {
                 LayoutNavigation.BaseRemoveFragment(CommonAppcompat, this);
-                CommonAppcompat.SupportFragmentManager.PopBackStackImmediate(null, 1);
+                CommonAppcompat.SupportFragmentManager.PopBackStackImmediate(null, (int)PopBackStackFlags.Inclusive);
                 ((IntroActivity)CommonAppcompat).onAiractionBarset();
                 ((IntroActivity)CommonAppcompat).IntroActivityResume();
             };

@@ -449,7 +449,7 @@ namespace Lanraria.Fragments
 
             public override void OnShowCustomView(View view, ICustomViewCallback callback)
             {
-                if (Android.OS.Build.VERSION.SdkInt < (BuildVersionCodes)14)
+                if (Android.OS.Build.VERSION.SdkInt < BuildVersionCodes.IceCreamSandwich)
                 {
                     base.OnShowCustomView(view, callback);
                     return;

@@ -126,7 +126,7 @@ namespace Lanraria.Fragments
                 
                 if (viewTYPE != "SERIES")
                 {
-                    CommonAppcompat.SupportFragmentManager.PopBackStackImmediate("SERMONVIEW", 1);
+                    CommonAppcompat.SupportFragmentManager.PopBackStackImmediate("SERMONVIEW", FragmentManager.PopBackStackInclusive);
 
                     if (viewTYPE == "SERMON")
                     {
@@ -179,7 +179,7 @@ namespace Lanraria.Fragments
                 }
                 else
                 {
-                    CommonAppcompat.SupportFragmentManager.PopBackStackImmediate("SERMONVIEW", 1);
+                    CommonAppcompat.SupportFragmentManager.PopBackStackImmediate("SERMONVIEW", FragmentManager.PopBackStackInclusive);
 
                     if (CommonAppcompat.GetType().Name == typeof(TotalSermonListActivity).Name)
                     {
@@ -239,7 +239,7 @@ namespace Lanraria.Fragments
                 // 뒤로가기 버튼 클릭 시 미디어 재생을 중지한다.
                 CommonWebView.EvaluateJavascript("javascript:ClearMedia();", null);
                 LayoutNavigation.BaseRemoveFragment(CommonAppcompat, this);
-                CommonAppcompat.SupportFragmentManager.PopBackStackImmediate("SERMONVIEW", 1);
+                CommonAppcompat.SupportFragmentManager.PopBackStackImmediate("SERMONVIEW", FragmentManager.PopBackStackInclusive);
 
                 if (viewTYPE != "SERIES")
                 {
@@ -405,7 +405,7 @@ namespace Lanraria.Fragments
                 ReleaseMediaPlayer();
                 LayoutNavigation.BaseRemoveFragment(wActivity, fragment); // serviewfragment를 죽인다.
                 // 이전에 Fragment가 있다면 View를 종료한다(backstack에 add했음을 가정함)
-                wActivity.SupportFragmentManager.PopBackStackImmediate(fragment.Id, 1);
+                wActivity.SupportFragmentManager.PopBackStackImmediate(fragment.Id, FragmentManager.PopBackStackInclusive);
                 // TYPE에 따라 어떠한 id를 가지는 fragment를 불러와야 하는지 여부 확인하기
                 // 만약 불러오려는 fragment가 없다면, activity에서 처리
                 // 즉, TYPE가 MAIN/SERMON/SEARCH/BIBLEGUIDE/PILCHEONG인 경우, fragment list를 불러온다.
@@ -631,7 +631,7 @@ namespace Lanraria.Fragments
                 win.ClearFlags(WindowManagerFlags.Fullscreen);
 
                 if (mCustomView != null)
-                    mCustomView.SystemUiVisibility = 0;
+                    mCustomView.SystemUiVisibility = StatusBarVisibility.Visible;
 
                 winParams.Flags = WindowManagerFlags.LayoutInScreen | WindowManagerFlags.LayoutInsetDecor | WindowManagerFlags.SplitTouch | WindowManagerFlags.DrawsSystemBarBackgrounds;
                 win.AddFlags(winParams.Flags);

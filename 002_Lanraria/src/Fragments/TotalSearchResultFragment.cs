@@ -65,7 +65,7 @@ namespace Lanraria.Fragments
             webView.SetFitsSystemWindows(true);
             webView.Settings.CacheMode = CacheModes.NoCache;
             webView.Settings.SetRenderPriority(WebSettings.RenderPriority.High);
-            if ((int)Build.VERSION.SdkInt >= 19)
+            if (Build.VERSION.SdkInt >= BuildVersionCodes.Kitkat)
             {
                 webView.SetLayerType(LayerType.Hardware, null);
             }
@@ -435,9 +435,9 @@ namespace Lanraria.Fragments
                 window.ClearFlags((WindowManagerFlags)bits1);
 
                 if (mCustomView != null)
-                    mCustomView.SystemUiVisibility = 0;
+                    mCustomView.SystemUiVisibility = StatusBarVisibility.Visible;
 
-                winParams.Flags = unchecked((WindowManagerFlags)(-2139029248));
+                winParams.Flags = WindowManagerFlags.LayoutInScreen | WindowManagerFlags.LayoutInsetDecor | WindowManagerFlags.SplitTouch | WindowManagerFlags.DrawsSystemBarBackgrounds;
 
                 window.AddFlags(winParams.Flags);
 

@@ -519,7 +519,7 @@ namespace Lanraria.Fragments
                 win.ClearFlags(WindowManagerFlags.Fullscreen);
                 if (mCustomView != null)
                 {
-                    mCustomView.SystemUiVisibility = 0;
+                    mCustomView.SystemUiVisibility = StatusBarVisibility.Visible;
                 }
                 winParams.Flags = WindowManagerFlags.DrawsSystemBarBackgrounds | WindowManagerFlags.SplitTouch | WindowManagerFlags.LayoutInsetDecor | WindowManagerFlags.LayoutInScreen;
                 win.AddFlags(winParams.Flags);

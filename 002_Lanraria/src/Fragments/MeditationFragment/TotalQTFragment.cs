@@ -60,7 +60,7 @@ namespace Lanraria.Fragments
             webView.SetFitsSystemWindows(true);
             webView.Settings.CacheMode = CacheModes.NoCache;
             webView.Settings.SetRenderPriority(WebSettings.RenderPriority.High);
-            if ((int)Build.VERSION.SdkInt >= 19)
+            if (Build.VERSION.SdkInt >= BuildVersionCodes.Kitkat)
             {
                 webView.SetLayerType(LayerType.Hardware, null);
             }
