@@ -109,7 +109,7 @@ namespace Lanraria.Activitys
             {
                 base.OnPageFinished(view, url);
 
-                ProgressBar gProgressBar = ((Activity)wActivity).FindViewById<ProgressBar>(Resource.Id.progress_bar);
+                ProgressBar gProgressBar = wActivity.FindViewById<ProgressBar>(Resource.Id.progress_bar);
                 gProgressBar.Activated = false;
                 gProgressBar.Clickable = true;
                 gProgressBar.Visibility = ViewStates.Gone;

@@ -242,11 +242,11 @@ namespace Lanraria.Activitys
         {
             base.OnPageFinished(view, url);
 
-            ProgressBar gProgressBar = ((Activity)wActivity).FindViewById<ProgressBar>(Resource.Id.progress_bar);
+            ProgressBar gProgressBar = wActivity.FindViewById<ProgressBar>(Resource.Id.progress_bar);
             gProgressBar.Activated = false;
             gProgressBar.Clickable = true;
             gProgressBar.Visibility = ViewStates.Gone;
-            WebView gCommonWebView = ((Activity)wActivity).FindViewById<WebView>(Resource.Id.totalwebview);
+            WebView gCommonWebView = wActivity.FindViewById<WebView>(Resource.Id.totalwebview);
             gCommonWebView.Visibility = ViewStates.Visible;
 
         }

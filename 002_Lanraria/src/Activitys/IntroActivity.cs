@@ -247,8 +247,6 @@ public class IntroActivity : BaseActivity
 
     public override void OnBackPressed()
     {
-        var introActivity = this;             
-
         var OpacityFragment = SupportFragmentManager.FindFragmentByTag("OPACITY");
 
         switch (ViewType)
@@ -391,8 +389,8 @@ public class IntroActivity : BaseActivity
                         LayoutNavigation.BaseRemoveFragment(this, OnAirFragment);
 
                         SupportFragmentManager.PopBackStackImmediate();                   
-                        introActivity.onAiractionBarset();
-                        introActivity.IntroActivityResume();
+                        onAiractionBarset();
+                        IntroActivityResume();
                     }
                     else
                     {

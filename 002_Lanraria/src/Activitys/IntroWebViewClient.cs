@@ -59,9 +59,8 @@ namespace Lanraria.Activitys
                 }
                 else
                 {
-                    string url = "market://details?id=com.kakao.talk";
-                    Intent intent1 = new Intent(Intent.ActionView, Uri.Parse(url));
-                    wActivity.StartActivity(intent1);
+                    Intent intent = new Intent(Intent.ActionView, Uri.Parse("market://details?id=com.kakao.talk"));
+                    wActivity.StartActivity(intent);
                 }
             }
 
@@ -225,8 +224,7 @@ namespace Lanraria.Activitys
                     if (result_talk)
                     {
                         Intent intent = new Intent(Intent.ActionView);
-                        string url2 = "kakaoplus://plusfriend/home/@lanraria";
-                        intent.SetData(Uri.Parse(url2));
+                        intent.SetData(Uri.Parse("kakaoplus://plusfriend/home/@lanraria"));
                         wActivity.StartActivity(intent);
                         wActivity.OverridePendingTransition(Resource.Animation.left_right, Resource.Animation.hold);
                     }

@@ -462,8 +462,7 @@ namespace Lanraria.Activitys
                     intent.SetDataAndType(Android.Net.Uri.Parse(fff[1]), "application/pdf");
                     intent.SetFlags(ActivityFlags.ClearTop);
 
-                    var PackageManager = wActivity.PackageManager;
-                    IList<Android.Content.PM.ResolveInfo> activities = PackageManager.QueryIntentActivities(intent, Android.Content.PM.PackageInfoFlags.Activities);
+                    IList<Android.Content.PM.ResolveInfo> activities = wActivity.PackageManager.QueryIntentActivities(intent, Android.Content.PM.PackageInfoFlags.Activities);
 
                     if (activities.Count > 0)
                     {
@@ -633,8 +632,7 @@ namespace Lanraria.Activitys
                     else
                     {
                         Android.Content.ClipboardManager clipboard = (Android.Content.ClipboardManager)wActivity.GetSystemService("clipboard");
-                        ClipData temp = ClipData.NewPlainText("Copied Text", copy[copy.Length - 1]);
-                        clipboard.PrimaryClip = temp;
+                        clipboard.PrimaryClip = ClipData.NewPlainText("Copied Text", copy[copy.Length - 1]);
                     }
 
                     AlertDialog.Builder alert = new AlertDialog.Builder(wActivity);

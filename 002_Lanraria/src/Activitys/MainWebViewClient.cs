@@ -280,8 +280,7 @@ namespace Lanraria.Activitys
                         intent.SetDataAndType(Uri.Parse(pdfUrl[1]), "application/pdf");
                         intent.SetFlags(ActivityFlags.ClearTop);
 
-                        PackageManager pkgMnager = wActivity.PackageManager;
-                        var resInfoList = pkgMnager.QueryIntentActivities(intent, PackageInfoFlags.Activities);
+                        var resInfoList = wActivity.PackageManager.QueryIntentActivities(intent, PackageInfoFlags.Activities);
 
                         if (resInfoList.Count > 0)
                         {
@@ -321,8 +320,7 @@ namespace Lanraria.Activitys
                         intent.SetDataAndType(Uri.Parse(pdfUrl[1]), setType);
                         intent.SetFlags(ActivityFlags.ClearTop);
 
-                        PackageManager pkgMnager = wActivity.PackageManager;
-                        var resInfoList = pkgMnager.QueryIntentActivities(intent, PackageInfoFlags.Activities);
+                        var resInfoList = wActivity.PackageManager.QueryIntentActivities(intent, PackageInfoFlags.Activities);
 
                         if (resInfoList.Count > 0)
                         {
@@ -402,8 +400,7 @@ namespace Lanraria.Activitys
                         intent.SetDataAndType(Uri.Parse(pdfUrl[0]), "application/pdf");
                         intent.SetFlags(ActivityFlags.ClearTop);
 
-                        PackageManager pkgMnager = wActivity.PackageManager;
-                        var resInfoList = pkgMnager.QueryIntentActivities(intent, PackageInfoFlags.Activities);
+                        var resInfoList = wActivity.PackageManager.QueryIntentActivities(intent, PackageInfoFlags.Activities);
 
                         if (resInfoList.Count > 0)
                         {

@@ -71,13 +71,11 @@ namespace Lanraria.Activitys
                 tabs.IndicatorHeight = 10;
             }
 
-            var _QTrl = FindViewById<RelativeLayout>(Resource.Id.QTslayout);
-            QTrl = _QTrl;
+            QTrl = FindViewById<RelativeLayout>(Resource.Id.QTslayout);
 
-            var _QTProgress = FindViewById<ProgressBar>(Resource.Id.progress);
-            _QTProgress.Activated = true;
-            _QTProgress.Clickable = true;
-            QTProgress = _QTProgress;
+            QTProgress = FindViewById<ProgressBar>(Resource.Id.progress);
+            QTProgress.Activated = true;
+            QTProgress.Clickable = true;
 
             if (Android.OS.Build.VERSION.SdkInt < BuildVersionCodes.M) progressOFF();
 

@@ -202,13 +202,11 @@ namespace Lanraria.Activitys
             }
 
 
-            var _SRrl = FindViewById<RelativeLayout>(Resource.Id.SearchEndrlayout);
-            SRrl = _SRrl;
+            SRrl = FindViewById<RelativeLayout>(Resource.Id.SearchEndrlayout);
 
-            var _SRProgress = FindViewById<ProgressBar>(Resource.Id.progress);
-            _SRProgress.Activated = true;
-            _SRProgress.Clickable = true;
-            SRProgress = _SRProgress;
+            SRProgress = FindViewById<ProgressBar>(Resource.Id.progress);
+            SRProgress.Activated = true;
+            SRProgress.Clickable = true;
             if (Android.OS.Build.VERSION.SdkInt < BuildVersionCodes.M) progressOFF();
 
 
@@ -268,7 +266,7 @@ namespace Lanraria.Activitys
 
                     if (CommonFullscreenContainer != null)
                     {
-                        FrameLayout decor = (FrameLayout)((Android.App.Activity)FRAGMENTSermonView.Activity).Window.DecorView;
+                        FrameLayout decor = (FrameLayout)FRAGMENTSermonView.Activity.Window.DecorView;
                         decor.RemoveView(CommonFullscreenContainer);
                     }
                     CommonFullscreenContainer = null;

@@ -104,8 +104,7 @@ namespace Lanraria.Activitys
                 tabs.UnderlineHeight = 3;
                 tabs.IndicatorHeight = 10;
             }
-            RelativeLayout SLProgrel = FindViewById<RelativeLayout>(Resource.Id.SermonListprogressBarLayout);
-            SLrl = SLProgrel;
+            SLrl = FindViewById<RelativeLayout>(Resource.Id.SermonListprogressBarLayout);
             var slprogress = FindViewById<ProgressBar>(Resource.Id.SermonListprogressBar);
             slprogress.Activated = true;
             slprogress.Clickable = true;

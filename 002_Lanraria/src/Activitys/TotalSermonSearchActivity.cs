@@ -63,8 +63,7 @@ namespace Lanraria.Activitys
             webview1.Settings.SetPluginState(Android.Webkit.WebSettings.PluginState.On);
             webview1.Settings.SetLayoutAlgorithm(Android.Webkit.WebSettings.LayoutAlgorithm.SingleColumn);
             webview1.SetWebViewClient(new TotalSermonSearchWebViewClient(this));
-            WebChromeClient webchromeClient1 = new WebChromeClient();
-            webview1.SetWebChromeClient(webchromeClient1);
+            webview1.SetWebChromeClient(new WebChromeClient());
             webview1.LoadUrl(this.Resources.GetString(Resource.String.dns) + "/Sermon/SermonTotal.aspx");
 
             SetBottomMenuBar();

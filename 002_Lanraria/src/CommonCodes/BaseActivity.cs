@@ -50,12 +50,10 @@ namespace Lanraria.CommonCodes
                 if (youtubeFrag.Activity.RequestedOrientation == ScreenOrientation.Landscape)
                 {
                     View view = youtubeFrag.View;
-                    const ScreenOrientation ScreenOrientationPortrait = ScreenOrientation.Portrait;
                     Window window = youtubeFrag.Activity.Window;
                     WindowManagerLayoutParams attrs = window.Attributes;
-                    const WindowManagerFlags WMLFullscreen = WindowManagerFlags.Fullscreen;
 
-                    window.ClearFlags(WMLFullscreen);
+                    window.ClearFlags(WindowManagerFlags.Fullscreen);
                     if (view != null)
                         view.SystemUiVisibility = StatusBarVisibility.Visible;
                     attrs.Flags = WindowManagerFlags.DrawsSystemBarBackgrounds | WindowManagerFlags.SplitTouch | WindowManagerFlags.LayoutInsetDecor | WindowManagerFlags.LayoutInScreen;
@@ -68,7 +66,7 @@ namespace Lanraria.CommonCodes
                     CommonFullscreenContainer = null;
                     view = null;
                     CommonCustomViewCallback.OnCustomViewHidden();
-                    youtubeFrag.Activity.RequestedOrientation = ScreenOrientationPortrait;
+                    youtubeFrag.Activity.RequestedOrientation = ScreenOrientation.Portrait;
                 }
                 else
                 {

@@ -131,7 +131,7 @@ namespace Lanraria.CommonCodes
 
             for (int i = 0; i < daycount; i++)
             {
-                System.DateTime test = tmpDate.AddDays((double)i);
+                System.DateTime test = tmpDate.AddDays(i);
 
                 if (i == 0) weekofmonth = 1;
                 else if (test.DayOfWeek == System.DayOfWeek.Sunday)
@@ -162,7 +162,7 @@ namespace Lanraria.CommonCodes
 
             for (int i = 0; i < daycount; i++)
             {
-                TestStartDate = StartDate.AddDays((double)i);
+                TestStartDate = StartDate.AddDays(i);
 
                 if (i == 0) weekofmonth = 1;
                 else if (TestStartDate.DayOfWeek == System.DayOfWeek.Sunday)
@@ -195,7 +195,7 @@ namespace Lanraria.CommonCodes
 
             for (int i = 0; i < daycount; i++)
             {
-                TestEndDate = EndDate.AddDays((double)i);
+                TestEndDate = EndDate.AddDays(i);
                 if (i == 0) weekofmonth = 1;
                 else if (TestEndDate.DayOfWeek == System.DayOfWeek.Sunday)
                     weekofmonth++;

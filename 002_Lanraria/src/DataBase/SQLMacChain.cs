@@ -43,7 +43,7 @@ namespace Lanraria.DataBase
             }
             catch (SQLiteException e)
             {
-                Android.Util.Log.Info("SQLiteEx", e.Message.ToString());
+                Android.Util.Log.Info("SQLiteEx", e.Message);
                 return false;
             }
         }
@@ -71,7 +71,7 @@ namespace Lanraria.DataBase
             }
             catch (System.Exception e)
             {
-                Android.Util.Log.Info("SQLiteEx", e.Message.ToString());
+                Android.Util.Log.Info("SQLiteEx", e.Message);
                 return false;
             }
         }
@@ -88,7 +88,7 @@ namespace Lanraria.DataBase
             }
             catch (SQLiteException e)
             {
-                Android.Util.Log.Info("SQLiteEx", e.Message.ToString());
+                Android.Util.Log.Info("SQLiteEx", e.Message);
                 return false;
             }
         }
@@ -119,7 +119,7 @@ namespace Lanraria.DataBase
             }
             catch (SQLiteException e)
             {
-                Android.Util.Log.Info("SQLiteEx", e.Message.ToString());
+                Android.Util.Log.Info("SQLiteEx", e.Message);
                 return false;
             }
         }
@@ -168,7 +168,7 @@ namespace Lanraria.DataBase
             }
             catch (System.Exception e)
             {
-                Android.Util.Log.Info("SQLiteEx", e.Message.ToString());
+                Android.Util.Log.Info("SQLiteEx", e.Message);
                 var item = new MacHistoryItem();
                 item.ReturnCode = "E";
                 item.ReturnMessage = e.Message;
@@ -190,7 +190,7 @@ namespace Lanraria.DataBase
             }
             catch (System.Exception e)
             {
-                Android.Util.Log.Info("SQLiteEx", e.Message.ToString());
+                Android.Util.Log.Info("SQLiteEx", e.Message);
                 return 0;
             }
         }

@@ -50,8 +50,7 @@ namespace Lanraria.Fragments
 
                     if (PAGETYPE == "MAIN")
                     {
-                        CommonCodes.BaseActivity activity = ((CommonCodes.BaseActivity)wActivity);
-                        activity.ActiveOnResume();
+                        ((CommonCodes.BaseActivity)wActivity).ActiveOnResume();
                     }
                 });
             }

@@ -24,7 +24,7 @@ namespace Lanraria.Fragments
         {
             View view = inflater.Inflate(Resource.Layout.opacityLayout, container, false);
             LinearLayout op = view.FindViewById<LinearLayout>(Resource.Id.opactiylayout);
-            op.Alpha = (float)0.4;
+            op.Alpha = 0.4f;
             op.Clickable = true;
             view.Clickable = true;
             opView = view;

@@ -116,8 +116,8 @@ namespace Lanraria.Fragments
             CommonAppcompat.SupportActionBar.SetCustomView(Resource.Layout.sermonbar_arg); //커스텀 베이스화면.xml
             CommonAppcompat.SupportActionBar.Elevation = 0; //날림방지
 
-            ImageButton backBtn = ((Activity)this.CommonAppcompat).FindViewById<ImageButton>(Resource.Id.backBtn_arg);
-            ImageButton searchBtn = ((Activity)this.CommonAppcompat).FindViewById<ImageButton>(Resource.Id.searchBtn_arg);
+            ImageButton backBtn = this.CommonAppcompat.FindViewById<ImageButton>(Resource.Id.backBtn_arg);
+            ImageButton searchBtn = this.CommonAppcompat.FindViewById<ImageButton>(Resource.Id.searchBtn_arg);
 
             /// 이미 추가된 프레그먼트 삭제하고 이전 액티비티로 이동함.
             backBtn.Click += (q, w) =>
@@ -168,8 +168,8 @@ namespace Lanraria.Fragments
             {
                 Intent intent = new Intent(CommonAppcompat, typeof(CoreActivities.TotalSermonSearchActivity));
                 this.CommonAppcompat.StartActivity(intent);
-                ((Activity)this.CommonAppcompat).OverridePendingTransition(Resource.Animation.anim_slide_left_right, Resource.Animation.anim_fade_out);
-                ((Activity)this.CommonAppcompat).Finish();
+                this.CommonAppcompat.OverridePendingTransition(Resource.Animation.anim_slide_left_right, Resource.Animation.anim_fade_out);
+                this.CommonAppcompat.Finish();
             };
         }
 
@@ -188,8 +188,8 @@ namespace Lanraria.Fragments
             {
                 Intent intent = new Intent(CommonAppcompat, typeof(CoreActivities.MainTitleActivity));
                 this.CommonAppcompat.StartActivity(intent);
-                ((Activity)this.CommonAppcompat).OverridePendingTransition(Resource.Animation.anim_slide_left_right, Resource.Animation.anim_fade_out);
-                ((Activity)this.CommonAppcompat).Finish();
+                this.CommonAppcompat.OverridePendingTransition(Resource.Animation.anim_slide_left_right, Resource.Animation.anim_fade_out);
+                this.CommonAppcompat.Finish();
             };
 
             sermonBtn.Click += (e, r) =>

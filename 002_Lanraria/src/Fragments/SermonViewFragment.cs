@@ -375,7 +375,7 @@ namespace Lanraria.Fragments
             pb.Clickable = false;
             pb.Visibility = ViewStates.Gone;
 
-            WebView webView = this.wView.FindViewById<WebView>(Resource.Id.sermonContent) as WebView;
+            WebView webView = this.wView.FindViewById<WebView>(Resource.Id.sermonContent);
             webView.Visibility = ViewStates.Visible;
         }
 

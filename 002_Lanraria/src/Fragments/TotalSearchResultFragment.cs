@@ -423,16 +423,14 @@ namespace Lanraria.Fragments
             Android.Views.Window window = mActivity.Window;
             WindowManagerLayoutParams winParams = window.Attributes;
 
-            int bits1 = (int)WindowManagerFlags.Fullscreen;
-
             if (enabled)
             {
-                winParams.Flags |= (WindowManagerFlags)bits1;
+                winParams.Flags |= WindowManagerFlags.Fullscreen;
                 window.Attributes = winParams;
             }
             else
             {
-                window.ClearFlags((WindowManagerFlags)bits1);
+                window.ClearFlags(WindowManagerFlags.Fullscreen);
 
                 if (mCustomView != null)
                     mCustomView.SystemUiVisibility = StatusBarVisibility.Visible;

@@ -125,8 +125,7 @@ namespace Lanraria.Fragments
                 {
                     LayoutNavigation.BaseRemoveFragment(wActivity, fragment);
                     wActivity.SupportFragmentManager.PopBackStackImmediate(null, PopBackStackInclusive);
-                    BaseActivity w = (BaseActivity)wActivity;
-                    w.ActionBarReSet();
+                    ((BaseActivity)wActivity).ActionBarReSet();
                     return true;
                 }
                 return false;
@@ -172,8 +171,7 @@ namespace Lanraria.Fragments
                         result.Confirm();
                         LayoutNavigation.BaseRemoveFragment(wActivity, fragment);
                         wActivity.SupportFragmentManager.PopBackStackImmediate(null, PopBackStackInclusive);
-                        BaseActivity w = (BaseActivity)wActivity;
-                        w.ActionBarReSet();
+                        ((BaseActivity)wActivity).ActionBarReSet();
                     });
                 }
                 else if (message.Contains("신청취소 되었습니다."))
@@ -187,8 +185,7 @@ namespace Lanraria.Fragments
                         result.Confirm();
                         LayoutNavigation.BaseRemoveFragment(wActivity, fragment);
                         wActivity.SupportFragmentManager.PopBackStackImmediate(null, PopBackStackInclusive);
-                        BaseActivity w = (BaseActivity)wActivity;
-                        w.ActionBarReSet();
+                        ((BaseActivity)wActivity).ActionBarReSet();
                     });
                 }
                 else

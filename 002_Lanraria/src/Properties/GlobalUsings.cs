@@ -1,1 +1,0 @@
-global using Activity = Android.App.Activity;
