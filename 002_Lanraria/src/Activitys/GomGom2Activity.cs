@@ -50,7 +50,7 @@ public class GomGom2Activity : BaseActivity
         Webkit.Settings.SetAppCacheEnabled(true);
         Webkit.Settings.DomStorageEnabled = true;
         Webkit.Settings.SetLayoutAlgorithm(WebSettings.LayoutAlgorithm.SingleColumn); 
-        Webkit.SetWebViewClient(new BibleWebViewClient(this));
+        Webkit.SetWebViewClient(new GomGom2WebViewClient(this));
         Webkit.SetWebChromeClient(new WebChromeClient());
         #endregion
 
@@ -108,11 +108,11 @@ public class GomGom2Activity : BaseActivity
         };
     }
 
-    public class BibleWebViewClient : WebViewClient
+    public class GomGom2WebViewClient : WebViewClient
     {
         AppCompatActivity wActivity;
 
-        public BibleWebViewClient(AppCompatActivity activity)
+        public GomGom2WebViewClient(AppCompatActivity activity)
         {
             wActivity = activity;
         }

@@ -50,7 +50,7 @@ namespace Lanraria.Activitys
             commonWebView.Settings.DomStorageEnabled = true;
             commonWebView.Settings.SetLayoutAlgorithm(WebSettings.LayoutAlgorithm.SingleColumn);
 
-            commonWebView.SetWebViewClient(new OnlineContributionWebViewClient(this));
+            commonWebView.SetWebViewClient(new SermonPilcheongWebViewClient(this));
             commonWebView.SetWebChromeClient(new WebChromeClient());
 
             commonWebView.LoadUrl(Resources.GetString(Resource.String.WebUrl) + "/Sermon/PasterSermonRequired.aspx");
@@ -71,11 +71,11 @@ namespace Lanraria.Activitys
         }
 
         // $DB가불러온 홈페이지를 webview에 출력할 수 있게 연결해주는 일종의 통로
-        public class OnlineContributionWebViewClient : WebViewClient
+        public class SermonPilcheongWebViewClient : WebViewClient
         {
             private readonly SermonPilcheongActivity wActivity;
 
-            public OnlineContributionWebViewClient(SermonPilcheongActivity activity)
+            public SermonPilcheongWebViewClient(SermonPilcheongActivity activity)
             {
                 wActivity = activity;
             }

@@ -55,7 +55,7 @@ namespace Lanraria.Fragments
             //WebView의 레이아웃 알고리즘 중, SINGLE_COLUMN으로 설정 (배너 자동 확장 확인용)
             webView.Settings.SetLayoutAlgorithm(WebSettings.LayoutAlgorithm.SingleColumn);
 
-            webView.SetWebViewClient(new BibleGuideListWebViewClient(this, view, CommonAppcompat));
+            webView.SetWebViewClient(new BaptismIndexWebViewClient(this, view, CommonAppcompat));
             webView.SetWebChromeClient(new WebChromeClient());
 
 
@@ -98,13 +98,13 @@ namespace Lanraria.Fragments
             };
         }
 
-        public class BibleGuideListWebViewClient : WebViewClient
+        public class BaptismIndexWebViewClient : WebViewClient
         {
             Fragment fragment;
             AndroidX.AppCompat.App.AppCompatActivity appCompatActivity;
             View fragmentView;
 
-            public BibleGuideListWebViewClient(Fragment fragment, View view, AndroidX.AppCompat.App.AppCompatActivity appCompatActivity)
+            public BaptismIndexWebViewClient(Fragment fragment, View view, AndroidX.AppCompat.App.AppCompatActivity appCompatActivity)
             {
                 this.fragment = fragment;
                 this.appCompatActivity = appCompatActivity;

@@ -62,7 +62,7 @@ namespace Lanraria.Fragments
             webView.Settings.AllowUniversalAccessFromFileURLs = true;
             webView.Settings.SetLayoutAlgorithm(WebSettings.LayoutAlgorithm.SingleColumn);
 
-            webView.SetWebViewClient(new GomGom2GuideListViewWebViewClient(view, CommonAppcompat));
+            webView.SetWebViewClient(new GomGom2WebViewClient(view, CommonAppcompat));
             webView.SetWebChromeClient(new WebChromeClient());
 
             Bundle bundle = Arguments;
@@ -109,12 +109,12 @@ namespace Lanraria.Fragments
             };
         }
 
-        public class GomGom2GuideListViewWebViewClient : WebViewClient
+        public class GomGom2WebViewClient : WebViewClient
         {
             AppCompatActivity wActivity;
             View fragmentView;
 
-            public GomGom2GuideListViewWebViewClient(View view, AppCompatActivity activity)
+            public GomGom2WebViewClient(View view, AppCompatActivity activity)
             {
                 wActivity = activity;
                 fragmentView = view;

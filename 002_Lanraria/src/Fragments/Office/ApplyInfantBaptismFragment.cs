@@ -56,7 +56,7 @@ namespace Lanraria.Fragments
             mainWebView.Settings.AllowFileAccessFromFileURLs = false;
             mainWebView.Settings.AllowUniversalAccessFromFileURLs = false;
             mainWebView.Settings.SetLayoutAlgorithm(WebSettings.LayoutAlgorithm.SingleColumn);
-            mainWebView.SetWebViewClient(new ApplyBaptismWebViewClient(this, view, CommonAppcompat));
+            mainWebView.SetWebViewClient(new ApplyInfantBaptismWebViewClient(this, view, CommonAppcompat));
 
             mainWebView.SetWebChromeClient(new ApplyInfantBaptismWebChromeClient(this, CommonAppcompat));
             mainWebView.LoadUrl(Resources.GetString(Resource.String.domain_url) + "/Office/ApplyInfantBaptism.aspx");
@@ -95,12 +95,12 @@ namespace Lanraria.Fragments
         }
 
         //WebViewClient 사용자정의 클래스
-        public class ApplyBaptismWebViewClient : WebViewClient
+        public class ApplyInfantBaptismWebViewClient : WebViewClient
         {
             AndroidX.Fragment.App.Fragment fragment;
             AndroidX.AppCompat.App.AppCompatActivity appCompatActivity;
             View fragmentView;
-            public ApplyBaptismWebViewClient(AndroidX.Fragment.App.Fragment fragment, View view, AndroidX.AppCompat.App.AppCompatActivity appCompatActivity) : base()
+            public ApplyInfantBaptismWebViewClient(AndroidX.Fragment.App.Fragment fragment, View view, AndroidX.AppCompat.App.AppCompatActivity appCompatActivity) : base()
             {
                 this.fragment = fragment;
                 this.appCompatActivity = appCompatActivity;
