@@ -198,14 +198,14 @@ namespace Lanraria.Activitys
                 {
                     View decoView = sermonView.View;
                     var backToScreenOrientation = ScreenOrientation.Portrait;
-                    var globarWindow = sermonView.Activity.Window;
-                    var layout = globarWindow.Attributes;
-                    globarWindow.ClearFlags(WindowManagerFlags.Fullscreen);
+                    var window = sermonView.Activity.Window;
+                    var layout = window.Attributes;
+                    window.ClearFlags(WindowManagerFlags.Fullscreen);
                     if (decoView != null) decoView.SystemUiVisibility = StatusBarVisibility.Visible;
                     layout.Flags = WindowManagerFlags.LayoutInScreen | WindowManagerFlags.LayoutInsetDecor | WindowManagerFlags.SplitTouch | WindowManagerFlags.DrawsSystemBarBackgrounds;
-                    globarWindow.AddFlags(layout.Flags);
-                    globarWindow.Attributes = layout;
-                    if (Build.VERSION.SdkInt >= BuildVersionCodes.M) globarWindow.SetStatusBarColor(Android.Graphics.Color.ParseColor("#BF3E42"));
+                    window.AddFlags(layout.Flags);
+                    window.Attributes = layout;
+                    if (Build.VERSION.SdkInt >= BuildVersionCodes.M) window.SetStatusBarColor(Android.Graphics.Color.ParseColor("#BF3E42"));
                     FrameLayout decor = (FrameLayout)sermonView.Activity.Window.DecorView;
                     decor.RemoveView(CommonFullscreenContainer);
                     CommonFullscreenContainer = null;
@@ -242,14 +242,14 @@ namespace Lanraria.Activitys
                 {
                     View decoView = newsView.View;
                     var backToScreenOrientation = ScreenOrientation.Portrait;
-                    var globarWindow = newsView.Activity.Window;
-                    var layout = globarWindow.Attributes;
-                    globarWindow.ClearFlags(WindowManagerFlags.Fullscreen);
+                    var window = newsView.Activity.Window;
+                    var layout = window.Attributes;
+                    window.ClearFlags(WindowManagerFlags.Fullscreen);
                     if (decoView != null) decoView.SystemUiVisibility = StatusBarVisibility.Visible;
                     layout.Flags = WindowManagerFlags.LayoutInScreen | WindowManagerFlags.LayoutInsetDecor | WindowManagerFlags.SplitTouch | WindowManagerFlags.DrawsSystemBarBackgrounds;
-                    globarWindow.AddFlags(layout.Flags);
-                    globarWindow.Attributes = layout;
-                    if (Build.VERSION.SdkInt >= BuildVersionCodes.M) globarWindow.SetStatusBarColor(Android.Graphics.Color.ParseColor("#BF3E42"));
+                    window.AddFlags(layout.Flags);
+                    window.Attributes = layout;
+                    if (Build.VERSION.SdkInt >= BuildVersionCodes.M) window.SetStatusBarColor(Android.Graphics.Color.ParseColor("#BF3E42"));
                     FrameLayout decor = (FrameLayout)newsView.Activity.Window.DecorView;
                     decor.RemoveView(CommonFullscreenContainer);
                     CommonFullscreenContainer = null;
@@ -271,14 +271,14 @@ namespace Lanraria.Activitys
                 {
                     View decoView = seriesList.View;
                     var backToScreenOrientation = ScreenOrientation.Portrait;
-                    var globarWindow = seriesList.Activity.Window;
-                    var layout = globarWindow.Attributes;
-                    globarWindow.ClearFlags(WindowManagerFlags.Fullscreen);
+                    var window = seriesList.Activity.Window;
+                    var layout = window.Attributes;
+                    window.ClearFlags(WindowManagerFlags.Fullscreen);
                     if (decoView != null) decoView.SystemUiVisibility = StatusBarVisibility.Visible;
                     layout.Flags = WindowManagerFlags.LayoutInScreen | WindowManagerFlags.LayoutInsetDecor | WindowManagerFlags.SplitTouch | WindowManagerFlags.DrawsSystemBarBackgrounds;
-                    globarWindow.AddFlags(layout.Flags);
-                    globarWindow.Attributes = layout;
-                    if (Build.VERSION.SdkInt >= BuildVersionCodes.M) globarWindow.SetStatusBarColor(Android.Graphics.Color.ParseColor("#BF3E42"));
+                    window.AddFlags(layout.Flags);
+                    window.Attributes = layout;
+                    if (Build.VERSION.SdkInt >= BuildVersionCodes.M) window.SetStatusBarColor(Android.Graphics.Color.ParseColor("#BF3E42"));
                     FrameLayout decor = (FrameLayout)seriesList.Activity.Window.DecorView;
                     decor.RemoveView(CommonFullscreenContainer);
                     CommonFullscreenContainer = null;
@@ -313,13 +313,13 @@ namespace Lanraria.Activitys
 
         private string GetItemValue(string data, string name)
         {
-            string filteris_data = data.Replace("\"", "");
+            string filteredData = data.Replace("\"", "");
 
             // SELECT DATA INDEX
             string STR = string.Format("{0}:", name);
-            if (filteris_data.IndexOf(STR) < 0)
+            if (filteredData.IndexOf(STR) < 0)
                 return string.Empty;
-            string select_data = filteris_data.Substring(filteris_data.IndexOf(STR));
+            string select_data = filteredData.Substring(filteredData.IndexOf(STR));
             select_data = select_data.Substring(0, select_data.IndexOf(",")).Replace(STR, "").Trim();
 
             return select_data;

@@ -100,9 +100,9 @@ namespace Lanraria.Activitys
             SetContentView(Resource.Layout.SearchEndView);
 
             // 검색결과(전체 탭) GET파라메터 확인
-            string TotalSearchmURL = Intent.GetStringExtra("URL");
+            string searchUrl = Intent.GetStringExtra("URL");
             // 1. 경로 뽑기
-            string[] path1 = TotalSearchmURL.Split('?');
+            string[] path1 = searchUrl.Split('?');
             // 2. parameter + ? 가려내기
             string[] path2 = path1[1].Split('^');
 

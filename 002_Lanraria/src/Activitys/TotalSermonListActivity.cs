@@ -151,7 +151,7 @@ namespace Lanraria.Activitys
                 if (tempFragment.Activity.RequestedOrientation == ScreenOrientation.Landscape)
                 {
                     View fragview = tempFragment.View;
-                    var orienation = ScreenOrientation.Portrait;
+                    var orientation = ScreenOrientation.Portrait;
                     var currentwindow = tempFragment.Activity.Window;
                     WindowManagerLayoutParams attr = currentwindow.Attributes;
                     currentwindow.ClearFlags(WindowManagerFlags.Fullscreen);
@@ -171,7 +171,7 @@ namespace Lanraria.Activitys
                     fragview = null;
                     CommonCustomViewCallback.OnCustomViewHidden();
 
-                    tempFragment.Activity.RequestedOrientation = orienation;
+                    tempFragment.Activity.RequestedOrientation = orientation;
                 }
                 else
                 {
@@ -203,7 +203,7 @@ namespace Lanraria.Activitys
                 if (seriesTempFragment.Activity.RequestedOrientation == ScreenOrientation.Landscape)
                 {
                     View fragview = seriesTempFragment.View;
-                    var orienation = ScreenOrientation.Portrait;
+                    var orientation = ScreenOrientation.Portrait;
                     var currentwindow = seriesTempFragment.Activity.Window;
                     WindowManagerLayoutParams attr = currentwindow.Attributes;
                     currentwindow.ClearFlags(WindowManagerFlags.Fullscreen);
@@ -223,7 +223,7 @@ namespace Lanraria.Activitys
                     fragview = null;
                     CommonCustomViewCallback.OnCustomViewHidden();
 
-                    seriesTempFragment.Activity.RequestedOrientation = orienation;
+                    seriesTempFragment.Activity.RequestedOrientation = orientation;
                 }
                 else
                 {

@@ -39,10 +39,10 @@ namespace Lanraria.Activitys
             base.OnCreate(savedInstanceState);
             SetContentView(Resource.Layout.TotalSermonSearch);
 
-            ProgressBar mc_progresbar = FindViewById<ProgressBar>(Resource.Id.SermonprogressBar);
-            mc_progresbar.Activated = true;
-            mc_progresbar.Clickable = true;
-            mc_progresbar.Visibility = ViewStates.Visible;
+            ProgressBar progressBar = FindViewById<ProgressBar>(Resource.Id.SermonprogressBar);
+            progressBar.Activated = true;
+            progressBar.Clickable = true;
+            progressBar.Visibility = ViewStates.Visible;
 
 
             var webview1 = CommonWebView = this.FindViewById<WebView>(Resource.Id.totalsermonsearchwebview);
@@ -179,13 +179,13 @@ namespace Lanraria.Activitys
         [Obsolete("ShouldOverrideUrlLoading(WebView view, string urlEncode)은 API 23 이상부터는 사용되지 않음으로 표시되지만 작동한다. 모든 안드로이드 버전에서 지원함. 참고 https://stackoverflow.com/questions/36484074/is-shouldoverrideurlloading-really-deprecated-what-can-i-use-instead")]
         public override bool ShouldOverrideUrlLoading(WebView view, string url)
         {
-            var encodeUrl = System.Web.HttpUtility.UrlDecode(url);
-            if (encodeUrl.Contains("SermonTotalResult.aspx"))
+            var decodeUrl = System.Web.HttpUtility.UrlDecode(url);
+            if (decodeUrl.Contains("SermonTotalResult.aspx"))
             {
                 wAppCompatActivity.RunOnUiThread(() => 
                 {
                     var intent = new Intent(wAppCompatActivity, typeof(TotalSearchResultActivity));
-                    intent.PutExtra("URL", encodeUrl);
+                    intent.PutExtra("URL", decodeUrl);
                     wAppCompatActivity.StartActivity(intent);
                     wAppCompatActivity.Finish();
                 }); 
@@ -199,10 +199,10 @@ namespace Lanraria.Activitys
         public override void OnPageFinished(WebView view, string url)
         {
             base.OnPageFinished(view, url);
-            ProgressBar mc_progresbar = wAppCompatActivity.FindViewById<ProgressBar>(Resource.Id.SermonprogressBar);
-            mc_progresbar.Activated = false;
-            mc_progresbar.Clickable = true;
-            mc_progresbar.Visibility = ViewStates.Gone;
+            ProgressBar progressBar = wAppCompatActivity.FindViewById<ProgressBar>(Resource.Id.SermonprogressBar);
+            progressBar.Activated = false;
+            progressBar.Clickable = true;
+            progressBar.Visibility = ViewStates.Gone;
             var webview = wAppCompatActivity.FindViewById<WebView>(Resource.Id.totalsermonsearchwebview);
             webview.Visibility = ViewStates.Visible;
         }

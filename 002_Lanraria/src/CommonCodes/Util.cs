@@ -42,13 +42,13 @@ namespace Lanraria.CommonCodes
 
             if (result.StatusCode == HttpStatusCode.OK)
             {
-                Stream receviceStream = result.GetResponseStream();
+                Stream receiveStream = result.GetResponseStream();
                 StreamReader readerStream = null;
 
                 if (result.CharacterSet == null)
-                    readerStream = new StreamReader(receviceStream);
+                    readerStream = new StreamReader(receiveStream);
                 else
-                    readerStream = new StreamReader(receviceStream, Encoding.GetEncoding(result.CharacterSet));
+                    readerStream = new StreamReader(receiveStream, Encoding.GetEncoding(result.CharacterSet));
 
                 strHTML = readerStream.ReadToEnd();
 
@@ -94,7 +94,7 @@ namespace Lanraria.CommonCodes
         /// <returns></returns>
         public static string getPackageNames(Context context)
         {
-            string packabeList = string.Empty;
+            string packageList = string.Empty;
 
             PackageManager pkgMgr = context.PackageManager;
             IList<ResolveInfo> mApps;
@@ -105,10 +105,10 @@ namespace Lanraria.CommonCodes
             mApps = pkgMgr.QueryIntentActivities(mainIntent, 0);
             for (int i = 0; i < mApps.Count; i++)
             {
-                packabeList += mApps[i].ActivityInfo.PackageName + " && " + mApps[i].ActivityInfo.Name + "<br />";
+                packageList += mApps[i].ActivityInfo.PackageName + " && " + mApps[i].ActivityInfo.Name + "<br />";
             }
 
-            return packabeList;
+            return packageList;
         }
 
         /// <summary>
@@ -118,7 +118,7 @@ namespace Lanraria.CommonCodes
         /// <returns></returns>
         public static Boolean getPackageList(Context context, string packageName)
         {
-            Boolean packabeYN = false;
+            Boolean packageYN = false;
 
             PackageManager pkgMgr = context.PackageManager;
             IList<ResolveInfo> mApps;
@@ -134,7 +134,7 @@ namespace Lanraria.CommonCodes
                 {
                     if (mApps[i].ActivityInfo.PackageName.StartsWith(packageName))
                     {
-                        packabeYN = true;
+                        packageYN = true;
                         break;
                     }
                 }
@@ -142,10 +142,10 @@ namespace Lanraria.CommonCodes
             catch (Exception ex)
             {
                 string result = ex.Message;
-                packabeYN = false;
+                packageYN = false;
             }
 
-            return packabeYN;
+            return packageYN;
         }
 
         /// <summary>
@@ -244,8 +244,8 @@ namespace Lanraria.CommonCodes
             request.Accept = "application/vnd.vimeo.*+json;version=3.0";
             HttpWebResponse response = (HttpWebResponse)request.GetResponse();
 
-            Stream receviceStream = response.GetResponseStream();
-            StreamReader reader = new StreamReader(receviceStream);
+            Stream receiveStream = response.GetResponseStream();
+            StreamReader reader = new StreamReader(receiveStream);
 
             string responseData = reader.ReadToEnd();
             reader.Close();

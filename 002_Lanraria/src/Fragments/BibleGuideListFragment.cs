@@ -139,18 +139,18 @@ namespace Lanraria.Fragments
                 if (url.Contains("SermonView.aspx"))
                 {
                     //말씀가이드
-                    Bundle arge = new Bundle();
-                    arge.PutString("TYPE", "BIBLEGUIDE");
-                    arge.PutString("Path", url);
+                    Bundle args = new Bundle();
+                    args.PutString("TYPE", "BIBLEGUIDE");
+                    args.PutString("Path", url);
 
-                    LayoutNavigation.BaseFragmentMove<SermonViewFragment>(appCompatActivity, arge, "SERMONVIEW");
+                    LayoutNavigation.BaseFragmentMove<SermonViewFragment>(appCompatActivity, args, "SERMONVIEW");
                 }
                 else if (url.Contains("BibleGuide_SituationView.aspx"))
                 {
                     //상황별 설교리스트 뷰 상단 창.
-                    Bundle arge = new Bundle();
-                    arge.PutString("Path", url);
-                    LayoutNavigation.BaseFragmentMove<BibleGuideListViewFragment>(appCompatActivity, arge, "BIBLEHUIDESITUATIONVIEW");
+                    Bundle args = new Bundle();
+                    args.PutString("Path", url);
+                    LayoutNavigation.BaseFragmentMove<BibleGuideListViewFragment>(appCompatActivity, args, "BIBLEHUIDESITUATIONVIEW");
                 }
 
                 return true;

@@ -49,9 +49,9 @@ namespace Lanraria.Fragments
             }
             else if (url.Contains("^KAKAOPLUS"))
             {
-               bool pakage = Util.getPackageList(appCompat, "com.kakao.talk");
+               bool checkKakaoApp = Util.getPackageList(appCompat, "com.kakao.talk");
 
-                if (pakage)
+                if (checkKakaoApp)
                 {
                     Intent appLinkIntent = new Intent(Intent.ActionView);
                     string appLinkAction = "kakaoplus://plusfriend/home/@lanraria";

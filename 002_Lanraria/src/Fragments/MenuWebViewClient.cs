@@ -486,8 +486,8 @@ namespace Lanraria.Fragments
                 {
                     wActivity.RunOnUiThread(() =>
                     {
-                        Intent kakaoWevIntent = new Intent(Intent.ActionView, Android.Net.Uri.Parse("http://plus.kakao.com/home/@examplechurch"));
-                        wActivity.StartActivity(kakaoWevIntent);
+                        Intent kakaoWebIntent = new Intent(Intent.ActionView, Android.Net.Uri.Parse("http://plus.kakao.com/home/@examplechurch"));
+                        wActivity.StartActivity(kakaoWebIntent);
                         wActivity.OverridePendingTransition(Resource.Animation.fade_in, Resource.Animation.fade_out);
                     });
                 }
@@ -496,8 +496,8 @@ namespace Lanraria.Fragments
             {
                 wActivity.RunOnUiThread(() =>
                 {
-                    Intent kakaoWevIntent = new Intent(Intent.ActionView, Android.Net.Uri.Parse("https://story.kakao.com/ch/examplechurch"));
-                    wActivity.StartActivity(kakaoWevIntent);
+                    Intent kakaoWebIntent = new Intent(Intent.ActionView, Android.Net.Uri.Parse("https://story.kakao.com/ch/examplechurch"));
+                    wActivity.StartActivity(kakaoWebIntent);
                     wActivity.OverridePendingTransition(Resource.Animation.fade_in, Resource.Animation.fade_out);
                 });
             }
@@ -516,8 +516,8 @@ namespace Lanraria.Fragments
                     }
                     else
                     {
-                        Intent twitterWevIntent = new Intent(Intent.ActionView, Android.Net.Uri.Parse(@"https://mobile.twitter.com/examplechurch"));
-                        wActivity.StartActivity(twitterWevIntent);
+                        Intent twitterWebIntent = new Intent(Intent.ActionView, Android.Net.Uri.Parse(@"https://mobile.twitter.com/examplechurch"));
+                        wActivity.StartActivity(twitterWebIntent);
                         wActivity.OverridePendingTransition(Resource.Animation.fade_in, Resource.Animation.fade_out);
                     }
                 });
@@ -537,8 +537,8 @@ namespace Lanraria.Fragments
                     }
                     else
                     {
-                        Intent twitterWevIntent = new Intent(Intent.ActionView, Android.Net.Uri.Parse(@"https://twitter.com/examplechurch_lost"));
-                        wActivity.StartActivity(twitterWevIntent);
+                        Intent twitterWebIntent = new Intent(Intent.ActionView, Android.Net.Uri.Parse(@"https://twitter.com/examplechurch_lost"));
+                        wActivity.StartActivity(twitterWebIntent);
                         wActivity.OverridePendingTransition(Resource.Animation.fade_in, Resource.Animation.fade_out);
                     }
                 });

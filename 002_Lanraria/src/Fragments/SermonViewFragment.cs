@@ -142,8 +142,8 @@ namespace Lanraria.Fragments
                     }
                     else if (viewTYPE == "MAIN")
                     {
-                        Fragment serierSermonFragment = CommonAppcompat.SupportFragmentManager.FindFragmentByTag("SERIESSERMONLIST");
-                        if (serierSermonFragment == null)  // 시리즈 fragment가 load되기 전에서는 메인 ActionBar를 설정 및 작업 약속
+                        Fragment seriesSermonFragment = CommonAppcompat.SupportFragmentManager.FindFragmentByTag("SERIESSERMONLIST");
+                        if (seriesSermonFragment == null)  // 시리즈 fragment가 load되기 전에서는 메인 ActionBar를 설정 및 작업 약속
                         {
                             (CommonAppcompat as MainTitleActivity).actionbarSet();  // ActionBar Reset
                             (CommonAppcompat as MainTitleActivity).WebViewResume(); // btnBottomMenu 버튼 초기화
@@ -164,9 +164,9 @@ namespace Lanraria.Fragments
                     {
                         (CommonAppcompat as MainTitleActivity).SeriesactionBarSet();   // ActionBar Reset
                         (CommonAppcompat as MainTitleActivity).WebViewResume(); // btnBottomMenu 버튼 초기화
-                        Fragment serierSermonFragment = CommonAppcompat.SupportFragmentManager.FindFragmentByTag("SERIESSERMONLIST");
-                        if (serierSermonFragment != null)
-                            serierSermonFragment.OnResume();
+                        Fragment seriesSermonFragment = CommonAppcompat.SupportFragmentManager.FindFragmentByTag("SERIESSERMONLIST");
+                        if (seriesSermonFragment != null)
+                            seriesSermonFragment.OnResume();
                     } else if (viewTYPE == "BIBLEGUIDE")
                     {
                         BaseFragment result_fragment = (BaseFragment) CommonAppcompat.SupportFragmentManager.FindFragmentByTag("BIBLEGUIDE");
@@ -186,18 +186,18 @@ namespace Lanraria.Fragments
                         (CommonAppcompat as TotalSermonListActivity).SeriesactionBarSet();   // ActionBar Reset
                         (CommonAppcompat as TotalSermonListActivity).activityOnResume();
 
-                        Fragment serierSermonFragment = CommonAppcompat.SupportFragmentManager.FindFragmentByTag("SERIESSERMONLIST");
-                        if (serierSermonFragment != null)
-                            serierSermonFragment.OnResume();
+                        Fragment seriesSermonFragment = CommonAppcompat.SupportFragmentManager.FindFragmentByTag("SERIESSERMONLIST");
+                        if (seriesSermonFragment != null)
+                            seriesSermonFragment.OnResume();
                     }
                     else if (CommonAppcompat.GetType().Name == typeof(TotalSearchResultActivity).Name)
                     {
                         (CommonAppcompat as TotalSearchResultActivity).searchActivityOnResume();
                         (CommonAppcompat as TotalSearchResultActivity).actionBarSet();
 
-                        Fragment serierSermonFragment = CommonAppcompat.SupportFragmentManager.FindFragmentByTag("SERIESSERMONLIST");
-                        if (serierSermonFragment != null)
-                            serierSermonFragment.OnResume();
+                        Fragment seriesSermonFragment = CommonAppcompat.SupportFragmentManager.FindFragmentByTag("SERIESSERMONLIST");
+                        if (seriesSermonFragment != null)
+                            seriesSermonFragment.OnResume();
                     } else if (CommonAppcompat.GetType().Name == "BibleGuideActivity" || CommonAppcompat.GetType().Name == "SermonPilcheongActivity")
                     {
                         BaseFragment result_fragment = (BaseFragment)CommonAppcompat.SupportFragmentManager.FindFragmentByTag("SERIESSERMONLIST");
@@ -277,9 +277,9 @@ namespace Lanraria.Fragments
                         (CommonAppcompat as MainTitleActivity).SeriesactionBarSet();   // ActionBar Reset
                         (CommonAppcompat as MainTitleActivity).WebViewResume(); // btnBottomMenu 버튼 초기화
 
-                        Fragment serierSermonFragment = CommonAppcompat.SupportFragmentManager.FindFragmentByTag("SERIESSERMONLIST");
-                        if (serierSermonFragment != null)
-                            serierSermonFragment.OnResume();
+                        Fragment seriesSermonFragment = CommonAppcompat.SupportFragmentManager.FindFragmentByTag("SERIESSERMONLIST");
+                        if (seriesSermonFragment != null)
+                            seriesSermonFragment.OnResume();
                     }
                     else if (viewTYPE == "BIBLEGUIDE")
                     {
@@ -297,18 +297,18 @@ namespace Lanraria.Fragments
                     (CommonAppcompat as TotalSearchResultActivity).searchActivityOnResume();
                     (CommonAppcompat as TotalSearchResultActivity).actionBarSet();
 
-                    Fragment serierSermonFragment = CommonAppcompat.SupportFragmentManager.FindFragmentByTag("SERIESSERMONLIST");
-                    if (serierSermonFragment != null)
-                        serierSermonFragment.OnResume();
+                    Fragment seriesSermonFragment = CommonAppcompat.SupportFragmentManager.FindFragmentByTag("SERIESSERMONLIST");
+                    if (seriesSermonFragment != null)
+                        seriesSermonFragment.OnResume();
                 }
                 else
                 {
                     (CommonAppcompat as TotalSermonListActivity).SeriesactionBarSet();   // ActionBar Reset
                     (CommonAppcompat as TotalSermonListActivity).activityOnResume();
 
-                    Fragment serierSermonFragment = CommonAppcompat.SupportFragmentManager.FindFragmentByTag("SERIESSERMONLIST");
-                    if (serierSermonFragment != null)
-                        serierSermonFragment.OnResume();
+                    Fragment seriesSermonFragment = CommonAppcompat.SupportFragmentManager.FindFragmentByTag("SERIESSERMONLIST");
+                    if (seriesSermonFragment != null)
+                        seriesSermonFragment.OnResume();
                 }
             };
 
@@ -411,9 +411,9 @@ namespace Lanraria.Fragments
                 // 즉, TYPE가 MAIN/SERMON/SEARCH/BIBLEGUIDE/PILCHEONG인 경우, fragment list를 불러온다.
                 if (wviewTYPE == "MAIN" || wviewTYPE == "SERMON" || wviewTYPE == "SEARCH" || wviewTYPE == "BIBLEGUIDE" || wviewTYPE == "PILCHEONG")
                 {
-                    BaseFragment serierSermonFragment = (BaseFragment)wActivity.SupportFragmentManager.FindFragmentByTag("SERIESSERMONLIST");
-                    if (serierSermonFragment != null)  // 시리즈 fragment가 load되어 있는 조건
-                        serierSermonFragment.ActionBarReSet();
+                    BaseFragment seriesSermonFragment = (BaseFragment)wActivity.SupportFragmentManager.FindFragmentByTag("SERIESSERMONLIST");
+                    if (seriesSermonFragment != null)  // 시리즈 fragment가 load되어 있는 조건
+                        seriesSermonFragment.ActionBarReSet();
                     else // 시리즈 fragment가 Destroy되어 있는 상태에서는 아래 작업을 수행한다.
                     {
                         wActivity.RunOnUiThread(delegate
@@ -436,11 +436,11 @@ namespace Lanraria.Fragments
                     }
                     else if (getClassTYPE == "TotalSermonListActivity" || getClassTYPE == "TotalSearchResultActivity" || getClassTYPE == "BibleGuideActivity")
                     {
-                        SeriesSermonListFragment serierSermonFragment = (SeriesSermonListFragment) wActivity.SupportFragmentManager.FindFragmentByTag("SERIESSERMONLIST");
-                        if (serierSermonFragment != null)
+                        SeriesSermonListFragment seriesSermonFragment = (SeriesSermonListFragment) wActivity.SupportFragmentManager.FindFragmentByTag("SERIESSERMONLIST");
+                        if (seriesSermonFragment != null)
                         {
-                            serierSermonFragment.ActionBarReSet();
-                            serierSermonFragment.OnResume();
+                            seriesSermonFragment.ActionBarReSet();
+                            seriesSermonFragment.OnResume();
                         }
                     }
                 }

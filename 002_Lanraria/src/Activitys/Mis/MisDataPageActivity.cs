@@ -15,7 +15,7 @@ namespace Lanraria.Activitys.Mis
     {
         private ViewPager viewPager;
         private PagerAdapter pagerAdapter;
-        private static int NUM_PAGERS = 11;
+        private static int NUM_PAGES = 11;
 
         protected override void OnCreate(Android.OS.Bundle savedInstanceState)
         {
@@ -168,7 +168,7 @@ namespace Lanraria.Activitys.Mis
                 fragmentManager = fm;
             }
 
-            public override int Count => NUM_PAGERS;
+            public override int Count => NUM_PAGES;
 
             public override AndroidX.Fragment.App.Fragment GetItem(int position)
             {
