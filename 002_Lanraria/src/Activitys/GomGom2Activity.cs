@@ -26,35 +26,35 @@ public class GomGom2Activity : BaseActivity
 
         #region 변수 선언
 
-        var ProgressBar = FindViewById<ProgressBar>(Lanraria.Resource.Id.mProgressBar);
-        ProgressBar.Activated = true;
-        ProgressBar.Clickable = true;
-        ProgressBar.Visibility = ViewStates.Visible;
+        var progressBar = FindViewById<ProgressBar>(Lanraria.Resource.Id.mProgressBar);
+        progressBar.Activated = true;
+        progressBar.Clickable = true;
+        progressBar.Visibility = ViewStates.Visible;
 
-        var Webkit = CommonWebView = FindViewById<WebView>(Lanraria.Resource.Id.CommonWebView);
-        Webkit.Visibility = ViewStates.Invisible;
-        Webkit.SetFitsSystemWindows(true);
-        Webkit.Settings.CacheMode = CacheModes.NoCache;
-        Webkit.Settings.SetRenderPriority(WebSettings.RenderPriority.High);
+        var webView = CommonWebView = FindViewById<WebView>(Lanraria.Resource.Id.CommonWebView);
+        webView.Visibility = ViewStates.Invisible;
+        webView.SetFitsSystemWindows(true);
+        webView.Settings.CacheMode = CacheModes.NoCache;
+        webView.Settings.SetRenderPriority(WebSettings.RenderPriority.High);
 
         if (Build.VERSION.SdkInt >= BuildVersionCodes.Kitkat)
-            { Webkit.SetLayerType(LayerType.Hardware, null); }
+            { webView.SetLayerType(LayerType.Hardware, null); }
         else
-            { Webkit.SetLayerType(LayerType.Software, null); }
+            { webView.SetLayerType(LayerType.Software, null); }
 
-        Webkit.Settings.JavaScriptEnabled = true;
-        Webkit.Settings.SetPluginState(WebSettings.PluginState.OnDemand);
-        Webkit.Settings.SetSupportMultipleWindows(false);
-        Webkit.Settings.UseWideViewPort = false;
-        Webkit.Settings.LoadWithOverviewMode = true;
-        Webkit.Settings.SetAppCacheEnabled(true);
-        Webkit.Settings.DomStorageEnabled = true;
-        Webkit.Settings.SetLayoutAlgorithm(WebSettings.LayoutAlgorithm.SingleColumn); 
-        Webkit.SetWebViewClient(new GomGom2WebViewClient(this));
-        Webkit.SetWebChromeClient(new WebChromeClient());
+        webView.Settings.JavaScriptEnabled = true;
+        webView.Settings.SetPluginState(WebSettings.PluginState.OnDemand);
+        webView.Settings.SetSupportMultipleWindows(false);
+        webView.Settings.UseWideViewPort = false;
+        webView.Settings.LoadWithOverviewMode = true;
+        webView.Settings.SetAppCacheEnabled(true);
+        webView.Settings.DomStorageEnabled = true;
+        webView.Settings.SetLayoutAlgorithm(WebSettings.LayoutAlgorithm.SingleColumn); 
+        webView.SetWebViewClient(new GomGom2WebViewClient(this));
+        webView.SetWebChromeClient(new WebChromeClient());
         #endregion
 
-        Webkit.LoadUrl(Resources.GetString(Lanraria.Resource.String.CommonURL) + "/Meditation/GomgomIndex.aspx");
+        webView.LoadUrl(Resources.GetString(Lanraria.Resource.String.CommonURL) + "/Meditation/GomgomIndex.aspx");
 
         var networkInfo = Util.GetConnectionStatus(this);
         var isOnline = networkInfo != null && networkInfo.IsConnected;
@@ -80,9 +80,9 @@ public class GomGom2Activity : BaseActivity
         {
             RunOnUiThread(() =>
             {
-                var MenuFragment = SupportFragmentManager.FindFragmentByTag("MENUFRAG");
+                var menuFragment = SupportFragmentManager.FindFragmentByTag("MENUFRAG");
 
-                if (MenuFragment == null)
+                if (menuFragment == null)
                 {
                     Bundle opacityBundle = new Bundle();
                     opacityBundle.PutString("PAGETYPE", "MAIN");
@@ -140,11 +140,11 @@ public class GomGom2Activity : BaseActivity
         {
             base.OnPageFinished(view, url);
 
-            var ProgressBar = wActivity.FindViewById<ProgressBar>(Lanraria.Resource.Id.mProgressBar);
+            var progressBar = wActivity.FindViewById<ProgressBar>(Lanraria.Resource.Id.mProgressBar);
 
-            ProgressBar.Activated = false;
-            ProgressBar.Clickable = true;
-            ProgressBar.Visibility = ViewStates.Gone;
+            progressBar.Activated = false;
+            progressBar.Clickable = true;
+            progressBar.Visibility = ViewStates.Gone;
             view.Visibility = ViewStates.Visible;
 
         }

@@ -37,9 +37,9 @@ public class IntroActivity : BaseActivity
         {
             RunOnUiThread(() =>
             {
-                var MenuFragment = SupportFragmentManager.FindFragmentByTag("MENUFRAG");
+                var menuFragment = SupportFragmentManager.FindFragmentByTag("MENUFRAG");
 
-                if (MenuFragment == null)
+                if (menuFragment == null)
                 {
                     Bundle opacityBundle = new Bundle();
                     opacityBundle.PutString("PAGETYPE", "MAIN");
@@ -79,9 +79,9 @@ public class IntroActivity : BaseActivity
         {
             RunOnUiThread(() =>
             {
-                var MenuFragment = SupportFragmentManager.FindFragmentByTag("MENUFRAG");
+                var menuFragment = SupportFragmentManager.FindFragmentByTag("MENUFRAG");
 
-                if (MenuFragment == null)
+                if (menuFragment == null)
                 {
                     Bundle opacityBundle = new Bundle();
                     opacityBundle.PutString("PAGETYPE", "MAIN");
@@ -119,32 +119,32 @@ public class IntroActivity : BaseActivity
 
         #region 변수 선언
 
-        var ProgressBar = FindViewById<ProgressBar>(Lanraria.Resource.Id.mProgressBar);
-        ProgressBar.Activated = true;
-        ProgressBar.Clickable = true;
-        ProgressBar.Visibility = ViewStates.Visible;
+        var progressBar = FindViewById<ProgressBar>(Lanraria.Resource.Id.mProgressBar);
+        progressBar.Activated = true;
+        progressBar.Clickable = true;
+        progressBar.Visibility = ViewStates.Visible;
 
-        var Webkit = CommonWebView = FindViewById<WebView>(Lanraria.Resource.Id.CommonWebView);
-        Webkit.Visibility = ViewStates.Invisible;
-        Webkit.SetFitsSystemWindows(true);
-        Webkit.Settings.CacheMode = CacheModes.NoCache;
-        Webkit.Settings.SetRenderPriority(WebSettings.RenderPriority.High);
+        var webView = CommonWebView = FindViewById<WebView>(Lanraria.Resource.Id.CommonWebView);
+        webView.Visibility = ViewStates.Invisible;
+        webView.SetFitsSystemWindows(true);
+        webView.Settings.CacheMode = CacheModes.NoCache;
+        webView.Settings.SetRenderPriority(WebSettings.RenderPriority.High);
 
         if (Build.VERSION.SdkInt >= BuildVersionCodes.Kitkat)
-        { Webkit.SetLayerType(LayerType.Hardware, null); }
+        { webView.SetLayerType(LayerType.Hardware, null); }
         else
-        { Webkit.SetLayerType(LayerType.Software, null); }
+        { webView.SetLayerType(LayerType.Software, null); }
 
-        Webkit.Settings.JavaScriptEnabled = true;
-        Webkit.Settings.SetPluginState(WebSettings.PluginState.OnDemand);
-        Webkit.Settings.SetSupportMultipleWindows(false);
-        Webkit.Settings.UseWideViewPort = false;
-        Webkit.Settings.LoadWithOverviewMode = true;
-        Webkit.Settings.SetAppCacheEnabled(true);
-        Webkit.Settings.DomStorageEnabled = true;
-        Webkit.Settings.SetLayoutAlgorithm(WebSettings.LayoutAlgorithm.SingleColumn);
-        Webkit.SetWebViewClient(new IntroWebViewClient(this));
-        Webkit.SetWebChromeClient(new IntroWebChromeClient(this));
+        webView.Settings.JavaScriptEnabled = true;
+        webView.Settings.SetPluginState(WebSettings.PluginState.OnDemand);
+        webView.Settings.SetSupportMultipleWindows(false);
+        webView.Settings.UseWideViewPort = false;
+        webView.Settings.LoadWithOverviewMode = true;
+        webView.Settings.SetAppCacheEnabled(true);
+        webView.Settings.DomStorageEnabled = true;
+        webView.Settings.SetLayoutAlgorithm(WebSettings.LayoutAlgorithm.SingleColumn);
+        webView.SetWebViewClient(new IntroWebViewClient(this));
+        webView.SetWebChromeClient(new IntroWebChromeClient(this));
         #endregion
 
         var networkInfo = Util.GetConnectionStatus(this);
@@ -156,67 +156,67 @@ public class IntroActivity : BaseActivity
         switch (TYPE)
         {
             case 1: // 교회소개
-                Webkit.LoadUrl(Resources.GetString(Lanraria.Resource.String.CommonURL) + "/Intro/Intro.aspx");
+                webView.LoadUrl(Resources.GetString(Lanraria.Resource.String.CommonURL) + "/Intro/Intro.aspx");
                 break;
 
             case 2:  //오시는길
-                Webkit.LoadUrl(Resources.GetString(Lanraria.Resource.String.CommonURL) + "/Intro/Map.aspx");
+                webView.LoadUrl(Resources.GetString(Lanraria.Resource.String.CommonURL) + "/Intro/Map.aspx");
                 break;
 
             case 3:  //부서소개
-                Webkit.LoadUrl(Resources.GetString(Lanraria.Resource.String.CommonURL) + "/Intro/ExNumber.aspx");
+                webView.LoadUrl(Resources.GetString(Lanraria.Resource.String.CommonURL) + "/Intro/ExNumber.aspx");
                 break;
 
             case 4:  //예배시간
-                Webkit.LoadUrl(Resources.GetString(Lanraria.Resource.String.CommonURL) + "/Intro/WorshipSchedule.aspx");
+                webView.LoadUrl(Resources.GetString(Lanraria.Resource.String.CommonURL) + "/Intro/WorshipSchedule.aspx");
                 break;
 
             case 5:  //방송국 스케쥴
-                Webkit.LoadUrl(Resources.GetString(Lanraria.Resource.String.CommonURL) + "/Intro/LiveSchedule.aspx");
+                webView.LoadUrl(Resources.GetString(Lanraria.Resource.String.CommonURL) + "/Intro/LiveSchedule.aspx");
                 break;
 
             case 6:  //오늘의 QT
-                Webkit.LoadUrl(Resources.GetString(Lanraria.Resource.String.CommonURL) + "/Meditation/ToDayQT.aspx?Type=4");
+                webView.LoadUrl(Resources.GetString(Lanraria.Resource.String.CommonURL) + "/Meditation/ToDayQT.aspx?Type=4");
                 break;
 
             case 7:  //가정예배
-                Webkit.LoadUrl(Resources.GetString(Lanraria.Resource.String.CommonURL) + "/Meditation/FamilyWorship.aspx");
+                webView.LoadUrl(Resources.GetString(Lanraria.Resource.String.CommonURL) + "/Meditation/FamilyWorship.aspx");
                 break;
 
             case 8:  //Daily Mac-Chain
-                Webkit.LoadUrl(Resources.GetString(Lanraria.Resource.String.CommonURL) + "/Meditation/ToDayMacChain.aspx");
+                webView.LoadUrl(Resources.GetString(Lanraria.Resource.String.CommonURL) + "/Meditation/ToDayMacChain.aspx");
                 break;
 
             case 9:  //웨스트 민스터 소요리
-                Webkit.LoadUrl(Resources.GetString(Lanraria.Resource.String.CommonURL) + "/Meditation/Westminster.aspx");
+                webView.LoadUrl(Resources.GetString(Lanraria.Resource.String.CommonURL) + "/Meditation/Westminster.aspx");
                 break;
 
             case 10:  //기도요청
-                Webkit.LoadUrl(Resources.GetString(Lanraria.Resource.String.CommonURL) + "/Community/PrayRequest.aspx");
+                webView.LoadUrl(Resources.GetString(Lanraria.Resource.String.CommonURL) + "/Community/PrayRequest.aspx");
                 break;
 
             case 11:  //자유게시판
-                Webkit.LoadUrl(Resources.GetString(Lanraria.Resource.String.CommonURL) + "/Community/Comment.aspx");
+                webView.LoadUrl(Resources.GetString(Lanraria.Resource.String.CommonURL) + "/Community/Comment.aspx");
                 break;
 
             case 12:  //생방송
-                Webkit.LoadUrl(Resources.GetString(Lanraria.Resource.String.CommonURL) + "/OnAir.aspx");
+                webView.LoadUrl(Resources.GetString(Lanraria.Resource.String.CommonURL) + "/OnAir.aspx");
                 break;
 
             case 13:  //목양게시판
-                Webkit.LoadUrl(Resources.GetString(Lanraria.Resource.String.CommonURL) + "/Office/QnA.aspx");
+                webView.LoadUrl(Resources.GetString(Lanraria.Resource.String.CommonURL) + "/Office/QnA.aspx");
                 break;
 
             case 14:  //교리문답
-                Webkit.LoadUrl(Resources.GetString(Lanraria.Resource.String.CommonURL) + "/Meditation/Catechism.aspx");
+                webView.LoadUrl(Resources.GetString(Lanraria.Resource.String.CommonURL) + "/Meditation/Catechism.aspx");
                 break;
 
             case 15:  //대관실예약
-                Webkit.LoadUrl(Resources.GetString(Lanraria.Resource.String.CommonURL) + "/Office/ApplyRoom.aspx");
+                webView.LoadUrl(Resources.GetString(Lanraria.Resource.String.CommonURL) + "/Office/ApplyRoom.aspx");
                 break;
 
             case 16:  //배움터
-                Webkit.LoadUrl(Resources.GetString(Lanraria.Resource.String.CommonURL) + "/Office/Education.aspx");
+                webView.LoadUrl(Resources.GetString(Lanraria.Resource.String.CommonURL) + "/Office/Education.aspx");
                 break;
         }
 
@@ -247,26 +247,26 @@ public class IntroActivity : BaseActivity
 
     public override void OnBackPressed()
     {
-        var OpacityFragment = SupportFragmentManager.FindFragmentByTag("OPACITY");
+        var opacityFragment = SupportFragmentManager.FindFragmentByTag("OPACITY");
 
         switch (ViewType)
         {
             case 8:
 
-                var MacChainFragment = SupportFragmentManager.FindFragmentByTag("MACCHAIN");
+                var macChainFragment = SupportFragmentManager.FindFragmentByTag("MACCHAIN");
 
-                if (MacChainFragment != null && OpacityFragment == null)
+                if (macChainFragment != null && opacityFragment == null)
                 {
-                    LayoutNavigation.BaseRemoveFragment(this, MacChainFragment);
+                    LayoutNavigation.BaseRemoveFragment(this, macChainFragment);
                     SupportFragmentManager.PopBackStackImmediate("MACCHAIN", (int)PopBackStackFlags.Inclusive);
                     actionbarSet();
                 }
-                else if (OpacityFragment != null)
+                else if (opacityFragment != null)
                 {
-                    LayoutNavigation.BaseRemoveFragment(this, OpacityFragment);
+                    LayoutNavigation.BaseRemoveFragment(this, opacityFragment);
 
-                    var MenuFragment = SupportFragmentManager.FindFragmentByTag("MENUFRAG");
-                    LayoutNavigation.BaseRemoveFragment(this, MenuFragment);
+                    var menuFragment = SupportFragmentManager.FindFragmentByTag("MENUFRAG");
+                    LayoutNavigation.BaseRemoveFragment(this, menuFragment);
                     SupportFragmentManager.PopBackStackImmediate("OPACITY", (int)PopBackStackFlags.Inclusive);
                     SupportFragmentManager.PopBackStackImmediate("MENUFRAG", (int)PopBackStackFlags.Inclusive);
                 }
@@ -284,12 +284,12 @@ public class IntroActivity : BaseActivity
 
             case 1:
 
-                if (OpacityFragment != null)
+                if (opacityFragment != null)
                 {
-                    LayoutNavigation.BaseRemoveFragment(this, OpacityFragment);
+                    LayoutNavigation.BaseRemoveFragment(this, opacityFragment);
 
-                    var MenuFragment = SupportFragmentManager.FindFragmentByTag("MENUFRAG");
-                    LayoutNavigation.BaseRemoveFragment(this, MenuFragment);
+                    var menuFragment = SupportFragmentManager.FindFragmentByTag("MENUFRAG");
+                    LayoutNavigation.BaseRemoveFragment(this, menuFragment);
                     SupportFragmentManager.PopBackStackImmediate("OPACITY", (int)PopBackStackFlags.Inclusive);
                     SupportFragmentManager.PopBackStackImmediate("MENUFRAG", (int)PopBackStackFlags.Inclusive);
                     OnResume();
@@ -339,14 +339,14 @@ public class IntroActivity : BaseActivity
 
              case 12:
 
-                    var OnAirFragment = SupportFragmentManager.FindFragmentByTag("ONAIRYOUTUBE");
+                    var onAirFragment = SupportFragmentManager.FindFragmentByTag("ONAIRYOUTUBE");
 
-                    if (OpacityFragment != null)
+                    if (opacityFragment != null)
                     {
-                        LayoutNavigation.BaseRemoveFragment(this, OpacityFragment);
+                        LayoutNavigation.BaseRemoveFragment(this, opacityFragment);
 
-                        var MenuFragment = SupportFragmentManager.FindFragmentByTag("MENUFRAG");
-                        LayoutNavigation.BaseRemoveFragment(this, MenuFragment);
+                        var menuFragment = SupportFragmentManager.FindFragmentByTag("MENUFRAG");
+                        LayoutNavigation.BaseRemoveFragment(this, menuFragment);
                         SupportFragmentManager.PopBackStackImmediate("OPACITY", (int)PopBackStackFlags.Inclusive);
                         SupportFragmentManager.PopBackStackImmediate("MENUFRAG", (int)PopBackStackFlags.Inclusive);
                         OnResume();
@@ -384,9 +384,9 @@ public class IntroActivity : BaseActivity
                         this.RequestedOrientation = (Android.Content.PM.ScreenOrientation.Portrait);
 
                     }
-                    else if (OnAirFragment != null)
+                    else if (onAirFragment != null)
                     {
-                        LayoutNavigation.BaseRemoveFragment(this, OnAirFragment);
+                        LayoutNavigation.BaseRemoveFragment(this, onAirFragment);
 
                         SupportFragmentManager.PopBackStackImmediate();                   
                         onAiractionBarset();
@@ -405,12 +405,12 @@ public class IntroActivity : BaseActivity
                     break;
 
             default:
-                if (OpacityFragment != null)
+                if (opacityFragment != null)
                 {
-                    LayoutNavigation.BaseRemoveFragment(this, OpacityFragment);
+                    LayoutNavigation.BaseRemoveFragment(this, opacityFragment);
 
-                    var MenuFragment = SupportFragmentManager.FindFragmentByTag("MENUFRAG");
-                    LayoutNavigation.BaseRemoveFragment(this, MenuFragment);
+                    var menuFragment = SupportFragmentManager.FindFragmentByTag("MENUFRAG");
+                    LayoutNavigation.BaseRemoveFragment(this, menuFragment);
                     SupportFragmentManager.PopBackStackImmediate("OPACITY", (int)PopBackStackFlags.Inclusive);
                     SupportFragmentManager.PopBackStackImmediate("MENUFRAG", (int)PopBackStackFlags.Inclusive);
                     OnResume();
@@ -510,9 +510,9 @@ public class IntroActivity : BaseActivity
         {
             RunOnUiThread(() =>
             {
-                var MenuFragment = SupportFragmentManager.FindFragmentByTag("MENUFRAG");
+                var menuFragment = SupportFragmentManager.FindFragmentByTag("MENUFRAG");
 
-                if (MenuFragment == null)
+                if (menuFragment == null)
                 {
                     Bundle opacityBundle = new Bundle();
                     opacityBundle.PutString("PAGETYPE", "MAIN");
@@ -549,9 +549,9 @@ public class IntroActivity : BaseActivity
 
         navMenu.Click += (s, e) =>
         {
-            var MenuFragment = SupportFragmentManager.FindFragmentByTag("MENUFRAG");
+            var menuFragment = SupportFragmentManager.FindFragmentByTag("MENUFRAG");
 
-            if (MenuFragment == null)
+            if (menuFragment == null)
             {
                 LayoutNavigation.BaseFragmentMove<OpacityFragment>(this, "OPACITY");
 

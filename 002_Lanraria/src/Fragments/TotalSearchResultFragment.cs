@@ -223,10 +223,10 @@ namespace Lanraria.Fragments
         [Obsolete("ShouldOverrideUrlLoading(WebView view, string urlEncode)은 API 23 이상부터는 사용되지 않음으로 표시되지만 작동한다. 모든 안드로이드 버전에서 지원함. 참고 https://stackoverflow.com/questions/36484074/is-shouldoverrideurlloading-really-deprecated-what-can-i-use-instead")]
         public override bool ShouldOverrideUrlLoading(WebView view, string urlEncode)
         {
-            NetworkInfo ActiveInfo = Util.GetConnectionStatus(wActivity);
-            bool isWifi = ActiveInfo != null && ActiveInfo.IsConnected;
+            NetworkInfo activeInfo = Util.GetConnectionStatus(wActivity);
+            bool isConnected = activeInfo != null && activeInfo.IsConnected;
 
-            if (!isWifi)
+            if (!isConnected)
             {
                 Toast.MakeText(wActivity, "LTE / Wi-fi 연결이 필요합니다", ToastLength.Short).Show();
                 return true;
@@ -281,14 +281,14 @@ namespace Lanraria.Fragments
                 }
                 else if (url.Contains("MediaPlayer"))
                 {
-                    var MediaPlayer = url.Split('^');
-                    if (MediaPlayer[1].Equals("Start"))
+                    var splitUrl = url.Split('^');
+                    if (splitUrl[1].Equals("Start"))
                     {
                         // 다른 음성을 재생하면 이전 플레이어를 해제
-                        if (!string.IsNullOrEmpty(MediaPlayer[2]) && MediaPlayer[2] != AudioUrl)
+                        if (!string.IsNullOrEmpty(splitUrl[2]) && splitUrl[2] != AudioUrl)
                             ReleaseMediaPlayer();
-                        if (!string.IsNullOrEmpty(MediaPlayer[2]))
-                            AudioUrl = MediaPlayer[2];
+                        if (!string.IsNullOrEmpty(splitUrl[2]))
+                            AudioUrl = splitUrl[2];
 
                         if (mediaPlayer == null)
                         {
@@ -320,13 +320,13 @@ namespace Lanraria.Fragments
                         }
                         else if (mediaPrepared)
                             mediaPlayer.Start();
-                        view.EvaluateJavascript(MediaPlayer[3], null);
+                        view.EvaluateJavascript(splitUrl[3], null);
                     }
-                    else if (MediaPlayer[1].Equals("Pause"))
+                    else if (splitUrl[1].Equals("Pause"))
                     {
                         if (mediaPlayer != null && mediaPlayer.IsPlaying)
                             mediaPlayer.Pause();
-                        view.EvaluateJavascript(MediaPlayer[3], null);
+                        view.EvaluateJavascript(splitUrl[3], null);
                     }
                 }
             }
