@@ -216,15 +216,15 @@ namespace Lanraria.Activitys
             }
             else if (url.Contains("^PDF"))
             {
-                Intent pdfViewerActivity = new Intent(Intent.ActionView);
-                pdfViewerActivity.SetDataAndType(Android.Net.Uri.Parse(loadInfo[2]), "application/pdf");
-                pdfViewerActivity.SetFlags(ActivityFlags.ClearTop);
-                if (wActivity.PackageManager.QueryIntentActivities(pdfViewerActivity, PackageInfoFlags.Activities).Count == 0)
+                Intent pdfIntent = new Intent(Intent.ActionView);
+                pdfIntent.SetDataAndType(Android.Net.Uri.Parse(loadInfo[2]), "application/pdf");
+                pdfIntent.SetFlags(ActivityFlags.ClearTop);
+                if (wActivity.PackageManager.QueryIntentActivities(pdfIntent, PackageInfoFlags.Activities).Count == 0)
                 {
                     Toast.MakeText(wActivity, "pdf파일을 실행 할 앱이 없습니다.", ToastLength.Short).Show();
                     return true;
                 }
-                wActivity.StartActivity(pdfViewerActivity);
+                wActivity.StartActivity(pdfIntent);
                 wActivity.OverridePendingTransition(Resource.Animation.anim_slide_in, Resource.Animation.anim_slide_out);
             }
             else if (url.Contains("^BAPTISM"))

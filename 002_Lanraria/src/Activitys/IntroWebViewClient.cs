@@ -64,11 +64,11 @@ namespace Lanraria.Activitys
                 }
             }
 
-            string url1 = HttpUtility.UrlDecode(urlEncode);
-            if (url1.Contains("Map^"))
+            string url = HttpUtility.UrlDecode(urlEncode);
+            if (url.Contains("Map^"))
             {
-                string[] url2 = url1.Split('^');
-                int mMapCode = Convert.ToInt16(url2[1]);
+                string[] splitUrl = url.Split('^');
+                int mMapCode = Convert.ToInt16(splitUrl[1]);
                 bool result_map = Util.getPackageList(wActivity, "net.daum.android.map");
                 string mMapUrl = string.Empty;
                 string mMapUrl2 = string.Empty;
@@ -133,92 +133,92 @@ namespace Lanraria.Activitys
                     result = true;
                 }
             }
-            else if (url1.Contains("^Mac"))
+            else if (url.Contains("^Mac"))
             {
-                string[] url2 = url1.Split('^');
+                string[] splitUrl = url.Split('^');
                 Bundle b = new Bundle();
-                b.PutString("Month", url2[1]);
-                b.PutString("Day", url2[2]);
-                b.PutString("Num", url2[3].Replace("Mac", ""));
+                b.PutString("Month", splitUrl[1]);
+                b.PutString("Day", splitUrl[2]);
+                b.PutString("Num", splitUrl[3].Replace("Mac", ""));
                 b.PutString("TYPE", "INTRO");
 
                 LayoutNavigation.BaseFragmentMove<MacChainFragment>(wActivity, b, "MACCHAIN");
                 result = true;
             }
-            else if (url1.Contains("mediajavascript:"))
+            else if (url.Contains("mediajavascript:"))
             {
-                view.EvaluateJavascript(url1.Replace("mediajavascript", "javascript"), null);
+                view.EvaluateJavascript(url.Replace("mediajavascript", "javascript"), null);
                 result = true;
             }
-            else if (url1.Contains("/share/facebook"))
+            else if (url.Contains("/share/facebook"))
             {
                 Intent intent = new Intent(Intent.ActionView);
-                intent.SetData(Uri.Parse(url1));
+                intent.SetData(Uri.Parse(url));
                 wActivity.StartActivity(intent);
                 result = true;
             }
-            else if (url1.Contains("/share/twitter"))
+            else if (url.Contains("/share/twitter"))
             {
                 Intent intent = new Intent(Intent.ActionView);
-                intent.SetData(Uri.Parse(url1));
+                intent.SetData(Uri.Parse(url));
                 wActivity.StartActivity(intent);
                 result = true;
             }
-            else if (url1.Contains("/share/tumblr"))
+            else if (url.Contains("/share/tumblr"))
             {
                 Intent intent = new Intent(Intent.ActionView);
-                intent.SetData(Uri.Parse(url1));
+                intent.SetData(Uri.Parse(url));
                 wActivity.StartActivity(intent);
                 result = true;
             }
-            else if (url1.Contains("mailto:?subject="))
+            else if (url.Contains("mailto:?subject="))
             {
-                string[] url2 = url1.Replace("mailto:?", "").Split('&', 2);
+                string[] splitUrl = url.Replace("mailto:?", "").Split('&', 2);
                 Intent intent = new Intent(Intent.ActionSendto);
                 intent.SetData(Uri.Parse("mailto:"));
-                intent.PutExtra(Intent.ExtraSubject, url2[0].Split('=', 2)[1]);
-                if (url2.Length > 1)
-                    intent.PutExtra(Intent.ExtraText, url2[1].Split('=', 2)[1]);
+                intent.PutExtra(Intent.ExtraSubject, splitUrl[0].Split('=', 2)[1]);
+                if (splitUrl.Length > 1)
+                    intent.PutExtra(Intent.ExtraText, splitUrl[1].Split('=', 2)[1]);
                 wActivity.StartActivity(intent);
                 result = true;
             }
             else
             {
-                if (url1.StartsWith("https://www.youtube.com/"))
+                if (url.StartsWith("https://www.youtube.com/"))
                 {
-                    Intent intent = new Intent(Intent.ActionView, Uri.Parse(url1));
+                    Intent intent = new Intent(Intent.ActionView, Uri.Parse(url));
                     wActivity.StartActivity(intent);
                     result = true;
                 }
-                else if (url1.Contains("APPROOM1^"))
+                else if (url.Contains("APPROOM1^"))
                 {
-                    string[] url2 = url1.Split('^');
-                    Intent intent = new Intent(Intent.ActionView, Uri.Parse(url2[1]));
+                    string[] splitUrl = url.Split('^');
+                    Intent intent = new Intent(Intent.ActionView, Uri.Parse(splitUrl[1]));
                     wActivity.StartActivity(intent);
                     wActivity.OverridePendingTransition(Resource.Animation.left_right, Resource.Animation.hold);
                 }
-                else if (url1.Contains("APPROOM2^"))
+                else if (url.Contains("APPROOM2^"))
                 {
-                    string[] url2 = url1.Split('^');
-                    Intent intent = new Intent(Intent.ActionView, Uri.Parse(url2[1]));
+                    string[] splitUrl = url.Split('^');
+                    Intent intent = new Intent(Intent.ActionView, Uri.Parse(splitUrl[1]));
                     wActivity.StartActivity(intent);
                     wActivity.OverridePendingTransition(Resource.Animation.left_right, Resource.Animation.hold);
                 }
-                else if (url1.Contains("APPROOM3^"))
+                else if (url.Contains("APPROOM3^"))
                 {
-                    string[] url2 = url1.Split('^');
-                    Intent intent = new Intent(Intent.ActionView, Uri.Parse(url2[1]));
+                    string[] splitUrl = url.Split('^');
+                    Intent intent = new Intent(Intent.ActionView, Uri.Parse(splitUrl[1]));
                     wActivity.StartActivity(intent);
                     wActivity.OverridePendingTransition(Resource.Animation.left_right, Resource.Animation.hold);
                 }
-                else if (url1.Contains("APPROOM4^"))
+                else if (url.Contains("APPROOM4^"))
                 {
-                    string[] url2 = url1.Split('^');
-                    Intent intent = new Intent(Intent.ActionView, Uri.Parse(url2[1]));
+                    string[] splitUrl = url.Split('^');
+                    Intent intent = new Intent(Intent.ActionView, Uri.Parse(splitUrl[1]));
                     wActivity.StartActivity(intent);
                     wActivity.OverridePendingTransition(Resource.Animation.left_right, Resource.Animation.hold);
                 }
-                else if (url1.Contains("^KAKAOPLUS"))
+                else if (url.Contains("^KAKAOPLUS"))
                 {
                     bool result_talk = Util.getPackageList(wActivity, "com.kakao.talk");
                     if (result_talk)
@@ -238,7 +238,7 @@ namespace Lanraria.Activitys
                         });
                     }
                 }
-                else if (url1.Contains("^ONLINECONTRIBUTION"))
+                else if (url.Contains("^ONLINECONTRIBUTION"))
                 {
                     wActivity.RunOnUiThread(delegate
                     {
@@ -251,17 +251,17 @@ namespace Lanraria.Activitys
                         wActivity.Finish();
                     });
                 }
-                else if (url1.Contains("^ONAIRCHURCHSCHOOL"))
+                else if (url.Contains("^ONAIRCHURCHSCHOOL"))
                 {
                     Bundle args = new Bundle();
                     args.PutInt("TYPE", (int)NewsViewFragment.Noticefile.Notice);
                     args.PutInt("Idx", 1778);
                     LayoutNavigation.BaseFragmentMove<NewsViewFragment>(wActivity, args, "NOTICEVIEW");
                 }
-                else if (url1.Contains("^BROWSER"))
+                else if (url.Contains("^BROWSER"))
                 {
-                    string[] url2 = url1.Split('^');
-                    Intent intent = new Intent(Intent.ActionView, Uri.Parse(url2[2]));
+                    string[] splitUrl = url.Split('^');
+                    Intent intent = new Intent(Intent.ActionView, Uri.Parse(splitUrl[2]));
                     wActivity.StartActivity(intent);
                     wActivity.OverridePendingTransition(Resource.Animation.left_right, Resource.Animation.hold);
                 }
@@ -280,8 +280,8 @@ namespace Lanraria.Activitys
             wIntroProgressBar.Clickable = true;
             wIntroProgressBar.Visibility = Android.Views.ViewStates.Gone;
 
-            WebView _myLoginPage = wActivity.FindViewById<WebView>(Resource.Id.CommonWebView);
-            _myLoginPage.Visibility = Android.Views.ViewStates.Visible;
+            WebView webView = wActivity.FindViewById<WebView>(Resource.Id.CommonWebView);
+            webView.Visibility = Android.Views.ViewStates.Visible;
         }
     }
 }

@@ -29,16 +29,16 @@ namespace Lanraria.Activitys
             SupportActionBar.SetCustomView(Resource.Layout.HeaderViewNew);
             SupportActionBar.Elevation = 0;
 
-            ImageButton newbackbtn = FindViewById<ImageButton>(Resource.Id.menubtnnew);
+            ImageButton menubtn = FindViewById<ImageButton>(Resource.Id.menubtnnew);
             ImageButton searchbtn = FindViewById<ImageButton>(Resource.Id.searchbtnnew);
 
-            newbackbtn.Click += delegate
+            menubtn.Click += delegate
             {
                 // 메뉴 클릭 했을때
                 RunOnUiThread(() =>
                 {
-                    AndroidX.Fragment.App.Fragment NTct = SupportFragmentManager.FindFragmentByTag(@"MENUFRAG");
-                    if (NTct == null)
+                    AndroidX.Fragment.App.Fragment menuFragment = SupportFragmentManager.FindFragmentByTag(@"MENUFRAG");
+                    if (menuFragment == null)
                     {
                         // 백그라운드 메뉴fragment 띄우기
                         Bundle bundle = new Bundle();
@@ -73,16 +73,16 @@ namespace Lanraria.Activitys
             SupportActionBar.SetCustomView(Resource.Layout.HeaderViewMain);
             SupportActionBar.Elevation = 0;
 
-            ImageButton newbackbtn = FindViewById<ImageButton>(Resource.Id.menubtnnew);
+            ImageButton menubtn = FindViewById<ImageButton>(Resource.Id.menubtnnew);
             ImageButton searchbtn = FindViewById<ImageButton>(Resource.Id.searchbtnnew);
 
-            newbackbtn.Click += delegate
+            menubtn.Click += delegate
             {
                 // 메뉴 클릭 했을때
                 RunOnUiThread(() =>
                 {
-                    AndroidX.Fragment.App.Fragment NTct = SupportFragmentManager.FindFragmentByTag(@"MENUFRAG");
-                    if (NTct == null)
+                    AndroidX.Fragment.App.Fragment menuFragment = SupportFragmentManager.FindFragmentByTag(@"MENUFRAG");
+                    if (menuFragment == null)
                     {
                         // 백그라운드 메뉴fragment 띄우기
                         Bundle bundle = new Bundle();
@@ -160,9 +160,9 @@ namespace Lanraria.Activitys
             var isConnected = currentNetworkInfo != null && currentNetworkInfo.IsConnected
                               ? true : false;
 
-            var What = this.Intent.GetIntExtra("TYPE", (int)WebNewsType.Notice);
+            var newsType = this.Intent.GetIntExtra("TYPE", (int)WebNewsType.Notice);
 
-            switch (What)
+            switch (newsType)
             {
                 // 공지사항
                 case (int)WebNewsType.Notice:
@@ -184,18 +184,18 @@ namespace Lanraria.Activitys
 
         public override void OnBackPressed()
         {
-            AndroidX.Fragment.App.Fragment FindFrag = SupportFragmentManager.FindFragmentByTag("OPACITY");
+            AndroidX.Fragment.App.Fragment opacityFragment = SupportFragmentManager.FindFragmentByTag("OPACITY");
             if (ViewType == (int)WebNewsType.Notice)
             {
-                AndroidX.Fragment.App.Fragment TitleContainer = SupportFragmentManager.FindFragmentByTag(@"NOTICEVIEW");
-                if (FindFrag != null)
+                AndroidX.Fragment.App.Fragment noticeView = SupportFragmentManager.FindFragmentByTag(@"NOTICEVIEW");
+                if (opacityFragment != null)
                 {
                     // 메뉴 닫기
-                    BackPressMenuClose(FindFrag);
+                    BackPressMenuClose(opacityFragment);
                 }
-                else if (TitleContainer != null && FindFrag == null)
+                else if (noticeView != null && opacityFragment == null)
                 {
-                    LayoutNavigation.BaseRemoveFragment(this, TitleContainer);
+                    LayoutNavigation.BaseRemoveFragment(this, noticeView);
                     SupportFragmentManager.PopBackStackImmediate("NOTICEVIEW", (int)PopBackStackFlags.Inclusive);
 
                     noticeactionbarSet();
@@ -214,23 +214,23 @@ namespace Lanraria.Activitys
             }
             else if (ViewType == (int)WebNewsType.News)
             {
-                AndroidX.Fragment.App.Fragment TitleContainer = SupportFragmentManager.FindFragmentByTag(@"NEWSVIEW");
-                if (FindFrag != null)
+                AndroidX.Fragment.App.Fragment newsView = SupportFragmentManager.FindFragmentByTag(@"NEWSVIEW");
+                if (opacityFragment != null)
                 {
                     // 메뉴 닫기
-                    BackPressMenuClose(FindFrag);
+                    BackPressMenuClose(opacityFragment);
                 }
-                else if (TitleContainer != null && FindFrag == null)
+                else if (newsView != null && opacityFragment == null)
                 {
-                    if (TitleContainer.Activity.RequestedOrientation == ScreenOrientation.Landscape)
+                    if (newsView.Activity.RequestedOrientation == ScreenOrientation.Landscape)
                     {
-                        var view = TitleContainer.View;
+                        var view = newsView.View;
                         var orientation = ScreenOrientation.Portrait;
 
                         Window windowCustomFullScreen;
                         WindowManagerLayoutParams attrsCustomFullScreen;
 
-                        windowCustomFullScreen = TitleContainer.Activity.Window;
+                        windowCustomFullScreen = newsView.Activity.Window;
                         attrsCustomFullScreen = windowCustomFullScreen.Attributes;
                         windowCustomFullScreen.ClearFlags(WindowManagerFlags.Fullscreen);
 
@@ -244,16 +244,16 @@ namespace Lanraria.Activitys
                         if (Android.OS.Build.VERSION.SdkInt >= Android.OS.BuildVersionCodes.M)
                             windowCustomFullScreen.SetStatusBarColor(Color.ParseColor("#BF3E42"));
 
-                        var decor = (FrameLayout)TitleContainer.Activity.Window.DecorView;
+                        var decor = (FrameLayout)newsView.Activity.Window.DecorView;
                         decor.RemoveView(CommonFullscreenContainer);
                         CommonFullscreenContainer = null;
                         view = null;
                         CommonCustomViewCallback.OnCustomViewHidden();
-                        TitleContainer.Activity.RequestedOrientation = orientation;
+                        newsView.Activity.RequestedOrientation = orientation;
                     }
                     else
                     {
-                        LayoutNavigation.BaseRemoveFragment(this, TitleContainer);
+                        LayoutNavigation.BaseRemoveFragment(this, newsView);
                         SupportFragmentManager.PopBackStackImmediate("NEWSVIEW", (int)PopBackStackFlags.Inclusive);
 
                         newsactionBarSet();
@@ -274,10 +274,10 @@ namespace Lanraria.Activitys
             else
             {
                 // 메뉴 닫기
-                if (FindFrag != null)
+                if (opacityFragment != null)
                 {
                     // 메뉴 닫기
-                    BackPressMenuClose(FindFrag);
+                    BackPressMenuClose(opacityFragment);
                 }
                 else
                 {
@@ -296,11 +296,11 @@ namespace Lanraria.Activitys
         // 액션바 셋팅
         public override void SetActionBar()
         {
-            var What = this.Intent.GetIntExtra("TYPE", (int)WebNewsType.Notice);
-            ViewType = What;
+            var newsType = this.Intent.GetIntExtra("TYPE", (int)WebNewsType.Notice);
+            ViewType = newsType;
 
             SupportActionBar.SetDisplayShowCustomEnabled(true);
-            switch (What)
+            switch (newsType)
             {
                 case (int)WebNewsType.Notice:
                     SupportActionBar.SetCustomView(Resource.Layout.HeaderViewNew);
@@ -315,16 +315,16 @@ namespace Lanraria.Activitys
 
             SupportActionBar.Elevation = 0;
 
-            ImageButton newbackbtn = FindViewById<ImageButton>(Resource.Id.menubtnnew);
+            ImageButton menubtn = FindViewById<ImageButton>(Resource.Id.menubtnnew);
             ImageButton searchbtn = FindViewById<ImageButton>(Resource.Id.searchbtnnew);
 
-            newbackbtn.Click += delegate
+            menubtn.Click += delegate
             {
                 // 메뉴 클릭 했을때
                 RunOnUiThread(() =>
                 {
-                    AndroidX.Fragment.App.Fragment NTct = SupportFragmentManager.FindFragmentByTag(@"MENUFRAG");
-                    if (NTct == null)
+                    AndroidX.Fragment.App.Fragment menuFragment = SupportFragmentManager.FindFragmentByTag(@"MENUFRAG");
+                    if (menuFragment == null)
                     {
                         // 백그라운드 메뉴fragment 띄우기
                         Bundle bundle = new Bundle();
@@ -421,11 +421,11 @@ namespace Lanraria.Activitys
 
             if (url.Contains("NoticeView"))
             {
-                string[] fff = url.Split('^');
+                string[] splitUrl = url.Split('^');
 
                 Bundle bundle = new Bundle();
                 bundle.PutInt("TYPE", (int)NewsViewFragment.Noticefile.Notice);
-                bundle.PutInt("Idx", Convert.ToInt32(fff[1]));
+                bundle.PutInt("Idx", Convert.ToInt32(splitUrl[1]));
 
                 // 프래그먼트 이동
                 LayoutNavigation.BaseFragmentMove<NewsViewFragment>(wActivity, bundle, "NOTICEVIEW");
@@ -434,11 +434,11 @@ namespace Lanraria.Activitys
             }
             else if (url.Contains("NewsView"))
             {
-                string[] fff = url.Split('^');
+                string[] splitUrl = url.Split('^');
 
                 Bundle bundle = new Bundle();
                 bundle.PutInt("TYPE", (int)NewsViewFragment.Noticefile.News);
-                bundle.PutInt("Idx", Convert.ToInt32(fff[1]));
+                bundle.PutInt("Idx", Convert.ToInt32(splitUrl[1]));
 
                 // 프래그먼트 이동
                 LayoutNavigation.BaseFragmentMove<NewsViewFragment>(wActivity, bundle, "NEWSVIEW");
@@ -456,10 +456,10 @@ namespace Lanraria.Activitys
 
                 try
                 {
-                    string[] fff = url.Split('^');
+                    string[] splitUrl = url.Split('^');
 
                     Intent intent = new Intent(Intent.ActionView);
-                    intent.SetDataAndType(Android.Net.Uri.Parse(fff[1]), "application/pdf");
+                    intent.SetDataAndType(Android.Net.Uri.Parse(splitUrl[1]), "application/pdf");
                     intent.SetFlags(ActivityFlags.ClearTop);
 
                     IList<Android.Content.PM.ResolveInfo> activities = wActivity.PackageManager.QueryIntentActivities(intent, Android.Content.PM.PackageInfoFlags.Activities);
@@ -562,17 +562,17 @@ namespace Lanraria.Activitys
             CommonAppCompat.SupportActionBar.SetCustomView(Resource.Layout.HeaderViewBack);
             CommonAppCompat.SupportActionBar.Elevation = 0;
 
-            ImageButton newbackbtn = FindViewById<ImageButton>(Resource.Id.menubtnnew);
+            ImageButton menubtn = FindViewById<ImageButton>(Resource.Id.menubtnnew);
             ImageButton searchbtn = FindViewById<ImageButton>(Resource.Id.searchbtnnew);
-            TextView TVframe = FindViewById<TextView>(Resource.Id.titletext);
-            TVframe.Text = "온라인 헌금";
-            newbackbtn.Click += delegate
+            TextView titleText = FindViewById<TextView>(Resource.Id.titletext);
+            titleText.Text = "온라인 헌금";
+            menubtn.Click += delegate
             {
                 // 메뉴 클릭 했을때
                 CommonAppCompat.RunOnUiThread(() =>
                 {
-                    AndroidX.Fragment.App.Fragment NTct = SupportFragmentManager.FindFragmentByTag(@"MENUFRAG");
-                    if (NTct == null)
+                    AndroidX.Fragment.App.Fragment menuFragment = SupportFragmentManager.FindFragmentByTag(@"MENUFRAG");
+                    if (menuFragment == null)
                     {
                         // 백그라운드 메뉴fragment 띄우기
                         Bundle bundle = new Bundle();

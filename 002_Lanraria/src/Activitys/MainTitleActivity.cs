@@ -142,11 +142,11 @@ namespace Lanraria.Activitys
             webview.SetWebViewClient(new MainWebViewClient(this));
             webview.SetWebChromeClient(new WebChromeClient());
 
-            string adminType = "phone";
+            string deviceType = "phone";
             if (DeviceInfo.Idiom == DeviceIdiom.Tablet)
-                adminType = "pad";
+                deviceType = "pad";
 
-            webview.LoadUrl(Resources.GetString(Resource.String.MainUrl) + "/Default.aspx?userAgent=" + adminType);
+            webview.LoadUrl(Resources.GetString(Resource.String.MainUrl) + "/Default.aspx?userAgent=" + deviceType);
 
             SetBottomMenuBar();
 
@@ -196,12 +196,12 @@ namespace Lanraria.Activitys
             {
                 if (sermonView.Activity.RequestedOrientation == ScreenOrientation.Landscape)
                 {
-                    View decoView = sermonView.View;
+                    View fragmentView = sermonView.View;
                     var backToScreenOrientation = ScreenOrientation.Portrait;
                     var window = sermonView.Activity.Window;
                     var layout = window.Attributes;
                     window.ClearFlags(WindowManagerFlags.Fullscreen);
-                    if (decoView != null) decoView.SystemUiVisibility = StatusBarVisibility.Visible;
+                    if (fragmentView != null) fragmentView.SystemUiVisibility = StatusBarVisibility.Visible;
                     layout.Flags = WindowManagerFlags.LayoutInScreen | WindowManagerFlags.LayoutInsetDecor | WindowManagerFlags.SplitTouch | WindowManagerFlags.DrawsSystemBarBackgrounds;
                     window.AddFlags(layout.Flags);
                     window.Attributes = layout;
@@ -209,7 +209,7 @@ namespace Lanraria.Activitys
                     FrameLayout decor = (FrameLayout)sermonView.Activity.Window.DecorView;
                     decor.RemoveView(CommonFullscreenContainer);
                     CommonFullscreenContainer = null;
-                    decoView = null;
+                    fragmentView = null;
                     CommonCustomViewCallback.OnCustomViewHidden();
                     sermonView.Activity.RequestedOrientation = backToScreenOrientation;
                 }
@@ -240,12 +240,12 @@ namespace Lanraria.Activitys
 
                 if (newsView.Activity.RequestedOrientation == ScreenOrientation.Landscape)
                 {
-                    View decoView = newsView.View;
+                    View fragmentView = newsView.View;
                     var backToScreenOrientation = ScreenOrientation.Portrait;
                     var window = newsView.Activity.Window;
                     var layout = window.Attributes;
                     window.ClearFlags(WindowManagerFlags.Fullscreen);
-                    if (decoView != null) decoView.SystemUiVisibility = StatusBarVisibility.Visible;
+                    if (fragmentView != null) fragmentView.SystemUiVisibility = StatusBarVisibility.Visible;
                     layout.Flags = WindowManagerFlags.LayoutInScreen | WindowManagerFlags.LayoutInsetDecor | WindowManagerFlags.SplitTouch | WindowManagerFlags.DrawsSystemBarBackgrounds;
                     window.AddFlags(layout.Flags);
                     window.Attributes = layout;
@@ -253,7 +253,7 @@ namespace Lanraria.Activitys
                     FrameLayout decor = (FrameLayout)newsView.Activity.Window.DecorView;
                     decor.RemoveView(CommonFullscreenContainer);
                     CommonFullscreenContainer = null;
-                    decoView = null;
+                    fragmentView = null;
                     CommonCustomViewCallback.OnCustomViewHidden();
                     newsView.Activity.RequestedOrientation = backToScreenOrientation;
                 }
@@ -269,12 +269,12 @@ namespace Lanraria.Activitys
             {
                 if (seriesList.Activity.RequestedOrientation == ScreenOrientation.Landscape)
                 {
-                    View decoView = seriesList.View;
+                    View fragmentView = seriesList.View;
                     var backToScreenOrientation = ScreenOrientation.Portrait;
                     var window = seriesList.Activity.Window;
                     var layout = window.Attributes;
                     window.ClearFlags(WindowManagerFlags.Fullscreen);
-                    if (decoView != null) decoView.SystemUiVisibility = StatusBarVisibility.Visible;
+                    if (fragmentView != null) fragmentView.SystemUiVisibility = StatusBarVisibility.Visible;
                     layout.Flags = WindowManagerFlags.LayoutInScreen | WindowManagerFlags.LayoutInsetDecor | WindowManagerFlags.SplitTouch | WindowManagerFlags.DrawsSystemBarBackgrounds;
                     window.AddFlags(layout.Flags);
                     window.Attributes = layout;
@@ -282,7 +282,7 @@ namespace Lanraria.Activitys
                     FrameLayout decor = (FrameLayout)seriesList.Activity.Window.DecorView;
                     decor.RemoveView(CommonFullscreenContainer);
                     CommonFullscreenContainer = null;
-                    decoView = null;
+                    fragmentView = null;
                     CommonCustomViewCallback.OnCustomViewHidden();
                     seriesList.Activity.RequestedOrientation = backToScreenOrientation;
                 }
@@ -316,13 +316,13 @@ namespace Lanraria.Activitys
             string filteredData = data.Replace("\"", "");
 
             // SELECT DATA INDEX
-            string STR = string.Format("{0}:", name);
-            if (filteredData.IndexOf(STR) < 0)
+            string key = string.Format("{0}:", name);
+            if (filteredData.IndexOf(key) < 0)
                 return string.Empty;
-            string select_data = filteredData.Substring(filteredData.IndexOf(STR));
-            select_data = select_data.Substring(0, select_data.IndexOf(",")).Replace(STR, "").Trim();
+            string itemValue = filteredData.Substring(filteredData.IndexOf(key));
+            itemValue = itemValue.Substring(0, itemValue.IndexOf(",")).Replace(key, "").Trim();
 
-            return select_data;
+            return itemValue;
         }
 
 

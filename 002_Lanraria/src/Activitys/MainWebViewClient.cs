@@ -89,8 +89,8 @@ namespace Lanraria.Activitys
                         /* 새창에서 URL을 열어준다. */
                         if (!tempBannerURL[0].Contains(wActivity.Resources.GetString(Resource.String.url)))
                         {
-                            Intent dealIntent = new Intent(Intent.ActionView, Uri.Parse(tempBannerURL[0]));
-                            wActivity.StartActivity(dealIntent);
+                            Intent browserIntent = new Intent(Intent.ActionView, Uri.Parse(tempBannerURL[0]));
+                            wActivity.StartActivity(browserIntent);
                             return true;
                         }
                         
@@ -112,12 +112,12 @@ namespace Lanraria.Activitys
                 }
                 else if (url.Contains("^NEWS"))
                 {
-                    String[] noticeUrl = url.Split('^');
+                    String[] newsUrl = url.Split('^');
 
                     Bundle bundle = new Bundle();
                     bundle.PutBoolean("MAIN", true);
                     bundle.PutInt("TYPE", (int)NewsViewFragment.Noticefile.News);
-                    bundle.PutInt("Idx", Convert.ToInt32(noticeUrl[2]));
+                    bundle.PutInt("Idx", Convert.ToInt32(newsUrl[2]));
 
                     LayoutNavigation.BaseFragmentMove<NewsViewFragment>(wActivity, bundle, "NEWSVIEW");
 
@@ -139,7 +139,7 @@ namespace Lanraria.Activitys
                 }
                 else if (url.Contains("^SERMONLIST"))
                 {
-                    String[] noticeUrl = url.Split('^');
+                    String[] sermonListUrl = url.Split('^');
 
                     wActivity.RunOnUiThread(() =>
                     {
@@ -147,7 +147,7 @@ namespace Lanraria.Activitys
                         intent.SetFlags(ActivityFlags.NoAnimation);
                         intent.AddFlags(ActivityFlags.NewTask);
                         intent.PutExtra("type", 0);
-                        intent.PutExtra("category", noticeUrl[2]);
+                        intent.PutExtra("category", sermonListUrl[2]);
 
                         wActivity.StartActivity(intent);
                     });
@@ -312,12 +312,12 @@ namespace Lanraria.Activitys
 
                     try
                     {
-                        String[] pdfUrl = url.Split('^');
-                        String extension = System.IO.Path.GetExtension(pdfUrl[1]);
-                        String setType = string.Format("image/{0}", extension.Replace(".", ""));
+                        String[] imageUrl = url.Split('^');
+                        String extension = System.IO.Path.GetExtension(imageUrl[1]);
+                        String mimeType = string.Format("image/{0}", extension.Replace(".", ""));
 
                         Intent intent = new Intent(Intent.ActionView);
-                        intent.SetDataAndType(Uri.Parse(pdfUrl[1]), setType);
+                        intent.SetDataAndType(Uri.Parse(imageUrl[1]), mimeType);
                         intent.SetFlags(ActivityFlags.ClearTop);
 
                         var resInfoList = wActivity.PackageManager.QueryIntentActivities(intent, PackageInfoFlags.Activities);

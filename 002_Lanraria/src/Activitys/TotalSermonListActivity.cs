@@ -133,8 +133,8 @@ namespace Lanraria.Activitys
         }
         public override void OnBackPressed()
         {
-            Fragment tempFragment = SupportFragmentManager.FindFragmentByTag("SERMONVIEW");
-            Fragment seriesTempFragment = SupportFragmentManager.FindFragmentByTag("SERIESSERMONLIST");
+            Fragment sermonViewFragment = SupportFragmentManager.FindFragmentByTag("SERMONVIEW");
+            Fragment seriesFragment = SupportFragmentManager.FindFragmentByTag("SERIESSERMONLIST");
             Fragment opacity = SupportFragmentManager.FindFragmentByTag("OPACITY");
 
             if(opacity != null)
@@ -146,13 +146,13 @@ namespace Lanraria.Activitys
                 SupportFragmentManager.PopBackStackImmediate("MENUFRAG", (int)PopBackStackFlags.Inclusive);
             }             
             //영상출력상태
-            else if (tempFragment != null && opacity == null)
+            else if (sermonViewFragment != null && opacity == null)
             {
-                if (tempFragment.Activity.RequestedOrientation == ScreenOrientation.Landscape)
+                if (sermonViewFragment.Activity.RequestedOrientation == ScreenOrientation.Landscape)
                 {
-                    View fragview = tempFragment.View;
+                    View fragview = sermonViewFragment.View;
                     var orientation = ScreenOrientation.Portrait;
-                    var currentwindow = tempFragment.Activity.Window;
+                    var currentwindow = sermonViewFragment.Activity.Window;
                     WindowManagerLayoutParams attr = currentwindow.Attributes;
                     currentwindow.ClearFlags(WindowManagerFlags.Fullscreen);
 
@@ -165,22 +165,22 @@ namespace Lanraria.Activitys
                     if (Build.VERSION.SdkInt >= BuildVersionCodes.M)
                         currentwindow.SetStatusBarColor(Color.ParseColor("#BF3E42"));
 
-                    FrameLayout frame = (FrameLayout)tempFragment.Activity.Window.DecorView;
+                    FrameLayout frame = (FrameLayout)sermonViewFragment.Activity.Window.DecorView;
                     frame.RemoveView(CommonFullscreenContainer);
                     CommonFullscreenContainer = null;
                     fragview = null;
                     CommonCustomViewCallback.OnCustomViewHidden();
 
-                    tempFragment.Activity.RequestedOrientation = orientation;
+                    sermonViewFragment.Activity.RequestedOrientation = orientation;
                 }
                 else
                 {
-                    LayoutNavigation.BaseRemoveFragment(this, tempFragment);
+                    LayoutNavigation.BaseRemoveFragment(this, sermonViewFragment);
                     SupportFragmentManager.PopBackStackImmediate("SERMONVIEW", (int)PopBackStackFlags.Inclusive);
-                    if (seriesTempFragment != null)
+                    if (seriesFragment != null)
                     {
                         SeriesactionBarSet();
-                        seriesTempFragment.OnResume();
+                        seriesFragment.OnResume();
                     }
                     else 
                     {
@@ -198,13 +198,13 @@ namespace Lanraria.Activitys
                 }
             }
             //시리즈 출력
-            else if (seriesTempFragment != null && opacity == null)
+            else if (seriesFragment != null && opacity == null)
             {
-                if (seriesTempFragment.Activity.RequestedOrientation == ScreenOrientation.Landscape)
+                if (seriesFragment.Activity.RequestedOrientation == ScreenOrientation.Landscape)
                 {
-                    View fragview = seriesTempFragment.View;
+                    View fragview = seriesFragment.View;
                     var orientation = ScreenOrientation.Portrait;
-                    var currentwindow = seriesTempFragment.Activity.Window;
+                    var currentwindow = seriesFragment.Activity.Window;
                     WindowManagerLayoutParams attr = currentwindow.Attributes;
                     currentwindow.ClearFlags(WindowManagerFlags.Fullscreen);
 
@@ -217,17 +217,17 @@ namespace Lanraria.Activitys
                     if (Build.VERSION.SdkInt >= BuildVersionCodes.M)
                         currentwindow.SetStatusBarColor(Color.ParseColor("#BF3E42"));
 
-                    FrameLayout frame = (FrameLayout)seriesTempFragment.Activity.Window.DecorView;
+                    FrameLayout frame = (FrameLayout)seriesFragment.Activity.Window.DecorView;
                     frame.RemoveView(CommonFullscreenContainer);
                     CommonFullscreenContainer = null;
                     fragview = null;
                     CommonCustomViewCallback.OnCustomViewHidden();
 
-                    seriesTempFragment.Activity.RequestedOrientation = orientation;
+                    seriesFragment.Activity.RequestedOrientation = orientation;
                 }
                 else
                 {
-                    LayoutNavigation.BaseRemoveFragment(this, seriesTempFragment);
+                    LayoutNavigation.BaseRemoveFragment(this, seriesFragment);
                     SupportFragmentManager.PopBackStackImmediate("SERIESSERMONLIST", (int)PopBackStackFlags.Inclusive);
                     IList<Fragment> fraglist = SupportFragmentManager.Fragments;
                     if (fraglist != null)
@@ -267,9 +267,9 @@ namespace Lanraria.Activitys
             if (hasFocus)
             {
                 OnResume();
-                Fragment seriesTempFragment = SupportFragmentManager.FindFragmentByTag("SERIESSERMONLIST");
-                if (seriesTempFragment != null)
-                    seriesTempFragment.OnResume();
+                Fragment seriesFragment = SupportFragmentManager.FindFragmentByTag("SERIESSERMONLIST");
+                if (seriesFragment != null)
+                    seriesFragment.OnResume();
                 IList<Fragment> fraglist = SupportFragmentManager.Fragments;
                 if (fraglist != null)
                 {

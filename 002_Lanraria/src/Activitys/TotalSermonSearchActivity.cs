@@ -45,26 +45,26 @@ namespace Lanraria.Activitys
             progressBar.Visibility = ViewStates.Visible;
 
 
-            var webview1 = CommonWebView = this.FindViewById<WebView>(Resource.Id.totalsermonsearchwebview);
-            webview1.Visibility = ViewStates.Invisible;
-            webview1.Settings.JavaScriptEnabled = true;
-            webview1.Settings.DomStorageEnabled = true;
-            webview1.Settings.CacheMode = Android.Webkit.CacheModes.NoCache;
-            webview1.Settings.SetRenderPriority(Android.Webkit.WebSettings.RenderPriority.High);
+            var webView = CommonWebView = this.FindViewById<WebView>(Resource.Id.totalsermonsearchwebview);
+            webView.Visibility = ViewStates.Invisible;
+            webView.Settings.JavaScriptEnabled = true;
+            webView.Settings.DomStorageEnabled = true;
+            webView.Settings.CacheMode = Android.Webkit.CacheModes.NoCache;
+            webView.Settings.SetRenderPriority(Android.Webkit.WebSettings.RenderPriority.High);
             if (Build.VERSION.SdkInt >= BuildVersionCodes.Kitkat)
-                webview1.SetLayerType(Android.Views.LayerType.Hardware, null);
+                webView.SetLayerType(Android.Views.LayerType.Hardware, null);
             else
-                webview1.SetLayerType(Android.Views.LayerType.Software, null);
-            webview1.Settings.SetSupportZoom(false);//확대X
-            webview1.Settings.UseWideViewPort = false;
-            webview1.Settings.SetSupportMultipleWindows(false);
-            webview1.Settings.LoadWithOverviewMode = true;
-            webview1.Settings.SetAppCacheEnabled(true);
-            webview1.Settings.SetPluginState(Android.Webkit.WebSettings.PluginState.On);
-            webview1.Settings.SetLayoutAlgorithm(Android.Webkit.WebSettings.LayoutAlgorithm.SingleColumn);
-            webview1.SetWebViewClient(new TotalSermonSearchWebViewClient(this));
-            webview1.SetWebChromeClient(new WebChromeClient());
-            webview1.LoadUrl(this.Resources.GetString(Resource.String.dns) + "/Sermon/SermonTotal.aspx");
+                webView.SetLayerType(Android.Views.LayerType.Software, null);
+            webView.Settings.SetSupportZoom(false);//확대X
+            webView.Settings.UseWideViewPort = false;
+            webView.Settings.SetSupportMultipleWindows(false);
+            webView.Settings.LoadWithOverviewMode = true;
+            webView.Settings.SetAppCacheEnabled(true);
+            webView.Settings.SetPluginState(Android.Webkit.WebSettings.PluginState.On);
+            webView.Settings.SetLayoutAlgorithm(Android.Webkit.WebSettings.LayoutAlgorithm.SingleColumn);
+            webView.SetWebViewClient(new TotalSermonSearchWebViewClient(this));
+            webView.SetWebChromeClient(new WebChromeClient());
+            webView.LoadUrl(this.Resources.GetString(Resource.String.dns) + "/Sermon/SermonTotal.aspx");
 
             SetBottomMenuBar();
             BackPressClose();

@@ -40,17 +40,17 @@ namespace Lanraria.CommonCodes
         public override void OnBackPressed()
         {
             Fragment opacityFrag = SupportFragmentManager.FindFragmentByTag("OPACITY");
-            Fragment youtubeFrag = SupportFragmentManager.FindFragmentByTag("EDUREQUEST");
+            Fragment eduRequestFrag = SupportFragmentManager.FindFragmentByTag("EDUREQUEST");
             if (opacityFrag != null)
             {
                 BackPressMenuClose(opacityFrag);
             }
-            else if (youtubeFrag != null && opacityFrag == null)
+            else if (eduRequestFrag != null && opacityFrag == null)
             {
-                if (youtubeFrag.Activity.RequestedOrientation == ScreenOrientation.Landscape)
+                if (eduRequestFrag.Activity.RequestedOrientation == ScreenOrientation.Landscape)
                 {
-                    View view = youtubeFrag.View;
-                    Window window = youtubeFrag.Activity.Window;
+                    View view = eduRequestFrag.View;
+                    Window window = eduRequestFrag.Activity.Window;
                     WindowManagerLayoutParams attrs = window.Attributes;
 
                     window.ClearFlags(WindowManagerFlags.Fullscreen);
@@ -61,16 +61,16 @@ namespace Lanraria.CommonCodes
                     window.Attributes = attrs;
                     if (Android.OS.Build.VERSION.SdkInt >= BuildVersionCodes.M)
                         window.SetStatusBarColor(Color.ParseColor("#BF3E42"));
-                    FrameLayout decor = (FrameLayout)youtubeFrag.Activity.Window.DecorView;
+                    FrameLayout decor = (FrameLayout)eduRequestFrag.Activity.Window.DecorView;
                     decor.RemoveView(CommonFullscreenContainer);
                     CommonFullscreenContainer = null;
                     view = null;
                     CommonCustomViewCallback.OnCustomViewHidden();
-                    youtubeFrag.Activity.RequestedOrientation = ScreenOrientation.Portrait;
+                    eduRequestFrag.Activity.RequestedOrientation = ScreenOrientation.Portrait;
                 }
                 else
                 {
-                    LayoutNavigation.BaseRemoveFragment(this, youtubeFrag);
+                    LayoutNavigation.BaseRemoveFragment(this, eduRequestFrag);
                     SupportFragmentManager.PopBackStackImmediate("EDUREQUEST", AndroidX.Fragment.App.FragmentManager.PopBackStackInclusive);
                     SetActionBar();
                 }
@@ -148,11 +148,11 @@ namespace Lanraria.CommonCodes
             SupportActionBar.Show();
         }
 
-        public virtual void BackPressMenuClose(Fragment GetopFrag)
+        public virtual void BackPressMenuClose(Fragment opacityFrag)
         {
-            if (GetopFrag != null)
+            if (opacityFrag != null)
             {
-                LayoutNavigation.BaseRemoveFragment(this, GetopFrag);
+                LayoutNavigation.BaseRemoveFragment(this, opacityFrag);
 
                 Fragment menuFrag = SupportFragmentManager.FindFragmentByTag("MENUFRAG");
                 LayoutNavigation.BaseRemoveFragment(this, menuFrag);

@@ -13,11 +13,11 @@ namespace Lanraria.CommonCodes
         {
             Fragment fragment = (Fragment)System.Activator.CreateInstance(typeof(T));
 
-            FragmentTransaction baseFragment = activity.SupportFragmentManager.BeginTransaction();
-            baseFragment.SetCustomAnimations(Resource.Animation.animation_slideup, Resource.Animation.animation_slidedown);
-            baseFragment.Add(Android.Resource.Id.Content, fragment, tag);
-            baseFragment.AddToBackStack(tag);
-            baseFragment.Commit();
+            FragmentTransaction fragmentTransaction = activity.SupportFragmentManager.BeginTransaction();
+            fragmentTransaction.SetCustomAnimations(Resource.Animation.animation_slideup, Resource.Animation.animation_slidedown);
+            fragmentTransaction.Add(Android.Resource.Id.Content, fragment, tag);
+            fragmentTransaction.AddToBackStack(tag);
+            fragmentTransaction.Commit();
         }
 
         /// <summary>
@@ -29,11 +29,11 @@ namespace Lanraria.CommonCodes
 
             fragment.Arguments = bundle;
 
-            FragmentTransaction baseFragment = activity.SupportFragmentManager.BeginTransaction();
-            baseFragment.SetCustomAnimations(Resource.Animation.animation_slideup, Resource.Animation.animation_slidedown);
-            baseFragment.Add(Android.Resource.Id.Content, fragment, tag);
-            baseFragment.AddToBackStack(tag);
-            baseFragment.Commit();
+            FragmentTransaction fragmentTransaction = activity.SupportFragmentManager.BeginTransaction();
+            fragmentTransaction.SetCustomAnimations(Resource.Animation.animation_slideup, Resource.Animation.animation_slidedown);
+            fragmentTransaction.Add(Android.Resource.Id.Content, fragment, tag);
+            fragmentTransaction.AddToBackStack(tag);
+            fragmentTransaction.Commit();
         }
 
         /// <summary>

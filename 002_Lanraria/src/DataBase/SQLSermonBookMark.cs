@@ -157,13 +157,13 @@ namespace Lanraria.DataBase
             }
         }
 
-        public bool deleteBookMark(int idx)
+        public bool deleteBookMark(int mid)
         {
             try
             {
                 using (var con = new SQLiteConnection(Path.Combine(dblibrary, bookmarkDB), true))
                 {
-                    con.Query<SermonBookMark>("DELETE FROM SermonBookMark WHERE Mid=?", idx);
+                    con.Query<SermonBookMark>("DELETE FROM SermonBookMark WHERE Mid=?", mid);
 
                     return true;
                 }

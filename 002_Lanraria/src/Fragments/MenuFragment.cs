@@ -116,10 +116,10 @@ namespace Lanraria.Fragments
 
         public override void SetActionBar()
         {
-            Fragment mainMenu = CommonAppcompat.SupportFragmentManager.FindFragmentByTag("OPACITY");
-            if (mainMenu != null)
+            Fragment opacityFrag = CommonAppcompat.SupportFragmentManager.FindFragmentByTag("OPACITY");
+            if (opacityFrag != null)
             {
-                View v = mainMenu.View;
+                View v = opacityFrag.View;
                 v.Click += delegate (object s, EventArgs e)
                 {
                     CommonAppcompat.RunOnUiThread(delegate ()

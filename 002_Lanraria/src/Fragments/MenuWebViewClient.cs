@@ -26,8 +26,8 @@ namespace Lanraria.Fragments
         public override bool ShouldOverrideUrlLoading(WebView view, string urlEncode)
         {
             bool netWorkState;
-            var cManager = CommonCodes.Util.GetConnectionStatus(wActivity);
-            netWorkState = cManager != null && cManager.IsConnected ? true : false;
+            var networkInfo = CommonCodes.Util.GetConnectionStatus(wActivity);
+            netWorkState = networkInfo != null && networkInfo.IsConnected ? true : false;
             if (!netWorkState && !HttpUtility.UrlDecode(urlEncode).Contains("^CLOSE")) // 메뉴 닫기는 네트워크 없이도 동작
             {
                 Toast.MakeText(wActivity, "LTE / Wi-fi 연결이 필요합니다.", ToastLength.Short).Show();
@@ -559,10 +559,10 @@ namespace Lanraria.Fragments
             }
             else if (urlDecode.Contains("^APPCAR"))
             {//오시는길 앱 true;
-                string[] Classes = urlDecode.Split('^');
-                if (Classes.Length > 2 && !string.IsNullOrWhiteSpace(Classes[2]))
+                string[] splitUrl = urlDecode.Split('^');
+                if (splitUrl.Length > 2 && !string.IsNullOrWhiteSpace(splitUrl[2]))
                 {
-                    Intent intent = new Intent(Intent.ActionView, Android.Net.Uri.Parse(Classes[2]));
+                    Intent intent = new Intent(Intent.ActionView, Android.Net.Uri.Parse(splitUrl[2]));
                     intent.AddCategory(Intent.CategoryBrowsable);
                     intent.SetComponent(null);
                     intent.SetSelector(null);
@@ -639,10 +639,10 @@ namespace Lanraria.Fragments
             }
             else if (urlDecode.Contains("^BROWSER"))
             {//외부브라우저
-                string[] Classes = urlDecode.Split('^');
-                if (Classes.Length > 2 && !string.IsNullOrWhiteSpace(Classes[2]))
+                string[] splitUrl = urlDecode.Split('^');
+                if (splitUrl.Length > 2 && !string.IsNullOrWhiteSpace(splitUrl[2]))
                 {
-                    Intent intent = new Intent(Intent.ActionView, Android.Net.Uri.Parse(Classes[2]));
+                    Intent intent = new Intent(Intent.ActionView, Android.Net.Uri.Parse(splitUrl[2]));
                     intent.AddCategory(Intent.CategoryBrowsable);
                     intent.SetComponent(null);
                     intent.SetSelector(null);

@@ -46,7 +46,7 @@ namespace Lanraria.Fragments
 
             Bundle bundle = this.Arguments;
             int Idx = 0;
-            int viewTYPE = bundle.GetInt("TYPE");
+            int detailType = bundle.GetInt("TYPE");
             Idx = bundle.GetInt("Idx");
             mainType = bundle.GetBoolean("MAIN", false);
 
@@ -102,7 +102,7 @@ namespace Lanraria.Fragments
                 LayoutNavigation.BaseRemoveFragment(CommonAppcompat, this);
                 if (!mainType)
                 {
-                    if (viewTYPE == (int)Noticefile.Notice)
+                    if (detailType == (int)Noticefile.Notice)
                     {
                         CommonAppcompat.SupportFragmentManager.PopBackStackImmediate(null, (int)PopBackStackFlags.Inclusive);
 
@@ -148,7 +148,7 @@ namespace Lanraria.Fragments
                 an.Start();
             };
 
-            switch (viewTYPE)
+            switch (detailType)
             {
                 case 1:
                     CommonWebView.LoadUrl(String.Format(Resources.GetString(Resource.String.pageViewUrl) + "/News/NoticeView.aspx?Seq={0}", Idx));
@@ -170,12 +170,12 @@ namespace Lanraria.Fragments
             CommonAppcompat.SupportActionBar.Elevation = 0;
 
             Bundle bundle = this.Arguments;
-            int viewTYPE = bundle.GetInt("TYPE");
+            int detailType = bundle.GetInt("TYPE");
             ImageButton btnback = CommonAppcompat.FindViewById<ImageButton>(Resource.Id.backbtn);
             ImageButton btnsearch = CommonAppcompat.FindViewById<ImageButton>(Resource.Id.searchbtn);
 
             TextView headertext = CommonAppcompat.FindViewById<TextView>(Resource.Id.headertext);
-            if (viewTYPE == (int)Noticefile.Notice)
+            if (detailType == (int)Noticefile.Notice)
                 headertext.Text = "공지사항";
             else
                 headertext.Text = "뉴스";
@@ -184,7 +184,7 @@ namespace Lanraria.Fragments
                 LayoutNavigation.BaseRemoveFragment(CommonAppcompat, this);
                 if (!mainType)
                 {
-                    if (viewTYPE == (int)Noticefile.Notice)
+                    if (detailType == (int)Noticefile.Notice)
                     {
                         CommonAppcompat.SupportFragmentManager.PopBackStackImmediate(null, (int)PopBackStackFlags.Inclusive);
 

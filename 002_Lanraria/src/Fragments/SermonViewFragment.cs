@@ -75,24 +75,24 @@ namespace Lanraria.Fragments
             wView.Settings.AllowUniversalAccessFromFileURLs = true;
             wView.Settings.SetLayoutAlgorithm(WebSettings.LayoutAlgorithm.SingleColumn);
 
-            string test = string.Empty;
+            string apiLevel = string.Empty;
             //API별로 차이가 발생하여 오작동하는 부분을 개선한다.
             for (var i = 1; i < System.Convert.ToInt16(BuildVersionCodes.M); i++)
             {
                 if (Build.VERSION.SdkInt == (BuildVersionCodes)i)
-                    test = i.ToString();
+                    apiLevel = i.ToString();
             }
-            if (String.IsNullOrEmpty(test))
+            if (String.IsNullOrEmpty(apiLevel))
             {
                 wView.LoadUrl(sermonView_obj.GetString("Path"));
             }
-            else if (System.Convert.ToInt16(test) == 21 || System.Convert.ToInt16(test) == 22)
+            else if (System.Convert.ToInt16(apiLevel) == 21 || System.Convert.ToInt16(apiLevel) == 22)
             {
                 wView.LoadUrl(sermonView_obj.GetString("Path") + String.Format("&API={0}", "23"));
             }
-            else if (System.Convert.ToInt16(test) < 21)
+            else if (System.Convert.ToInt16(apiLevel) < 21)
             {
-                wView.LoadUrl(sermonView_obj.GetString("Path") + String.Format("&API={0}", test));
+                wView.LoadUrl(sermonView_obj.GetString("Path") + String.Format("&API={0}", apiLevel));
             }
 
             wView.SetWebViewClient(sermonViewWebViewClient = new SermonViewWebViewClient(this, contentView, CommonAppcompat, viewTYPE));

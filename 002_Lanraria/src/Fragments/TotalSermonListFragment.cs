@@ -22,11 +22,11 @@ namespace Lanraria.Fragments
 {
     public class TotalSermonListFragment : BaseFragment
     {
-        private int positions;
+        private int position;
         private string Category = string.Empty;
         private TotalSermonListWebViewClient totalSermonListWebViewClient;
         private static string tabTitle;
-        private static int tabIndexs;
+        private static int tabIndex;
         public WebView sermonWebView;
         public WebView seriesWebView;
         public WebView bibleWebView;
@@ -51,7 +51,7 @@ namespace Lanraria.Fragments
         {
             base.OnCreate(savedInstanceState);
 
-            positions = Arguments.GetInt("position");
+            position = Arguments.GetInt("position");
             tabTitle = Arguments.GetString("tabtitle");
             Category = Arguments.GetString("category");
         }
@@ -104,7 +104,7 @@ namespace Lanraria.Fragments
             webview.SetWebChromeClient(new TotalSermonListWebChromeClient(CommonAppcompat));
 
             // 웹로드
-            switch (positions)
+            switch (position)
             {
                 case 0:
                     if (string.IsNullOrEmpty(Category))
@@ -115,63 +115,63 @@ namespace Lanraria.Fragments
                     Category = string.Empty;
 
                     sermonWebView = webview;
-                    tabIndexs = 0;
+                    tabIndex = 0;
                     break;
                 case 1:
                     webview.LoadUrl(Resources.GetString(Resource.String.Url) + "/Sermon/SeriesList.aspx?Category=1");
 
                     seriesWebView = webview;
                     sermonWebView = null;
-                    tabIndexs = 1;
+                    tabIndex = 1;
                     break;
                 case 2:
                     webview.LoadUrl(Resources.GetString(Resource.String.Url) + "/Sermon/BibleClassList.aspx");
 
                     bibleWebView = webview;
                     sermonWebView = null;
-                    tabIndexs = 2;
+                    tabIndex = 2;
                     break;
                 case 3:
                     webview.LoadUrl(Resources.GetString(Resource.String.Url) + "/Sermon/SeriesList.aspx?Category=5");
 
                     sortSermonWebView = webview;
                     sermonWebView = null;
-                    tabIndexs = 3;
+                    tabIndex = 3;
                     break;
                 case 4:
                     webview.LoadUrl(Resources.GetString(Resource.String.Url) + "/Sermon/SeriesList.aspx?Category=7");
 
                     seminarWebView = webview;
                     sermonWebView = null;
-                    tabIndexs = 4;
+                    tabIndex = 4;
                     break;
                 case 5:
                     webview.LoadUrl(Resources.GetString(Resource.String.Url) + "/Sermon/SermonList.aspx?Category=2");
 
                     seminarWebView = webview;
                     sermonWebView = null;
-                    tabIndexs = 5;
+                    tabIndex = 5;
                     break;
                 case 6:
                     webview.LoadUrl(Resources.GetString(Resource.String.Url) + "/Sermon/SeriesList.aspx?Category=6");
 
                     employeeWebView = webview;
                     sermonWebView = null;
-                    tabIndexs = 6;
+                    tabIndex = 6;
                     break;
                 case 7:
                     webview.LoadUrl(Resources.GetString(Resource.String.Url) + "/Sermon/SeriesList.aspx?Category=4");
 
                     subWebView = webview;
                     sermonWebView = null;
-                    tabIndexs = 7;
+                    tabIndex = 7;
                     break;
                 case 8:
                     webview.LoadUrl(Resources.GetString(Resource.String.Url) + "/Sermon/SeriesList.aspx?Category=3");
 
                     outsideWebView = webview;
                     sermonWebView = null;
-                    tabIndexs = 8;
+                    tabIndex = 8;
                     break;
             }
             #endregion

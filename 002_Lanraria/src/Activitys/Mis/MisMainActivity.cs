@@ -23,7 +23,7 @@ namespace Lanraria.Activitys.Mis
 
             SetContentView(Resource.Layout.mispagemain);
 
-            Button btnWorshipPage = FindViewById<Button>(Resource.Id.btnBack);
+            Button btnBack = FindViewById<Button>(Resource.Id.btnBack);
             // 미스 찬양 리스트뷰 페이지 이동 버튼
             Button btnListPage = FindViewById<Button>(Resource.Id.btnListPage);
             ImageView ImageTopTitle = FindViewById<ImageView>(Resource.Id.ImageTopTitle);
@@ -49,7 +49,7 @@ namespace Lanraria.Activitys.Mis
             btnPagerPage.LayoutParameters = framelayoutparam;
             btnPagerPage.RequestLayout();
 
-            btnWorshipPage.Click += (sender, e) =>
+            btnBack.Click += (sender, e) =>
             {
                 RunOnUiThread(() =>
                 {

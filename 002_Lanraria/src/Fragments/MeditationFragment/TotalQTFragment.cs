@@ -25,7 +25,7 @@ namespace Lanraria.Fragments
         /// <summary>
         /// 보여지는 페이지 position
         /// </summary>
-        private int positions;
+        private int position;
 
         public static TotalQTFragment NewInstance(int position)
         {
@@ -41,7 +41,7 @@ namespace Lanraria.Fragments
         {
             base.OnCreate(savedInstanceState);
 
-            positions = Arguments.GetInt("position");
+            position = Arguments.GetInt("position");
         }
 
         public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
@@ -78,7 +78,7 @@ namespace Lanraria.Fragments
             webView.Settings.SetLayoutAlgorithm(WebSettings.LayoutAlgorithm.SingleColumn);
             webView.SetWebViewClient(new QTWebViewClient(CommonAppcompat));
             webView.SetWebChromeClient(new QTWebChromeClient(CommonAppcompat));
-            switch (positions)
+            switch (position)
             {
                 case 0:
                     webView.LoadUrl($"{Resources.GetString(Resource.String.Domain)}/Meditation/ToDayQT.aspx?Type=1");

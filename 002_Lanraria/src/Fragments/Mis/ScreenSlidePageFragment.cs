@@ -63,12 +63,12 @@ namespace Lanraria.Fragments.Mis
             imageView.SetImageDrawable(drawable);
 
             #region Play Button 배치
-            ViewGroup.MarginLayoutParams mlp1 = btnPlay.LayoutParameters as ViewGroup.MarginLayoutParams;
-            Android.Widget.FrameLayout.LayoutParams fp1 = new FrameLayout.LayoutParams(btnPlay.LayoutParameters);
-            fp1.SetMargins((ScreenBound.X - mlp1.Width) / 2, ScreenBound.Y - mlp1.BottomMargin, 0, 0);
-            btnPlay.LayoutParameters = fp1;
+            ViewGroup.MarginLayoutParams viewparam = btnPlay.LayoutParameters as ViewGroup.MarginLayoutParams;
+            Android.Widget.FrameLayout.LayoutParams framelayoutparam = new FrameLayout.LayoutParams(btnPlay.LayoutParameters);
+            framelayoutparam.SetMargins((ScreenBound.X - viewparam.Width) / 2, ScreenBound.Y - viewparam.BottomMargin, 0, 0);
+            btnPlay.LayoutParameters = framelayoutparam;
             btnPlay.RequestLayout();
-            BottomMargin = mlp1.BottomMargin;
+            BottomMargin = viewparam.BottomMargin;
             #endregion
 
             btnBack.Click += (sender, e) =>
@@ -101,10 +101,10 @@ namespace Lanraria.Fragments.Mis
             base.OnConfigurationChanged(newConfig);
             if(newConfig.Orientation == Android.Content.Res.Orientation.Portrait || newConfig.Orientation == Android.Content.Res.Orientation.Landscape)
             {
-                ViewGroup.MarginLayoutParams mlp1 = btnPlay.LayoutParameters as ViewGroup.MarginLayoutParams;
-                Android.Widget.FrameLayout.LayoutParams fp1 = new FrameLayout.LayoutParams(btnPlay.LayoutParameters);
-                fp1.SetMargins((ScreenBound.X - mlp1.Width) / 2, ScreenBound.Y - BottomMargin  , 0, 0);
-                btnPlay.LayoutParameters = fp1;
+                ViewGroup.MarginLayoutParams viewparam = btnPlay.LayoutParameters as ViewGroup.MarginLayoutParams;
+                Android.Widget.FrameLayout.LayoutParams framelayoutparam = new FrameLayout.LayoutParams(btnPlay.LayoutParameters);
+                framelayoutparam.SetMargins((ScreenBound.X - viewparam.Width) / 2, ScreenBound.Y - BottomMargin  , 0, 0);
+                btnPlay.LayoutParameters = framelayoutparam;
                 btnPlay.RequestLayout();
             }
         }

@@ -81,9 +81,9 @@ namespace Lanraria.Fragments
             {
                 LayoutNavigation.BaseRemoveFragment(CommonAppcompat, this);
                 CommonAppcompat.SupportFragmentManager.PopBackStackImmediate("APPLYBAPTISM", PopBackStackInclusive);
-                BaseFragment GomGomFragment = (BaseFragment)CommonAppcompat.SupportFragmentManager.FindFragmentByTag("BAPTISMINDEX");
-                GomGomFragment.ActionBarReSet();
-                GomGomFragment.OnResume();
+                BaseFragment baptismIndexFragment = (BaseFragment)CommonAppcompat.SupportFragmentManager.FindFragmentByTag("BAPTISMINDEX");
+                baptismIndexFragment.ActionBarReSet();
+                baptismIndexFragment.OnResume();
             };
             IconSearch.Click += (e, r) =>
             {
@@ -154,9 +154,9 @@ namespace Lanraria.Fragments
                     {
                         result.Confirm();
                         LayoutNavigation.BaseRemoveFragment(appCompat, fragment);
-                        BaseFragment B = (BaseFragment)appCompat.SupportFragmentManager.FindFragmentByTag("BAPTISMINDEX");
-                        B.ActionBarReSet();
-                        B.OnResume();
+                        BaseFragment baptismIndexFragment = (BaseFragment)appCompat.SupportFragmentManager.FindFragmentByTag("BAPTISMINDEX");
+                        baptismIndexFragment.ActionBarReSet();
+                        baptismIndexFragment.OnResume();
                     });
                 }
                 else

@@ -83,15 +83,15 @@ namespace Lanraria.Fragments
                 CommonAppcompat.SupportFragmentManager.PopBackStackImmediate("GOMGOM2", PopBackStackInclusive);
                 if (Arguments.GetString("type") == "main")
                 {
-                    MainTitleActivity m = (MainTitleActivity)CommonAppcompat;
-                    m.actionbarSet();
-                    m.WebViewResume();
+                    MainTitleActivity mainActivity = (MainTitleActivity)CommonAppcompat;
+                    mainActivity.actionbarSet();
+                    mainActivity.WebViewResume();
                 }
                 else
                 {
-                    BaseActivity V = CommonAppcompat as BaseActivity;
-                    V.SetActionBar();
-                    V.ActiveOnResume();
+                    BaseActivity baseActivity = CommonAppcompat as BaseActivity;
+                    baseActivity.SetActionBar();
+                    baseActivity.ActiveOnResume();
                 }
             };
             IconSearch.Click += (e, r) =>
