@@ -168,9 +168,9 @@ namespace Lanraria.CommonCodes
         public virtual void SetBottomMenuBar()
         {
             ImageButton backbotbtn = FindViewById<ImageButton>(Resource.Id.BackBotBtn);
-            ImageButton homebutbtn = FindViewById<ImageButton>(Resource.Id.HomeBtn);
+            ImageButton homebotbtn = FindViewById<ImageButton>(Resource.Id.HomeBtn);
             ImageButton menubotbtn = FindViewById<ImageButton>(Resource.Id.MenuBotBtn);
-            ImageButton topmoveebotbtn = FindViewById<ImageButton>(Resource.Id.TopMoveBotBtn);
+            ImageButton topmovebotbtn = FindViewById<ImageButton>(Resource.Id.TopMoveBotBtn);
 
             backbotbtn.Click += (q, w) =>
             {
@@ -179,7 +179,7 @@ namespace Lanraria.CommonCodes
                 OverridePendingTransition(Resource.Animation.fade_in, Resource.Animation.fade_out);
                 Finish();
             };
-            homebutbtn.Click += (t, y) =>
+            homebotbtn.Click += (t, y) =>
             {
                 Intent i = new Intent(this, typeof(MainTitleActivity));
                 StartActivity(i);
@@ -198,7 +198,7 @@ namespace Lanraria.CommonCodes
                     LayoutNavigation.BaseFragmentMove<MenuFragment>(this, menuargs, "MENUFRAG");
                 }
             };
-            topmoveebotbtn.Click += (e, r) =>
+            topmovebotbtn.Click += (e, r) =>
             {
                 ObjectAnimator anim = ObjectAnimator.OfInt(this.CommonWebView, "scrollY", CommonWebView.ScrollY, 0);
                 anim.SetDuration(500);

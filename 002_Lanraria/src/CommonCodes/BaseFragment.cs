@@ -114,9 +114,9 @@ namespace Lanraria.CommonCodes
         {
 
             ImageButton backbotbtn = CommonView.FindViewById<ImageButton>(Resource.Id.BackBotBtn);
-            ImageButton homebutbtn = CommonView.FindViewById<ImageButton>(Resource.Id.HomeBtn);
+            ImageButton homebotbtn = CommonView.FindViewById<ImageButton>(Resource.Id.HomeBtn);
             ImageButton menubotbtn = CommonView.FindViewById<ImageButton>(Resource.Id.MenuBotBtn);
-            ImageButton topmoveebotbtn = CommonView.FindViewById<ImageButton>(Resource.Id.TopMoveBotBtn);
+            ImageButton topmovebotbtn = CommonView.FindViewById<ImageButton>(Resource.Id.TopMoveBotBtn);
             backbotbtn.Click += (q, w) =>
             {
                 Intent i = new Intent(CommonAppcompat, typeof(MainTitleActivity));
@@ -124,7 +124,7 @@ namespace Lanraria.CommonCodes
                 CommonAppcompat.OverridePendingTransition(Resource.Animation.fade_in, Resource.Animation.fade_out);
                 CommonAppcompat.Finish();
             };
-            homebutbtn.Click += (e, r) =>
+            homebotbtn.Click += (e, r) =>
             {
                 LayoutNavigation.BaseRemoveFragment(CommonAppcompat, this);
                 this.Activity.SupportFragmentManager.PopBackStackImmediate(null, AndroidX.Fragment.App.FragmentManager.PopBackStackInclusive);
@@ -145,7 +145,7 @@ namespace Lanraria.CommonCodes
                     }
                 });
             };
-            topmoveebotbtn.Click += (d, f) =>
+            topmovebotbtn.Click += (d, f) =>
             {
                 ObjectAnimator anim = ObjectAnimator.OfInt(this.CommonWebView, "scrollY", CommonWebView.ScrollY, 0);
                 anim.SetDuration(500);

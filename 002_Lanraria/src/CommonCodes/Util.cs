@@ -358,25 +358,25 @@ namespace Lanraria.CommonCodes
             if (LabelF4.Trim() != "시" && DChapter == EChapter)
             {
                 if (DParagraph == EParagraph)
-                    result += $"{DChapter}{"장"}";
+                    result += $"{DChapter}장";
                 else
-                    result += $"{DChapter}{"장"}";
+                    result += $"{DChapter}장";
             }
 
-            if (LabelF4.Trim() != "시" && !(DChapter == EChapter))
+            if (LabelF4.Trim() != "시" && DChapter != EChapter)
             {
-                result += $"{DChapter}{"장"}-{EChapter}{"장"}";
+                result += $"{DChapter}장-{EChapter}장";
             }
 
             //시편
             if (LabelF4.Trim() == "시")
             {
                 if (DParagraph == EParagraph)
-                    result += $"{DChapter}{"편"}";
-                else if (!(DChapter == EChapter))
-                    result += $"{DChapter}편{DParagraph}~{EChapter}편{EParagraph}{"절"}";
+                    result += $"{DChapter}편";
+                else if (DChapter != EChapter)
+                    result += $"{DChapter}편{DParagraph}~{EChapter}편{EParagraph}절";
                 else
-                    result += $"{DChapter}편{DParagraph}~{EParagraph}{"절"}";
+                    result += $"{DChapter}편{DParagraph}~{EParagraph}절";
             }
 
             return result;
@@ -394,25 +394,25 @@ namespace Lanraria.CommonCodes
             if (LabelF4.Trim() != "시" && DChapter == EChapter)
             {
                 if (DParagraph == EParagraph)
-                    result += $"{DChapter}{"장"}";
+                    result += $"{DChapter}장";
                 else
-                    result += $"{DChapter}{"장"}";
+                    result += $"{DChapter}장";
             }
 
             if (LabelF4.Trim() != "시" && DChapter != EChapter)
             {
-                result += $"{DChapter}{"장"}-{EChapter}{"장"}";
+                result += $"{DChapter}장-{EChapter}장";
             }
 
             //시편
             if (LabelF4.Trim() == "시")
             {
                 if (DParagraph == EParagraph)
-                    result += $"{DChapter}{"편"}";
+                    result += $"{DChapter}편";
                 else if (DChapter != EChapter)
-                    result += $"{DChapter}편{DParagraph}~{EChapter}편{EParagraph}{"절"}";
+                    result += $"{DChapter}편{DParagraph}~{EChapter}편{EParagraph}절";
                 else
-                    result += $"{DChapter}편{DParagraph}~{EParagraph}{"절"}";
+                    result += $"{DChapter}편{DParagraph}~{EParagraph}절";
             }
 
             return result;

@@ -15,8 +15,7 @@ using Android.Net;
 using System.Web;
 using Android.Content.PM;
 using Android.Media;
-using UtilCore = Lanraria.CommonCodes.Util;
-using CoreActivities = Lanraria.Activitys;
+using Lanraria.Activitys;
 
 /** * SeriesSermonListFragment.cs
  * 시리즈 설교 목록을 보여주는 Fragment
@@ -128,13 +127,13 @@ namespace Lanraria.Fragments
 
                 if (this.viewTYPE == "MAIN")
                 {
-                    ((CoreActivities.MainTitleActivity)this.CommonAppcompat).actionbarSet();
-                    ((CoreActivities.MainTitleActivity)this.CommonAppcompat).WebViewResume();
+                    ((MainTitleActivity)this.CommonAppcompat).actionbarSet();
+                    ((MainTitleActivity)this.CommonAppcompat).WebViewResume();
                 }
                 else if (this.viewTYPE == "TOTALSEARCH")
                 {
-                    ((CoreActivities.TotalSearchResultActivity)this.CommonAppcompat).actionBarSet();
-                    ((CoreActivities.TotalSearchResultActivity)this.CommonAppcompat).searchActivityOnResume();
+                    ((TotalSearchResultActivity)this.CommonAppcompat).actionBarSet();
+                    ((TotalSearchResultActivity)this.CommonAppcompat).searchActivityOnResume();
                 }
                 else if (this.viewTYPE == "BIBLEGUIDE")
                 {
@@ -146,13 +145,13 @@ namespace Lanraria.Fragments
                 {
                     if (this.CommonAppcompat.GetType().Name == "TotalSermonListActivity")
                     {
-                        ((CoreActivities.TotalSermonListActivity)this.CommonAppcompat).actionbarSet();
-                        ((CoreActivities.TotalSermonListActivity)this.CommonAppcompat).activityOnResume();
+                        ((TotalSermonListActivity)this.CommonAppcompat).actionbarSet();
+                        ((TotalSermonListActivity)this.CommonAppcompat).activityOnResume();
                     }
                     else if (this.CommonAppcompat.GetType().Name == "TotalSearchResultActivity")
                     {
-                        ((CoreActivities.TotalSearchResultActivity)this.CommonAppcompat).actionBarSet();
-                        ((CoreActivities.TotalSearchResultActivity)this.CommonAppcompat).searchActivityOnResume();
+                        ((TotalSearchResultActivity)this.CommonAppcompat).actionBarSet();
+                        ((TotalSearchResultActivity)this.CommonAppcompat).searchActivityOnResume();
                     }
                     else
                     {
@@ -166,7 +165,7 @@ namespace Lanraria.Fragments
             //! 검색화면으로
             searchBtn.Click += (e, r) =>
             {
-                Intent intent = new Intent(CommonAppcompat, typeof(CoreActivities.TotalSermonSearchActivity));
+                Intent intent = new Intent(CommonAppcompat, typeof(TotalSermonSearchActivity));
                 this.CommonAppcompat.StartActivity(intent);
                 this.CommonAppcompat.OverridePendingTransition(Resource.Animation.anim_slide_left_right, Resource.Animation.anim_fade_out);
                 this.CommonAppcompat.Finish();
@@ -186,7 +185,7 @@ namespace Lanraria.Fragments
             //! 버튼 클릭시 View 이동
             homeBtn.Click += (q, w) =>
             {
-                Intent intent = new Intent(CommonAppcompat, typeof(CoreActivities.MainTitleActivity));
+                Intent intent = new Intent(CommonAppcompat, typeof(MainTitleActivity));
                 this.CommonAppcompat.StartActivity(intent);
                 this.CommonAppcompat.OverridePendingTransition(Resource.Animation.anim_slide_left_right, Resource.Animation.anim_fade_out);
                 this.CommonAppcompat.Finish();
@@ -200,15 +199,15 @@ namespace Lanraria.Fragments
 
                 if (this.viewTYPE == "MAIN")
                 {
-                    ((CoreActivities.MainTitleActivity)this.CommonAppcompat).actionbarSet();
-                    ((CoreActivities.MainTitleActivity)this.CommonAppcompat).WebViewResume();
+                    ((MainTitleActivity)this.CommonAppcompat).actionbarSet();
+                    ((MainTitleActivity)this.CommonAppcompat).WebViewResume();
                 }
                 else if (this.viewTYPE == "SERIESSERMONLIST")
                     LayoutNavigation.BaseRemoveFragment(CommonAppcompat, this);
                 else if (this.viewTYPE == "TOTALSEARCH")
                 {
-                    ((CoreActivities.TotalSearchResultActivity)this.CommonAppcompat).actionBarSet();
-                    ((CoreActivities.TotalSearchResultActivity)this.CommonAppcompat).searchActivityOnResume();
+                    ((TotalSearchResultActivity)this.CommonAppcompat).actionBarSet();
+                    ((TotalSearchResultActivity)this.CommonAppcompat).searchActivityOnResume();
                 }
                 else if (this.viewTYPE == "BIBLEGUIDE")
                     ((BaseFragment)this.CommonAppcompat.SupportFragmentManager.FindFragmentByTag("BIBLEGUIDE")).ActionBarReSet();
@@ -216,13 +215,13 @@ namespace Lanraria.Fragments
                 {
                     if (this.CommonAppcompat.GetType().Name == "TotalSermonListActivity")
                     {
-                        ((CoreActivities.TotalSermonListActivity)this.CommonAppcompat).actionbarSet();
-                        ((CoreActivities.TotalSermonListActivity)this.CommonAppcompat).activityOnResume();
+                        ((TotalSermonListActivity)this.CommonAppcompat).actionbarSet();
+                        ((TotalSermonListActivity)this.CommonAppcompat).activityOnResume();
                     }
                     else if (this.CommonAppcompat.GetType().Name == "TotalSearchResultActivity")
                     {
-                        ((CoreActivities.TotalSearchResultActivity)this.CommonAppcompat).actionBarSet();
-                        ((CoreActivities.TotalSearchResultActivity)this.CommonAppcompat).searchActivityOnResume();
+                        ((TotalSearchResultActivity)this.CommonAppcompat).actionBarSet();
+                        ((TotalSearchResultActivity)this.CommonAppcompat).searchActivityOnResume();
                     }
                     else
                     {
@@ -281,7 +280,7 @@ namespace Lanraria.Fragments
             [Obsolete("ShouldOverrideUrlLoading(WebView view, string urlEncode)은 API 23 이상부터는 사용되지 않음으로 표시되지만 작동한다. 모든 안드로이드 버전에서 지원함. 참고 https://stackoverflow.com/questions/36484074/is-shouldoverrideurlloading-really-deprecated-what-can-i-use-instead")]
             public override bool ShouldOverrideUrlLoading(WebView view, string urlEncode)
             {
-                NetworkInfo activeNetworkInfo = UtilCore.GetConnectionStatus(wActivity);
+                NetworkInfo activeNetworkInfo = Util.GetConnectionStatus(wActivity);
 
                 //네트워크 연결상태 체크
                 bool isConnected = activeNetworkInfo != null && activeNetworkInfo.IsConnected;
@@ -326,7 +325,7 @@ namespace Lanraria.Fragments
                         {
                             wActivity.RunOnUiThread(() =>
                             {
-                                UtilCore.ShareLink(wActivity, url);
+                                Util.ShareLink(wActivity, url);
                             });
                         }
                         else if (url.Contains("Sermon/SermonList.aspx?Category="))
@@ -426,7 +425,7 @@ namespace Lanraria.Fragments
             /// </summary>
             public void ReleaseMediaPlayer()
             {
-                UtilCore.ReleaseMediaPlayer(ref mediaPlayer);
+                Util.ReleaseMediaPlayer(ref mediaPlayer);
             }
         }
 

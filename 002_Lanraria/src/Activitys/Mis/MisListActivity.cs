@@ -40,38 +40,38 @@ namespace Lanraria.Activitys.Mis
 
             for (int i = 0; i < DataSource.ImageData["kr"].Count; ++i)
             {
-                ImageView ImageView = new ImageView(this);
+                ImageView imageView = new ImageView(this);
                 var sr = Assets.Open(DataSource.ImageData["kr"][i]);
                 var drawable = Android.Graphics.Drawables.Drawable.CreateFromStream(sr, null);
                 sr.Close();
-                ImageView.SetImageDrawable(drawable);
+                imageView.SetImageDrawable(drawable);
 
-                ImageView.LayoutParameters = new ViewGroup.LayoutParams(ScreenBound.X, ScreenBound.X / 2);
+                imageView.LayoutParameters = new ViewGroup.LayoutParams(ScreenBound.X, ScreenBound.X / 2);
 
-                LinearLayout.LayoutParams layoutParam = new LinearLayout.LayoutParams(ImageView.LayoutParameters);
+                LinearLayout.LayoutParams layoutParam = new LinearLayout.LayoutParams(imageView.LayoutParameters);
                 if (i < DataSource.ImageData["kr"].Count - 1)
                     layoutParam.SetMargins(0, 70, 0, 0);
                 else
                     layoutParam.SetMargins(0, 70, 0, 70);
 
                 var gDrawable = (Android.Graphics.Drawables.GradientDrawable)GetDrawable(Resource.Drawable.round);
-                ImageView.Background = gDrawable;
-                ImageView.ClipToOutline = true;
-                ImageView.LayoutParameters = layoutParam;
-                ImageView.RequestLayout();
+                imageView.Background = gDrawable;
+                imageView.ClipToOutline = true;
+                imageView.LayoutParameters = layoutParam;
+                imageView.RequestLayout();
 
-                ImageView.ContentDescription = i.ToString();
+                imageView.ContentDescription = i.ToString();
 
-                ImageView.Click += (sender, e) =>
+                imageView.Click += (sender, e) =>
                 {
                     // runOnUi active to Layout duplicate
                     RunOnUiThread(() =>
                     {
-                        var position = sender as ImageView;
+                        var clickedImage = sender as ImageView;
                         Intent intent = new Intent(this, typeof(MisListViewActivity));
                         intent.SetFlags(ActivityFlags.ClearTop);
                         intent.AddFlags(ActivityFlags.NewTask);
-                        intent.PutExtra("Position", System.Convert.ToInt32(position.ContentDescription));
+                        intent.PutExtra("Position", System.Convert.ToInt32(clickedImage.ContentDescription));
                         intent.PutExtra("ScrollY", svItem.ScrollY);
                         StartActivity(intent);
                         OverridePendingTransition(Resource.Animation.slide_in_right, Resource.Animation.slide_out_left);
@@ -79,7 +79,7 @@ namespace Lanraria.Activitys.Mis
                     });
                 };
 
-                linearLayout.AddView(ImageView);
+                linearLayout.AddView(imageView);
             }
 
             svItem.Post(() => 
