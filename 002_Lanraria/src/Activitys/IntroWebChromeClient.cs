@@ -100,7 +100,7 @@ namespace Lanraria.Activitys
                 mFullscreenContainer = new IntroFullscreenHolder(mActivity.ApplicationContext);
                 mFullscreenContainer.AddView(view, COVER_SCREEN_PARAMS);
 
-                ((CommonCodes.BaseActivity)mActivity).GetFullScreenContainer(mFullscreenContainer);
+                ((CommonCodes.BaseActivity)mActivity).SetFullScreenContainer(mFullscreenContainer);
 
                 decor.AddView(mFullscreenContainer, COVER_SCREEN_PARAMS);
 
@@ -108,7 +108,7 @@ namespace Lanraria.Activitys
                 setFullscreen(true);
                 mCustomViewCallback = callback;
 
-                ((CommonCodes.BaseActivity)mActivity).GetcustomViewCallback(callback);
+                ((CommonCodes.BaseActivity)mActivity).SetCustomViewCallback(callback);
                 mActivity.RequestedOrientation = ScreenOrientation.Landscape;
             }
             base.OnShowCustomView(view, callback);

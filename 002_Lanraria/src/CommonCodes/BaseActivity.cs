@@ -121,11 +121,11 @@ namespace Lanraria.CommonCodes
             Dispose();
         }
 
-        public void GetcustomViewCallback(WebChromeClient.ICustomViewCallback callback)
+        public void SetCustomViewCallback(WebChromeClient.ICustomViewCallback callback)
         {
             CommonCustomViewCallback = callback;
         }
-        public void GetFullScreenContainer(FrameLayout fContainer)
+        public void SetFullScreenContainer(FrameLayout fContainer)
         {
             CommonFullscreenContainer = fContainer;
         }

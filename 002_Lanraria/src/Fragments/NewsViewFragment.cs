@@ -333,9 +333,9 @@ namespace Lanraria.Fragments
                 mFullscreenContainer.AddView(view, COVER_SCREEN_PARAMS);
 
                 if(!MAINTYPE) 
-                  ((BaseActivity)mActivity).GetFullScreenContainer(mFullscreenContainer);
+                  ((BaseActivity)mActivity).SetFullScreenContainer(mFullscreenContainer);
                 else if(MAINTYPE)
-                 ((MainTitleActivity)mActivity).GetFullScreenContainer(mFullscreenContainer);
+                 ((MainTitleActivity)mActivity).SetFullScreenContainer(mFullscreenContainer);
 
                 decor.AddView(mFullscreenContainer, COVER_SCREEN_PARAMS);
                 mCustomView = view;
@@ -343,9 +343,9 @@ namespace Lanraria.Fragments
                 mCustomViewCallback = callback;
 
                 if(!MAINTYPE) 
-                  ((BaseActivity)mActivity).GetcustomViewCallback(callback);
+                  ((BaseActivity)mActivity).SetCustomViewCallback(callback);
                 else if (MAINTYPE) 
-                  ((MainTitleActivity)mActivity).GetcustomViewCallback(callback);
+                  ((MainTitleActivity)mActivity).SetCustomViewCallback(callback);
 
                 mActivity.RequestedOrientation = Android.Content.PM.ScreenOrientation.Landscape;
             }

@@ -463,12 +463,12 @@ namespace Lanraria.Fragments
                 FrameLayout decor = (FrameLayout)mActivity.Window.DecorView;
                 mFullscreenContainer = new SeriesFullscreenHolder(mActivity.ApplicationContext);
                 mFullscreenContainer.AddView(view, COVER_SCREEN_PARAMS);
-                ((BaseActivity)mActivity).GetFullScreenContainer(mFullscreenContainer);
+                ((BaseActivity)mActivity).SetFullScreenContainer(mFullscreenContainer);
                 decor.AddView(mFullscreenContainer, COVER_SCREEN_PARAMS);
                 mCustomView = view;
                 setFullscreen(true);
                 mCustomViewCallback = callback;
-                ((BaseActivity)mActivity).GetcustomViewCallback(callback);
+                ((BaseActivity)mActivity).SetCustomViewCallback(callback);
                 mActivity.RequestedOrientation = ScreenOrientation.Landscape;
                 base.OnShowCustomView(view, callback);
             }

@@ -577,11 +577,11 @@ namespace Lanraria.Fragments
                 mFullscreenContainer.AddView(view, COVER_SCREEN_PARAMS);
 
                 if (ViewTYPE == "SEARCH")
-                    (mActivity as TotalSearchResultActivity).GetFullScreenContainer(mFullscreenContainer);
+                    (mActivity as TotalSearchResultActivity).SetFullScreenContainer(mFullscreenContainer);
                 else if (ViewTYPE == "MAIN")
-                    (mActivity as MainTitleActivity).GetFullScreenContainer(mFullscreenContainer);
+                    (mActivity as MainTitleActivity).SetFullScreenContainer(mFullscreenContainer);
                 else
-                    (mActivity as BaseActivity).GetFullScreenContainer(mFullscreenContainer);
+                    (mActivity as BaseActivity).SetFullScreenContainer(mFullscreenContainer);
 
                 decor.AddView(mFullscreenContainer, COVER_SCREEN_PARAMS);
 
@@ -590,11 +590,11 @@ namespace Lanraria.Fragments
                 mCustomViewCallback = callback;
 
                 if (ViewTYPE == "SEARCH")
-                    (mActivity as TotalSearchResultActivity).GetcustomViewCallback(callback);
+                    (mActivity as TotalSearchResultActivity).SetCustomViewCallback(callback);
                 else if (ViewTYPE == "MAIN")
-                    (mActivity as MainTitleActivity).GetcustomViewCallback(callback);
+                    (mActivity as MainTitleActivity).SetCustomViewCallback(callback);
                 else
-                    (mActivity as BaseActivity).GetcustomViewCallback(callback);
+                    (mActivity as BaseActivity).SetCustomViewCallback(callback);
 
                 mActivity.RequestedOrientation = ScreenOrientation.Landscape;
             }
